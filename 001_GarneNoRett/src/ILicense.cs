@@ -1,0 +1,9 @@
+using System;
+
+namespace GarneNo.Rett
+{
+    public interface ILicense
+    {
+        DateTime? Expires { get; }
+    }
+}

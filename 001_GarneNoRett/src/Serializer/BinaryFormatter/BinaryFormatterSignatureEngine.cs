@@ -1,0 +1,9 @@
+namespace GarneNo.Rett.Serializer.BinaryFormatter
+{
+    public class BinaryFormatterSignatureEngine : WrappingSignatureEngineBase
+    {
+        public BinaryFormatterSignatureEngine() : base(new BinaryFormatterSerializer())
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarneNo.Rett.Serializer.JSON
+{
+    public class JsonSignatureEngine : WrappingSignatureEngineBase
+    {
+        public JsonSignatureEngine() : base(new JsonSerializer())
+        {
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using ZenriDex.Core.Native.Windows;
+using ZenriDex.Core.Recipes;
+using ZenriDex.Core.Settings.Triggers;
+using System.Windows.Forms;
+
+namespace ZenriDex.Companion.MessageHandlers
+{
+    /// <summary>
+    /// Runs WindowMaximized recipes when a window is maximized by the system.
+    /// </summary>
+    class SystemMaximizeWindowMessageHandler : WindowMessageHandlerBase
+    {
+        private readonly ISystemWindowManager _windowManager;
+        private readonly IRecipeController _recipeController;
+
+        public SystemMaximizeWindowMessageHandler(ISystemWindowManager windowManager, IRecipeController recipeController)
+            : base("ZenriDexSystemMaximize")
+        {
+            _windowManager = windowManager;
+            _recipeController = recipeController;
+        }
+
+        protected override void ActInternal(string messageName, Message message)
+        {
+            var windowHandle = message.WParam;
+            var window = _windowManager.FromHandle(windowHandle);
+            // A blank window filter matches every window without evaluating window.
+            _recipeController.ExecuteWithFilter<WindowMaximizedTriggerConfiguration>(
+                t => string.IsNullOrWhiteSpace(t.Window) || window.Matches(t.Window));
+        }
+    }
+}

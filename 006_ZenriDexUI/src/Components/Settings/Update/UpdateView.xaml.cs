@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace ZenriDex.UI.Components.Settings.Update
+{
+    /// <summary>
+    /// Interaction logic for UpdateView.xaml
+    /// </summary>
+    public partial class UpdateView : UserControl
+    {
+        public UpdateView()
+        {
+            // Loads the markup, which declares no child elements.
+            InitializeComponent();
+        }
+    }
+}

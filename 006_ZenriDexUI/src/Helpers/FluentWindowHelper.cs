@@ -1,0 +1,44 @@
+using System.Windows;
+
+namespace ZenriDex.UI.Helpers
+{
+    public class FluentWindowHelper
+    {
+        /// <summary>
+        /// Any change of the value runs OnLoaded, not only the first time it is set.
+        /// </summary>
+        public static readonly DependencyProperty EnableAcrylicProperty =
+            DependencyProperty.RegisterAttached("EnableAcrylic", typeof(bool), typeof(FluentWindowHelper), new PropertyMetadata(false, OnLoaded));
+
+        public static void SetEnableAcrylic(DependencyObject element, bool value)
+        {
+            element.SetValue(EnableAcrylicProperty, value);
+        }
+
+        public static bool GetEnableAcrylic(DependencyObject element)
+        {
+            return (bool)element.GetValue(EnableAcrylicProperty);
+        }
+
+        private static void OnLoaded(DependencyObject dependencyObject,
+            DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
+        {
+            // Only windows are handled; anything else is ignored.
+            if (!(dependencyObject is Window window) ||
+                !(dependencyPropertyChangedEventArgs.NewValue is bool)) return;
+            window.AllowsTransparency = true; //如果没有这个会导致对话框显示异常 Dialog Shows Abnormal
+            // Each change adds one more handler, and the value is read again at load time, so
+            // setting false later still blocks the effect.
+            window.Loaded += WindowOnLoaded;
+        }
+
+        private static void WindowOnLoaded(object sender, RoutedEventArgs routedEventArgs)
+        {
+            var isEnableAcrylic = GetEnableAcrylic(sender as DependencyObject);
+            if (isEnableAcrylic)
+            {
+                AcrylicHelper.EnableAcrylic(sender as Window);
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Windows;
+using System.Windows.Controls;
+using Caliburn.Micro;
+using ZenriDex.UI.Controls;
+
+namespace ZenriDex.UI.ViewModels
+{
+    public abstract class ClosableScreen : Screen
+    {
+        public override void TryClose(bool? dialogResult = null)
+        {
+            // If the hosting window is already closing, closing again is skipped so the close is
+            // not re-entered.
+            var view = GetView();
+            if (view is DependencyObject dependencyObject)
+            {
+                // Invoke runs on the view's dispatcher, since Window.GetWindow needs the UI thread
+                // and this method may be called from another thread.
+                var result = dependencyObject.Dispatcher.Invoke(() =>
+                {
+                    var window = Window.GetWindow(dependencyObject);
+                    return window is FluentWindow fluentWindow && fluentWindow.IsClosing;
+                });
+                if (result)
+                {
+                    return;
+                }
+            }
+            base.TryClose(dialogResult);
+        }
+    }
+    
+}

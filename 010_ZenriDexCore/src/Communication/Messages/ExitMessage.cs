@@ -1,0 +1,9 @@
+namespace ZenriDex.Core.Communication.Messages
+{
+    /// <summary>
+    /// Message with no payload; its type alone is the signal.
+    /// </summary>
+    public class ExitMessage : Message
+    {
+    }
+}

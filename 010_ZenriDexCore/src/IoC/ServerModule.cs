@@ -1,0 +1,65 @@
+using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.Keyboard;
+using ZenriDex.Core.Logging;
+using ZenriDex.Core.Regions;
+using CommandLine;
+using ZenriDex.Core.Settings;
+using ZenriDex.Core.Update;
+using Caliburn.Micro;
+
+namespace ZenriDex.Core.IoC
+{
+    /// <summary>
+    /// Registrations for the Core application part; the container is populated once at startup
+    /// before any service is resolved.
+    /// </summary>
+    public class ServerModule : IModule
+    {
+        public void Register(SimpleContainer container)
+        {
+            container.Use<ConfigurationModule<CoreConfigurationManager>>();
+
+            container.Singleton<Bootstrapper>();
+            container.Singleton<IMonitorConfigurationManager, CoreMonitorConfigurationManager>();
+
+            // ReregisterAs exposes the already registered monitor manager singleton as an
+            // IAsyncInitializerService too, so it joins the startup initializers.
+            container
+                .ReregisterAs<IAsyncInitializerService, IMonitorConfigurationManager>();
+
+            container.Singleton<IAsyncInitializerService, LoggerSettingsService>();
+
+            container.Use<SharedModule>();
+
+            // Every Parser request returns the shared Parser.Default rather than a new parser.
+            container.Handler<Parser>(c => Parser.Default);
+            container.Singleton<IRegionHighlightManager, RegionHighlightManager>();
+            container.Instance(ApplicationPart.Core);
+
+            container
+                .ReregisterAs<IEventDrivenService, IRegionService>();
+
+            container.Singleton<IEventDrivenService, HotkeyRegistrationService>();
+
+            container.Singleton<IEventDrivenService, RecipeExecutor>();
+            container.Singleton<IRestartService, RestartService>();
+
+            // The restart service must be registered before this line so the event-driven alias
+            // refers to that singleton.
+            container
+                .ReregisterAs<IEventDrivenService, IRestartService>();
+
+            container
+                .ReregisterAs<IAsyncInitializerService, IUpdateService>();
+
+            container.Singleton<ILoginRegistrationService, LoginRegistrationService>();
+
+            container
+                .ReregisterAs<IAsyncInitializerService, ILoginRegistrationService>();
+
+            container.Singleton<ILegacyUninstaller, LegacyUninstaller>();
+
+            container.Use<MessagingServerModule>();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace ZenriDex.Core.Update
+{
+    public interface IUpdateService
+    {
+        string CurrentVersionString { get; }
+
+        bool IsInstalledApp { get; }
+    }
+
+    /// <summary>
+    /// Progress of the update lifecycle; Unmanaged presumably pairs with IsInstalledApp being
+    /// false.
+    /// </summary>
+    public enum UpdateState
+    {
+        Unmanaged,
+        Unchecked,
+        CheckingForUpdates,
+        NoUpdate,
+        UpdateAvailable,
+        Downloading,
+        Installing,
+        ReadyToRun,
+        Failed
+    }
+}

@@ -30,7 +30,7 @@ namespace ZenriDex.CLI
 
             var commandRegistry = container.GetInstance<ICommandRegistry>();
             // Prints all registered command definitions as indented JSON.
-            System.Console.WriteLine(JsonConvert.SerializeObject(commandRegistry.GetDefinitions(), Formatting.Indented));
+            System.Console.WriteLine(JsonConvert.SerializeObject(commandRegistry.Definitions, Formatting.Indented));
 
             System.Console.ReadLine();
         }
@@ -41,7 +41,7 @@ namespace ZenriDex.CLI
             System.Console.WriteLine("  ZenriDex.CLI <command>");
             System.Console.WriteLine();
             System.Console.WriteLine("Available commands are:");
-            var definitions = registry.GetDefinitions();
+            var definitions = registry.Definitions;
             // Pads names to the longest one so descriptions line up. With names "max" and
             // "restore", width is 7. Max throws on an empty registry.
             var tabLength = definitions.Max(d => d.Name.Length);
@@ -61,15 +61,15 @@ namespace ZenriDex.CLI
             // ToDictionary throws if two command types share a name after lowercasing.
             return AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(s => s.GetTypes())
-                .Where(p => p.GetCustomAttributes(typeof(CommandAttribute), false).Length > 0)
-                .ToDictionary(v => v.GetCustomAttribute<CommandAttribute>(false).Name.ToLowerInvariant());
+                .Where(p => p.GetCustomAttributes(typeof(CommandImplementationAttribute), false).Length > 0)
+                .ToDictionary(v => v.GetCustomAttribute<CommandImplementationAttribute>(false).Name.ToLowerInvariant());
         }
 
         private static IEnumerable<Type> GetCommands(Assembly assembly)
         {
             return
                 from type in assembly.GetTypes()
-                where type.GetCustomAttributes(typeof(CommandAttribute), true).Length > 0
+                where type.GetCustomAttributes(typeof(CommandImplementationAttribute), true).Length > 0
                 select type;
         }
 

@@ -1,0 +1,23 @@
+using Caliburn.Micro;
+using Serilog;
+using ZenriDex.Core.Events;
+using ZenriDex.Core.Settings;
+
+namespace ZenriDex.Core.IoC
+{
+    /// <summary>
+    /// What every process (core, Companion, CLI, UI) uses: the logger, its client of the message
+    /// hub and the services that start the others.
+    /// </summary>
+    public class SharedModule : IModule
+    {
+        public void Register(SimpleContainer container)
+        {
+            // The logger LogSetup made for this process.
+            container.Handler<ILogger>(c => Log.Logger);
+            container.Use<MessagingClientModule>();
+            container.Singleton<AsyncInitializer>();
+            container.Singleton<EventDriver>();
+        }
+    }
+}

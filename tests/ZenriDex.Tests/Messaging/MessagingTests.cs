@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Serilog;
+using Xunit;
+using ZenriDex.Core.Communication;
+using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.IoC;
+
+namespace ZenriDex.Tests.Messaging
+{
+    /// <summary>
+    /// Processes built from the program's modules, talking through real pipes: the hub is a core's
+    /// container (SharedModule and MessagingServerModule), the clients are other processes'
+    /// containers (SharedModule); only the pipe name is the test's own.
+    /// </summary>
+    public class MessagingTests : IDisposable
+    {
+        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        private readonly string _pipeName = "ZenriDex-test-" + Guid.NewGuid().ToString("N");
+        private readonly List<IMessageBus> _buses = new List<IMessageBus>();
+        private readonly NamedPipeServerManager _hub;
+
+        public MessagingTests()
+        {
+            var core = new SimpleContainer().Use<SharedModule>().Use<MessagingServerModule>();
+            core.UnregisterHandler<NamedPipeServerManagerOptions>();
+            core.Instance(new NamedPipeServerManagerOptions(_pipeName));
+            _hub = core.GetInstance<NamedPipeServerManager>();
+        }
+
+        public void Dispose()
+        {
+            // The hub goes first, so that it does not write to clients that are closing.
+            _hub.Dispose();
+            _buses.ForEach(bus => bus.Dispose());
+        }
+
+        [Fact]
+        public async Task PublishedMessageReachesOtherClientsWithItsTypeAndSender()
+        {
+            var companion = await Connect(ApplicationPart.CompanionX64);
+            var cli = await Connect(ApplicationPart.CommandLine);
+            var received = Next<EnableHookMessage>(companion);
+
+            cli.Publish(new EnableHookMessage(true));
+
+            var message = await received;
+            Assert.True(message.Enable);
+            Assert.Equal(ApplicationPart.CommandLine, message.Sender);
+        }
+
+        [Fact]
+        public async Task StateMessageIsReplayedToALateClient()
+        {
+            var core = await Connect(ApplicationPart.Core);
+            core.Publish(new HotkeyStateMessage(new[] { "recipe" }));
+            await WaitFor(() => _hub.Get<StateBehavior.Server>().Messages.Count == 1);
+
+            var late = await Connect(ApplicationPart.UserInterface);
+
+            await WaitFor(() => late.GetStateMessage<HotkeyStateMessage>(HotkeyStateMessage.KeyName) != null);
+            Assert.Equal(new[] { "recipe" }, late.GetStateMessage<HotkeyStateMessage>(HotkeyStateMessage.KeyName).DisabledRecipes);
+        }
+
+        [Fact]
+        public async Task ClientCountFollowsConnectsAndDisconnects()
+        {
+            var first = await Connect(ApplicationPart.Core);
+            var second = await Connect(ApplicationPart.CompanionX86);
+            await WaitFor(() => first.ClientCount == 2);
+
+            second.Dispose();
+            await WaitFor(() => first.ClientCount == 1);
+        }
+
+        [Fact]
+        public async Task RequestGetsItsResponse()
+        {
+            var core = await Connect(ApplicationPart.Core);
+            var cli = await Connect(ApplicationPart.CommandLine);
+            core.MessageReceived += (sender, message) =>
+            {
+                if (message is Ping ping)
+                    core.Publish(new Pong { InResponseTo = ping.Id });
+            };
+
+            var request = new Ping();
+            var response = await cli.RequestOne<Ping, Pong>(request, Timeout);
+
+            Assert.Equal(request.Id, response.InResponseTo);
+            Assert.Equal(ApplicationPart.Core, response.Sender);
+        }
+
+        [Fact]
+        public void UndecodableBytesRaiseProtocolViolation()
+        {
+            var protocol = new JsonMessageProtocol();
+
+            Assert.Throws<ProtocolViolationException>(() => protocol.Decode(Encoding.UTF8.GetBytes("{ not json")));
+            Assert.Throws<ProtocolViolationException>(() => protocol.Decode(Encoding.UTF8.GetBytes("{ \"$type\": \"No.Such.Type, ZenriDex.Core\" }")));
+        }
+
+        /// <summary>
+        /// A process's bus as SharedModule makes it, on the test's pipe, once the hub counts it
+        /// (only then does the hub pass it messages).
+        /// </summary>
+        private async Task<IMessageBus> Connect(ApplicationPart part)
+        {
+            var container = new SimpleContainer().Use<SharedModule>();
+            container.Instance(part);
+            container.UnregisterHandler<NamedPipeClient>();
+            container.Singleton<NamedPipeClient>(
+                c => new NamedPipeClient(c.GetInstance<ILogger>(), c.GetInstance<IMessageProtocol>(), _pipeName, "."),
+                client =>
+                {
+                    client.Use<ClientCountBehavior.Client>();
+                    client.Use<StateBehavior.Client>();
+                });
+            var bus = container.GetInstance<IMessageBus>();
+            _buses.Add(bus);
+            await Bounded(bus.Connect());
+            await WaitFor(() => bus.ClientCount == _buses.Count);
+            return bus;
+        }
+
+        private static async Task<T> Next<T>(IMessageBus bus) where T : Message
+        {
+            var received = new TaskCompletionSource<T>();
+            bus.MessageReceived += (sender, message) =>
+            {
+                if (message is T typed)
+                    received.TrySetResult(typed);
+            };
+            await Bounded(received.Task);
+            return await received.Task;
+        }
+
+        private static async Task WaitFor(Func<bool> condition)
+        {
+            var started = DateTime.Now;
+            while (!condition())
+            {
+                Assert.True(DateTime.Now - started < Timeout, "The condition did not come true in time.");
+                await Task.Delay(20);
+            }
+        }
+
+        private static async Task Bounded(Task task)
+        {
+            Assert.True(await Task.WhenAny(task, Task.Delay(Timeout)) == task, "Timed out.");
+            await task;
+        }
+    }
+}

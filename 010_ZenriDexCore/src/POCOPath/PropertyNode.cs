@@ -32,14 +32,15 @@ namespace ZenriDex.Core.POCOPath
 			{
 				throw new InvalidOperationException("Property " + Property.Name + " is not writable.");
 			}
-			// A value that cannot be assigned as-is is converted with Convert.ChangeType. For
-			// example, the string "5" becomes 5 for an int property. A failed conversion is
-			// reported as ArgumentException.
+			// A value that cannot be assigned as-is is converted with Convert.ChangeType, or parsed
+			// by name for an enum. For example, the string "5" becomes 5 for an int property. A
+			// failed conversion is reported as ArgumentException.
 			if (!Property.PropertyType.IsAssignableFrom(value.GetType()))
 			{
 				try
 				{
-					value = System.Convert.ChangeType(value, Property.PropertyType);
+					var type = Nullable.GetUnderlyingType(Property.PropertyType) ?? Property.PropertyType;
+					value = type.IsEnum ? Enum.Parse(type, value.ToString(), true) : System.Convert.ChangeType(value, type);
 				}
 				catch
 				{

@@ -29,7 +29,7 @@ namespace ZenriDex.Core.Regions
             // configuration being saved.
             return _configurationManager.UpdateConfiguration(configuration =>
             {
-                var presets = configuration.Presets;
+                var presets = configuration.Presets ?? (configuration.Presets = new List<RegionConfiguration>());
                 var existingPreset = presets.EmptyIfNull().FirstOrDefault(p => p.Name?.Equals(preset.Name, StringComparison.InvariantCultureIgnoreCase) ?? false);
                 if (existingPreset != null)
                 {

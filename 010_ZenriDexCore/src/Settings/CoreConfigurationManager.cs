@@ -42,20 +42,20 @@ namespace ZenriDex.Core.Settings
             _ignoreNextStoreChange = true;
 
             // The updater works on a copy, so a failed write leaves Configuration as it was.
-            // Configuration itself is not assigned here and changes only when the file event
-            // arrives.
             var copy = ObjectCopier.Clone(Configuration);
             updater.Invoke(copy);
 
             await Store.WriteConfiguration(ConfigurationFile.Default, JsonConvert.SerializeObject(copy, Formatting.Indented));
+            Configuration = copy;
             Bus.Publish(new ConfigurationChangedMessage(copy));
         }
 
         public override async Task SetConfiguration(Configuration configuration)
         {
-            // The given object is published as is, and Configuration is not updated here either.
+            // The given object is published as is.
             _ignoreNextStoreChange = true;
             await Store.WriteConfiguration(ConfigurationFile.Default, JsonConvert.SerializeObject(configuration, Formatting.Indented));
+            Configuration = configuration;
             Bus.Publish(new ConfigurationChangedMessage(configuration));
         }
 
@@ -64,12 +64,10 @@ namespace ZenriDex.Core.Settings
             _ignoreNextStoreChange = true;
 
             await Store.WriteConfiguration(ConfigurationFile.Default, JsonConvert.SerializeObject(message.Configuration, Formatting.Indented));
+            // Assigned before the publish, so those who hear of the change read the new configuration.
+            Configuration = message.Configuration;
             // Passing the request id marks the published message as the reply to this request.
             Bus.Publish(new ConfigurationChangedMessage(message.Configuration, message.Id));
-
-            // Assigned only after the write and the publish, so readers see the old configuration
-            // until both have run.
-            Configuration = message.Configuration;
         }
     }
 }

@@ -1,4 +1,3 @@
-using ZenriDex.Core.Commands.Regions;
 using ZenriDex.Core.Commands.UI;
 using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Keyboard;
@@ -20,9 +19,9 @@ namespace ZenriDex.Core.Settings
     /// </summary>
     public class DefaultConfiguration : IAsyncInitializerService
     {
-        private readonly ILogger _logger;
+        private readonly Serilog.ILogger _logger;
 
-        public DefaultConfiguration(ILogger logger)
+        public DefaultConfiguration(Serilog.ILogger logger)
         {
             _logger = logger;
             // Built here so Configuration holds a usable value straight after construction.

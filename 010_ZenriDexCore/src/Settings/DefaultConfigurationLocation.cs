@@ -16,7 +16,7 @@ namespace ZenriDex.Core.Settings
         /// The files are checked in this order, and the first one that points to an existing folder
         /// wins. The relative "config.location" is resolved against the current working directory.
         /// </summary>
-        private readonly string[] _locationFilePaths = new[] { @"%AppData%\ZenriDex\config.location", "config.location", @"%LocalAppData\ZenriDex" };
+        private readonly string[] _locationFilePaths = new[] { @"%AppData%\ZenriDex\config.location", "config.location", @"%LocalAppData%\ZenriDex" };
         
         public DefaultConfigurationLocation(ILogger logger)
         {

@@ -1,4 +1,3 @@
-using ZenriDex.Core.ErrorReporting;
 using Serilog.Events;
 using System.ComponentModel;
 

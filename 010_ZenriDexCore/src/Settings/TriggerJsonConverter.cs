@@ -45,11 +45,11 @@ namespace ZenriDex.Core.Settings
 
             // Load the JSON for the object from the reader and find the type property
             var item = JToken.ReadFrom(reader) as JObject;
-            // Keys in lookup are lower-cased, so the stored type string must match that case.
+            // Keys in lookup are lower-cased, and so is the stored type string before the lookup.
             if (item.TryGetValue("type", out var typeString))
             {
                 // Create a new object based on the value of the property
-                var value = Activator.CreateInstance(lookup.Value[typeString.ToObject<string>()]);
+                var value = Activator.CreateInstance(lookup.Value[typeString.ToObject<string>().ToLowerInvariant()]);
 
                 // Populate the object using the same deserializer
                 serializer.Populate(item.CreateReader(), value);

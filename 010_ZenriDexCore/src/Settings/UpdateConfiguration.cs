@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using ZenriDex.Core.Helpers;
 
 namespace ZenriDex.Core.Settings
 {

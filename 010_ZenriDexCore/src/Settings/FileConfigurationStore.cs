@@ -29,7 +29,7 @@ namespace ZenriDex.Core.Settings
 
         public FileConfigurationStore(IConfigurationLocation location, ILogger logger)
         {
-            _folder = location.Folder;
+            _folder = Path.GetFullPath(location.Folder);
             _logger = logger;
             Directory.CreateDirectory(_folder);
 

@@ -3,6 +3,7 @@ using ZenriDex.Core.Settings;
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using Message = System.Windows.Forms.Message;
 
 namespace ZenriDex.Core.Native
 {

@@ -1,6 +1,8 @@
 using Caliburn.Micro;
 using Serilog;
 using ZenriDex.Core.Events;
+using ZenriDex.Core.Keyboard;
+using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Settings;
 
 namespace ZenriDex.Core.IoC
@@ -18,6 +20,10 @@ namespace ZenriDex.Core.IoC
             container.Use<MessagingClientModule>();
             container.Singleton<AsyncInitializer>();
             container.Singleton<EventDriver>();
+            // The native window layer.
+            container.Instance<ISystemWindowManager>(SystemWindowManager.Current);
+            container.Singleton<ICursorService, CursorService>();
+            container.Singleton<IKeyboardService, KeyboardService>();
         }
     }
 }

@@ -1,7 +1,5 @@
 using Caliburn.Micro;
 using ZenriDex.Core.Events;
-using ZenriDex.Core.Gui.ViewModels;
-using ZenriDex.Core.Services;
 using ZenriDex.Core.Settings;
 
 namespace ZenriDex.Core.IoC

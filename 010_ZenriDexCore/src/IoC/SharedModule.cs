@@ -4,6 +4,7 @@ using ZenriDex.Core.Events;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Settings;
+using ZenriDex.Core.Shims;
 
 namespace ZenriDex.Core.IoC
 {
@@ -24,6 +25,9 @@ namespace ZenriDex.Core.IoC
             container.Instance<ISystemWindowManager>(SystemWindowManager.Current);
             container.Singleton<ICursorService, CursorService>();
             container.Singleton<IKeyboardService, KeyboardService>();
+            // The compatibility shims, kept in the configuration folder.
+            container.Singleton<ICompatibilityShimsStore, CompatibilityShimsStore>();
+            container.Singleton<ICompatibilityShimsManager, CompatibilityShimsManager>();
         }
     }
 }

@@ -3,6 +3,7 @@ using Serilog;
 using ZenriDex.Core.Events;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native.Windows;
+using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Shims;
 
@@ -28,6 +29,8 @@ namespace ZenriDex.Core.IoC
             // The compatibility shims, kept in the configuration folder.
             container.Singleton<ICompatibilityShimsStore, CompatibilityShimsStore>();
             container.Singleton<ICompatibilityShimsManager, CompatibilityShimsManager>();
+            // The region presets, kept in the configuration.
+            container.Singleton<IPresetManager, PresetManager>();
         }
     }
 }

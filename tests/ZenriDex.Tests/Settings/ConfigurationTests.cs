@@ -10,6 +10,7 @@ using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.IoC;
 using ZenriDex.Core.Native.Windows;
+using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Shims;
 
@@ -97,6 +98,18 @@ namespace ZenriDex.Tests.Settings
 
             Assert.False(manager.Configuration.Behavior.PassiveMode);
             Assert.Equal("de", manager.Configuration.Language);
+        }
+
+        [Fact]
+        public async Task PresetIsSavedIntoAConfigurationWithoutPresets()
+        {
+            var core = await Start(ApplicationPart.Core);
+            await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c => c.Presets = null);
+            var presets = core.GetInstance<IPresetManager>();
+
+            await presets.SavePreset(new SplitRegionConfiguration { Name = "Halves" });
+
+            Assert.Equal("Halves", presets.Get("halves").Name);
         }
 
         [Fact]

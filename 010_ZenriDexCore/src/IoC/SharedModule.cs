@@ -1,7 +1,11 @@
 using Caliburn.Micro;
 using Serilog;
 using ZenriDex.Core.Events;
+using ZenriDex.Core.Keyboard;
+using ZenriDex.Core.Native.Windows;
+using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
+using ZenriDex.Core.Shims;
 
 namespace ZenriDex.Core.IoC
 {
@@ -18,6 +22,15 @@ namespace ZenriDex.Core.IoC
             container.Use<MessagingClientModule>();
             container.Singleton<AsyncInitializer>();
             container.Singleton<EventDriver>();
+            // The native window layer.
+            container.Instance<ISystemWindowManager>(SystemWindowManager.Current);
+            container.Singleton<ICursorService, CursorService>();
+            container.Singleton<IKeyboardService, KeyboardService>();
+            // The compatibility shims, kept in the configuration folder.
+            container.Singleton<ICompatibilityShimsStore, CompatibilityShimsStore>();
+            container.Singleton<ICompatibilityShimsManager, CompatibilityShimsManager>();
+            // The region presets, kept in the configuration.
+            container.Singleton<IPresetManager, PresetManager>();
         }
     }
 }

@@ -5,7 +5,7 @@ namespace ZenriDex.Core.Commands
 
     public class CommandDefinition
     {
-        public CommandDefinition(string name, Type requestType, Type resultType, Symbol modernIcon, PackIconModernKind legacyIcon, Type summarizerType = default, bool isRecipeCapable = true)
+        public CommandDefinition(string name, Type requestType, Type resultType, Symbol modernIcon, PackIconModernKind legacyIcon, Type summarizerType = default, bool isRecipeCapable = true, bool disabled = false)
         {
             this.Name = name;
             this.RequestType = requestType;
@@ -14,6 +14,7 @@ namespace ZenriDex.Core.Commands
             this.ModernIcon = modernIcon;
             this.LegacyIcon = legacyIcon;
             this.IsRecipeCapable = isRecipeCapable;
+            this.Disabled = disabled;
 
             // Example: "window:move-left" becomes "window.moveleft", and the base name becomes
             // "ZenriDex.Core.Commands.window.moveleftCommandStrings".
@@ -49,6 +50,8 @@ namespace ZenriDex.Core.Commands
         public Type SummarizerType { get; }
 
         public bool IsRecipeCapable { get; }
+
+        public bool Disabled { get; }
 
         public Symbol ModernIcon { get; }
 

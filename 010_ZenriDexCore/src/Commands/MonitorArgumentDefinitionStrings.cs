@@ -9,5 +9,7 @@ namespace ZenriDex.Core.Commands
             new System.Resources.ResourceManager("ZenriDex.Core.Commands.MonitorArgumentDefinitionStrings", typeof(MonitorArgumentDefinitionStrings).Assembly);
 
         internal static string MonitorAll => ResourceManager.GetString(nameof(MonitorAll));
+
+        internal static string Current => ResourceManager.GetString(nameof(Current));
     }
 }

@@ -56,6 +56,8 @@ namespace ZenriDex.Core.Regions
         /// Not overflow-checked for very large rectangles.
         /// </summary>
         internal static int GetArea(this Rectangle rectangle) => rectangle.Width * rectangle.Height;
+
+        internal static Rectangle Clone(this Rectangle rectangle) => rectangle;
         
         /// <summary>
         /// Keeps rectangles wholly beyond the coordinate; edges equal to from are included. Any

@@ -42,9 +42,9 @@ namespace ZenriDex.Core.Regions
             _bus.Subscribe<ConfigurationChangedMessage>(this);
             _bus.Subscribe<RegionsChangedMessage>(this);
 
-            // Display and desktop events are only hooked in the daemon part; other parts rely on
+            // Display and desktop events are only hooked in the core part; other parts rely on
             // messages from the bus.
-            if (part == ApplicationPart.Daemon)
+            if (part == ApplicationPart.Core)
             {
                 Monitor.LayoutChanged += DisplaySettingsChanged;
                 if (VirtualDesktop.IsSupported)

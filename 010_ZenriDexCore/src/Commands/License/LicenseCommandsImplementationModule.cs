@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using ZenriDex.Core.IoC;
 
 namespace ZenriDex.Core.Commands.License

@@ -1,3 +1,4 @@
+using Caliburn.Micro;
 using MahApps.Metro.IconPacks;
 using ZenriDex.Core.IoC;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using ZenriDex.Core.ComponentModel;
-using ZenriDex.Core.Data.Transform;
 using ZenriDex.Core.POCOPath;
 using ZenriDex.Core.Settings;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using ZenriDex.Core.Commands.Arguments;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;

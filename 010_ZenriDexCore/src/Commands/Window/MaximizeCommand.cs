@@ -4,7 +4,6 @@ using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Native.Windows.Imports;
-using ZenriDex.Core.Parallel;
 using ZenriDex.Core.Regions;
 using ZenriDex.Core.Shims;
 

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 
-namespace ZenriDex.Core.Native
+namespace ZenriDex.Core
 {
     public static class MonitorCollectionExtensions
     {

@@ -8,7 +8,10 @@ namespace ZenriDex.Core.Commands
     /// <summary>
     /// Describes one argument of a command request or trigger: the property it sets and the texts
     /// shown for it. The subclass tells which kind of value it takes; this base is free text.
+    /// Only the description is written as JSON, not what an argument suggests from the desktop
+    /// or the configuration at the time.
     /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
     public class ArgumentDefinition
     {
         public ArgumentDefinition(PropertyInfo property, string title, string description, string defaultDescription)
@@ -19,22 +22,27 @@ namespace ZenriDex.Core.Commands
             DefaultDescription = defaultDescription;
         }
 
-        [JsonIgnore]
         public PropertyInfo Property { get; }
 
+        [JsonProperty]
         public string Name => Property.Name;
 
+        [JsonProperty]
         public string Title { get; }
 
+        [JsonProperty]
         public string Description { get; }
 
         /// <summary>
         /// Tells what happens when the argument is left out.
         /// </summary>
+        [JsonProperty]
         public string DefaultDescription { get; }
 
+        [JsonProperty]
         public bool IsNullable => Nullable.GetUnderlyingType(Property.PropertyType) != null;
 
+        [JsonProperty]
         public Type DataType => Nullable.GetUnderlyingType(Property.PropertyType) ?? Property.PropertyType;
 
         /// <summary>

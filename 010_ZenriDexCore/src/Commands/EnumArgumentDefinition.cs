@@ -13,6 +13,7 @@ namespace ZenriDex.Core.Commands
         {
         }
 
+        [Newtonsoft.Json.JsonProperty]
         public string[] Values => Enum.GetNames(typeof(T)).ToArray();
     }
 }

@@ -6,6 +6,12 @@ using CommandLine;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Update;
 using Caliburn.Micro;
+using ZenriDex.Core.Commands;
+using ZenriDex.Core.Commands.License;
+using ZenriDex.Core.Commands.Mouse;
+using ZenriDex.Core.Commands.Regions;
+using ZenriDex.Core.Commands.Settings;
+using ZenriDex.Core.Commands.Window;
 
 namespace ZenriDex.Core.IoC
 {
@@ -30,6 +36,16 @@ namespace ZenriDex.Core.IoC
             container.Singleton<IAsyncInitializerService, LoggerSettingsService>();
 
             container.Use<SharedModule>();
+
+            // The core runs every command but the UI's, answering the requests on the bus.
+            container
+                .Use<WindowCommandsImplementationModule>()
+                .Use<RegionsCommandsImplementationModule>()
+                .Use<MouseCommandsImplementationModule>()
+                .Use<SettingsCommandsImplementationModule>()
+                .Use<LicenseCommandsImplementationModule>();
+            container.Singleton<ICommandExecutor, CommandExecutor>();
+            container.Singleton<IEventDrivenService, CommandListener>();
 
             // Every Parser request returns the shared Parser.Default rather than a new parser.
             container.Handler<Parser>(c => Parser.Default);

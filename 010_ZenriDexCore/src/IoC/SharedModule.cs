@@ -1,8 +1,17 @@
 using Caliburn.Micro;
 using Serilog;
+using ZenriDex.Core.Commands;
+using ZenriDex.Core.Commands.License;
+using ZenriDex.Core.Commands.Mouse;
+using ZenriDex.Core.Commands.Regions;
+using ZenriDex.Core.Commands.Settings;
+using ZenriDex.Core.Commands.UI;
+using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Events;
 using ZenriDex.Core.Keyboard;
+using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
+using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Shims;
@@ -31,6 +40,23 @@ namespace ZenriDex.Core.IoC
             container.Singleton<ICompatibilityShimsManager, CompatibilityShimsManager>();
             // The region presets, kept in the configuration.
             container.Singleton<IPresetManager, PresetManager>();
+            // The regions in effect on each monitor, and the window operations that use them.
+            container.Singleton<RegionParser>();
+            container.Singleton<IRegionService, RegionService>();
+            container.ReregisterAs<IAsyncInitializerService, IRegionService>();
+            container.Singleton<IRecipeController, DefaultRecipeController>();
+            container.Singleton<IZenriDexWindowOperationsAccessor, ZenriDexWindowOperationsAccessor>();
+            // Every command's definition, so that any process can ask for any command; each
+            // command runs in the process that registers its implementation.
+            container.Instance(container);
+            container
+                .Use<WindowCommandsModule>()
+                .Use<RegionsCommandsModule>()
+                .Use<MouseCommandsModule>()
+                .Use<SettingsCommandsModule>()
+                .Use<LicenseCommandsModule>()
+                .Use<UICommandsModule>();
+            container.Singleton<ICommandRegistry, CommandRegistry>();
         }
     }
 }

@@ -3,8 +3,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Xunit;
+using ZenriDex.Core;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
@@ -20,7 +22,11 @@ namespace ZenriDex.Tests.Native
     {
         private static readonly int Pid = Process.GetCurrentProcess().Id;
 
-        private static void UseDesktop(params string[] lines)
+        /// <summary>
+        /// Two monitors and the given lines; Monitor's cached list is dropped, as a change of
+        /// display settings would.
+        /// </summary>
+        internal static void UseDesktop(params string[] lines)
         {
             var path = Path.Combine(Path.GetTempPath(), $"zenridex-desktop-{Pid}");
             File.WriteAllLines(path, new[]
@@ -29,6 +35,7 @@ namespace ZenriDex.Tests.Native
                 "monitor rect 1920 0 3840 1080 dpi 144 name Dell U2720Q"
             }.Concat(lines));
             Environment.SetEnvironmentVariable("ZENRIDEX_DESKTOP", path);
+            typeof(Monitor).GetField("attachedMonitors", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         private static void UseTwoWindows() => UseDesktop(

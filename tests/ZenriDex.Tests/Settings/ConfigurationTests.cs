@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Newtonsoft.Json;
-using Serilog;
 using Xunit;
-using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
-using ZenriDex.Core.IoC;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
@@ -16,38 +12,8 @@ using ZenriDex.Core.Shims;
 
 namespace ZenriDex.Tests.Settings
 {
-    /// <summary>
-    /// Processes made of the program's modules (the satellites of SatelliteModule, Core of the
-    /// settings part of ServerModule), around a hub, on a pipe and an AppData folder of the
-    /// test's own. They join the desktop stand-in's collection, whose file is process-wide.
-    /// </summary>
-    [Collection("Desktop")]
-    public class ConfigurationTests : IDisposable
+    public class ConfigurationTests : HubTestBase
     {
-        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
-        private readonly string _appData = Path.Combine(Path.GetTempPath(), "zenridex-" + Guid.NewGuid().ToString("N"));
-        private readonly string _pipe = "ZenriDex-test-" + Guid.NewGuid().ToString("N");
-        private readonly List<IMessageBus> _buses = new List<IMessageBus>();
-        private readonly NamedPipeServerManager _hub;
-
-        public ConfigurationTests()
-        {
-            Environment.SetEnvironmentVariable("AppData", _appData);
-            var server = new SimpleContainer().Use<SharedModule>().Use<MessagingServerModule>();
-            server.UnregisterHandler<NamedPipeServerManagerOptions>();
-            server.Instance(new NamedPipeServerManagerOptions(_pipe));
-            _hub = server.GetInstance<NamedPipeServerManager>();
-        }
-
-        private string ConfigurationPath => Path.Combine(_appData, "ZenriDex", "config.json");
-
-        public void Dispose()
-        {
-            _hub.Dispose();
-            _buses.ForEach(bus => bus.Dispose());
-            Directory.Delete(_appData, true);
-        }
-
         [Fact]
         public async Task FirstStartWritesTheDefaultsAndTheNextReadsThemBack()
         {
@@ -146,49 +112,6 @@ namespace ZenriDex.Tests.Settings
                 Assert.True(shims.IsIgnoredWindow(window));
             }
             Assert.False(shims.IsIgnoredWindow(window));
-        }
-
-        /// <summary>
-        /// Starts a process's configuration the way the program does: initializers first, then
-        /// the connection to the hub, which counts it before passing it messages.
-        /// </summary>
-        private async Task<SimpleContainer> Start(ApplicationPart part)
-        {
-            var container = new SimpleContainer();
-            if (part == ApplicationPart.Core)
-            {
-                container.Use<ConfigurationModule<CoreConfigurationManager>>();
-                container.Singleton<IMonitorConfigurationManager, CoreMonitorConfigurationManager>();
-                container.ReregisterAs<IAsyncInitializerService, IMonitorConfigurationManager>();
-                container.Use<SharedModule>();
-            }
-            else
-            {
-                container.Use<SatelliteModule>();
-            }
-
-            container.Instance(part);
-            container.UnregisterHandler<NamedPipeClient>();
-            container.Singleton(c => new NamedPipeClient(c.GetInstance<ILogger>(), c.GetInstance<IMessageProtocol>(), _pipe, "."),
-                client => { client.Use<ClientCountBehavior.Client>(); client.Use<StateBehavior.Client>(); });
-
-            await container.GetInstance<AsyncInitializer>().InitializeAsync();
-            var bus = container.GetInstance<IMessageBus>();
-            _buses.Add(bus);
-            await Bounded(bus.Connect());
-            var started = DateTime.Now;
-            while (bus.ClientCount < _buses.Count && DateTime.Now - started < Timeout)
-            {
-                await Task.Delay(20);
-            }
-
-            return container;
-        }
-
-        private static async Task Bounded(Task task)
-        {
-            Assert.True(await Task.WhenAny(task, Task.Delay(Timeout)) == task, "Timed out.");
-            await task;
         }
     }
 }

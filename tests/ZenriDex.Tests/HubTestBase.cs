@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Serilog;
+using Xunit;
+using ZenriDex.Core.Communication;
+using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.IoC;
+using ZenriDex.Core.Settings;
+
+namespace ZenriDex.Tests
+{
+    /// <summary>
+    /// Processes made of the program's modules (the satellites of SatelliteModule, Core of the
+    /// settings part of ServerModule), around a hub, on a pipe and an AppData folder of the
+    /// test's own. They join the desktop stand-in's collection, whose file is process-wide.
+    /// </summary>
+    [Collection("Desktop")]
+    public abstract class HubTestBase : IDisposable
+    {
+        protected static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        protected readonly string _appData = Path.Combine(Path.GetTempPath(), "zenridex-" + Guid.NewGuid().ToString("N"));
+        private readonly string _pipe = "ZenriDex-test-" + Guid.NewGuid().ToString("N");
+        private readonly List<IMessageBus> _buses = new List<IMessageBus>();
+        private readonly NamedPipeServerManager _hub;
+
+        protected HubTestBase()
+        {
+            Environment.SetEnvironmentVariable("AppData", _appData);
+            var server = new SimpleContainer().Use<SharedModule>().Use<MessagingServerModule>();
+            server.UnregisterHandler<NamedPipeServerManagerOptions>();
+            server.Instance(new NamedPipeServerManagerOptions(_pipe));
+            _hub = server.GetInstance<NamedPipeServerManager>();
+        }
+
+        protected string ConfigurationPath => Path.Combine(_appData, "ZenriDex", "config.json");
+
+        public void Dispose()
+        {
+            _hub.Dispose();
+            _buses.ForEach(bus => bus.Dispose());
+            Directory.Delete(_appData, true);
+        }
+
+        /// <summary>
+        /// Starts a process's configuration the way the program does: initializers first, then
+        /// the connection to the hub, which counts it before passing it messages.
+        /// </summary>
+        protected async Task<SimpleContainer> Start(ApplicationPart part, Action<SimpleContainer> register = null)
+        {
+            var container = new SimpleContainer();
+            if (part == ApplicationPart.Core)
+            {
+                container.Use<ConfigurationModule<CoreConfigurationManager>>();
+                container.Singleton<IMonitorConfigurationManager, CoreMonitorConfigurationManager>();
+                container.ReregisterAs<IAsyncInitializerService, IMonitorConfigurationManager>();
+                container.Use<SharedModule>();
+            }
+            else
+            {
+                container.Use<SatelliteModule>();
+            }
+
+            register?.Invoke(container);
+            container.Instance(part);
+            container.UnregisterHandler<NamedPipeClient>();
+            container.Singleton(c => new NamedPipeClient(c.GetInstance<ILogger>(), c.GetInstance<IMessageProtocol>(), _pipe, "."),
+                client => { client.Use<ClientCountBehavior.Client>(); client.Use<StateBehavior.Client>(); });
+
+            await container.GetInstance<AsyncInitializer>().InitializeAsync();
+            var bus = container.GetInstance<IMessageBus>();
+            _buses.Add(bus);
+            await Bounded(bus.Connect());
+            var started = DateTime.Now;
+            while (bus.ClientCount < _buses.Count && DateTime.Now - started < Timeout)
+            {
+                await Task.Delay(20);
+            }
+
+            return container;
+        }
+
+        protected static async Task Bounded(Task task)
+        {
+            Assert.True(await Task.WhenAny(task, Task.Delay(Timeout)) == task, "Timed out.");
+            await task;
+        }
+    }
+}

@@ -41,8 +41,9 @@ namespace ZenriDex.Core.Communication
         public string ConnectionId { get; private set; }
 
         /// <summary>
-        /// Sends to the connected client; without one, nothing is sent. A client lost while
-        /// writing raises an IOException.
+        /// Sends to the connected client; without one, or once it has left, nothing is sent (a
+        /// broadcast reaches every instance). A write that fails while the pipe still counts as
+        /// connected raises an IOException.
         /// </summary>
         public async Task Send(byte[] message)
         {
@@ -51,6 +52,11 @@ namespace ZenriDex.Core.Communication
             {
                 if (ConnectionId != null)
                     await _pipe.WriteMessage(message, CancellationToken.None);
+            }
+            catch (IOException) when (!_pipe.IsConnected)
+            {
+                // The client has just left: like an instance without one, it gets nothing, and
+                // Listen reports the disconnection.
             }
             finally
             {

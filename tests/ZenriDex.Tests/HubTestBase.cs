@@ -24,7 +24,7 @@ namespace ZenriDex.Tests
         protected readonly string _appData = Path.Combine(Path.GetTempPath(), "zenridex-" + Guid.NewGuid().ToString("N"));
         private readonly string _pipe = "ZenriDex-test-" + Guid.NewGuid().ToString("N");
         private readonly List<IMessageBus> _buses = new List<IMessageBus>();
-        private readonly NamedPipeServerManager _hub;
+        protected readonly NamedPipeServerManager _hub;
 
         protected HubTestBase()
         {
@@ -39,9 +39,11 @@ namespace ZenriDex.Tests
 
         public void Dispose()
         {
+            // The hub goes first, so that it does not write to clients that are closing.
             _hub.Dispose();
             _buses.ForEach(bus => bus.Dispose());
-            Directory.Delete(_appData, true);
+            if (Directory.Exists(_appData))
+                Directory.Delete(_appData, true);
         }
 
         /// <summary>
@@ -64,22 +66,43 @@ namespace ZenriDex.Tests
             }
 
             register?.Invoke(container);
+            UseTestPipe(container, part);
+            await container.GetInstance<AsyncInitializer>().InitializeAsync();
+            await Connect(container);
+            return container;
+        }
+
+        /// <summary>
+        /// Registers the process's part, and its client of the hub on the test's pipe.
+        /// </summary>
+        protected void UseTestPipe(SimpleContainer container, ApplicationPart part)
+        {
             container.Instance(part);
             container.UnregisterHandler<NamedPipeClient>();
             container.Singleton(c => new NamedPipeClient(c.GetInstance<ILogger>(), c.GetInstance<IMessageProtocol>(), _pipe, "."),
                 client => { client.Use<ClientCountBehavior.Client>(); client.Use<StateBehavior.Client>(); });
+        }
 
-            await container.GetInstance<AsyncInitializer>().InitializeAsync();
+        /// <summary>
+        /// The process's bus, once the hub counts it (only then does the hub pass it messages).
+        /// </summary>
+        protected async Task<IMessageBus> Connect(SimpleContainer container)
+        {
             var bus = container.GetInstance<IMessageBus>();
             _buses.Add(bus);
             await Bounded(bus.Connect());
+            await WaitFor(() => bus.ClientCount >= _buses.Count);
+            return bus;
+        }
+
+        protected static async Task WaitFor(Func<bool> condition)
+        {
             var started = DateTime.Now;
-            while (bus.ClientCount < _buses.Count && DateTime.Now - started < Timeout)
+            while (!condition())
             {
+                Assert.True(DateTime.Now - started < Timeout, "The condition did not come true in time.");
                 await Task.Delay(20);
             }
-
-            return container;
         }
 
         protected static async Task Bounded(Task task)

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using Caliburn.Micro;
-using Serilog;
 using Xunit;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
@@ -16,28 +14,8 @@ namespace ZenriDex.Tests.Messaging
     /// container (SharedModule and MessagingServerModule), the clients are other processes'
     /// containers (SharedModule); only the pipe name is the test's own.
     /// </summary>
-    public class MessagingTests : IDisposable
+    public class MessagingTests : HubTestBase
     {
-        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
-        private readonly string _pipeName = "ZenriDex-test-" + Guid.NewGuid().ToString("N");
-        private readonly List<IMessageBus> _buses = new List<IMessageBus>();
-        private readonly NamedPipeServerManager _hub;
-
-        public MessagingTests()
-        {
-            var core = new SimpleContainer().Use<SharedModule>().Use<MessagingServerModule>();
-            core.UnregisterHandler<NamedPipeServerManagerOptions>();
-            core.Instance(new NamedPipeServerManagerOptions(_pipeName));
-            _hub = core.GetInstance<NamedPipeServerManager>();
-        }
-
-        public void Dispose()
-        {
-            // The hub goes first, so that it does not write to clients that are closing.
-            _hub.Dispose();
-            _buses.ForEach(bus => bus.Dispose());
-        }
-
         [Fact]
         public async Task PublishedMessageReachesOtherClientsWithItsTypeAndSender()
         {
@@ -104,26 +82,13 @@ namespace ZenriDex.Tests.Messaging
         }
 
         /// <summary>
-        /// A process's bus as SharedModule makes it, on the test's pipe, once the hub counts it
-        /// (only then does the hub pass it messages).
+        /// A process's bus as SharedModule makes it.
         /// </summary>
-        private async Task<IMessageBus> Connect(ApplicationPart part)
+        private Task<IMessageBus> Connect(ApplicationPart part)
         {
             var container = new SimpleContainer().Use<SharedModule>();
-            container.Instance(part);
-            container.UnregisterHandler<NamedPipeClient>();
-            container.Singleton<NamedPipeClient>(
-                c => new NamedPipeClient(c.GetInstance<ILogger>(), c.GetInstance<IMessageProtocol>(), _pipeName, "."),
-                client =>
-                {
-                    client.Use<ClientCountBehavior.Client>();
-                    client.Use<StateBehavior.Client>();
-                });
-            var bus = container.GetInstance<IMessageBus>();
-            _buses.Add(bus);
-            await Bounded(bus.Connect());
-            await WaitFor(() => bus.ClientCount == _buses.Count);
-            return bus;
+            UseTestPipe(container, part);
+            return Connect(container);
         }
 
         private static async Task<T> Next<T>(IMessageBus bus) where T : Message
@@ -136,22 +101,6 @@ namespace ZenriDex.Tests.Messaging
             };
             await Bounded(received.Task);
             return await received.Task;
-        }
-
-        private static async Task WaitFor(Func<bool> condition)
-        {
-            var started = DateTime.Now;
-            while (!condition())
-            {
-                Assert.True(DateTime.Now - started < Timeout, "The condition did not come true in time.");
-                await Task.Delay(20);
-            }
-        }
-
-        private static async Task Bounded(Task task)
-        {
-            Assert.True(await Task.WhenAny(task, Task.Delay(Timeout)) == task, "Timed out.");
-            await task;
         }
     }
 }

@@ -5,9 +5,18 @@ using System.Threading.Tasks;
 using Caliburn.Micro;
 using Serilog;
 using Xunit;
+using ZenriDex.Core;
+using ZenriDex.Core.Commands;
+using ZenriDex.Core.Commands.Mouse;
+using ZenriDex.Core.Commands.Regions;
+using ZenriDex.Core.Commands.Settings;
+using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.Events;
 using ZenriDex.Core.IoC;
+using ZenriDex.Core.Keyboard;
+using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Settings;
 
 namespace ZenriDex.Tests
@@ -24,6 +33,7 @@ namespace ZenriDex.Tests
         protected readonly string _appData = Path.Combine(Path.GetTempPath(), "zenridex-" + Guid.NewGuid().ToString("N"));
         private readonly string _pipe = "ZenriDex-test-" + Guid.NewGuid().ToString("N");
         private readonly List<IMessageBus> _buses = new List<IMessageBus>();
+        private readonly List<EventDriver> _drivers = new List<EventDriver>();
         protected readonly NamedPipeServerManager _hub;
 
         protected HubTestBase()
@@ -39,8 +49,10 @@ namespace ZenriDex.Tests
 
         public void Dispose()
         {
-            // The hub goes first, so that it does not write to clients that are closing.
+            // The hub goes first, so that it does not write to clients that are closing; the
+            // cores' services let the keyboard hook go.
             _hub.Dispose();
+            _drivers.ForEach(driver => driver.Dispose());
             _buses.ForEach(bus => bus.Dispose());
             if (Directory.Exists(_appData))
                 Directory.Delete(_appData, true);
@@ -70,6 +82,29 @@ namespace ZenriDex.Tests
             await container.GetInstance<AsyncInitializer>().InitializeAsync();
             await Connect(container);
             return container;
+        }
+
+        /// <summary>
+        /// The core: its configuration, the commands ServerModule runs, recipes and hotkeys, with
+        /// its event-driven services started, as the program does once the bus is connected.
+        /// </summary>
+        protected async Task<SimpleContainer> StartCore()
+        {
+            var core = await Start(ApplicationPart.Core, container =>
+            {
+                container
+                    .Use<WindowCommandsImplementationModule>()
+                    .Use<RegionsCommandsImplementationModule>()
+                    .Use<MouseCommandsImplementationModule>()
+                    .Use<SettingsCommandsImplementationModule>();
+                container.Singleton<ICommandExecutor, CommandExecutor>();
+                container.Singleton<IEventDrivenService, CommandListener>();
+                container.Singleton<IHotkeyManager, HotkeyManager>();
+                container.Singleton<IEventDrivenService, HotkeyRegistrationService>();
+                container.Singleton<IEventDrivenService, RecipeExecutor>();
+            });
+            _drivers.Add(core.GetInstance<EventDriver>());
+            return core;
         }
 
         /// <summary>

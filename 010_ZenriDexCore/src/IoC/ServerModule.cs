@@ -12,6 +12,8 @@ using ZenriDex.Core.Commands.Mouse;
 using ZenriDex.Core.Commands.Regions;
 using ZenriDex.Core.Commands.Settings;
 using ZenriDex.Core.Commands.Window;
+using ZenriDex.Core.Recipes;
+using ZenriDex.Core.Recipes.Triggers;
 
 namespace ZenriDex.Core.IoC
 {
@@ -55,7 +57,13 @@ namespace ZenriDex.Core.IoC
             container
                 .ReregisterAs<IEventDrivenService, IRegionService>();
 
+            container.Singleton<IHotkeyManager, HotkeyManager>();
             container.Singleton<IEventDrivenService, HotkeyRegistrationService>();
+            // The triggers that fire in the core; window triggers come from the Companion's hook.
+            container.Singleton<IEventDrivenService, ZenriDexTriggerController>();
+            container.Singleton<IEventDrivenService, MonitorTriggerController>();
+            container.Singleton<IEventDrivenService, VirtualDesktopTriggerController>();
+            container.Singleton<IEventDrivenService, WindowsEventsTriggerController>();
 
             container.Singleton<IEventDrivenService, RecipeExecutor>();
             container.Singleton<IRestartService, RestartService>();

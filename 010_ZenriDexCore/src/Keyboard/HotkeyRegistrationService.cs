@@ -1,6 +1,5 @@
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
-using ZenriDex.Core.Data;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Settings;
@@ -123,7 +122,7 @@ namespace ZenriDex.Core.Keyboard
                 // of its hotkey triggers.
                 hotkeyTriggers = hotkeyTriggers.Where(hk => !hotkeyDuplicates.Contains(hk.RecipeName));
 
-                Register(hotkeyTriggers);
+                Register(hotkeyTriggers, hotkeyDuplicates.Distinct());
             }
             catch (AggregateException exception)
             {
@@ -132,13 +131,13 @@ namespace ZenriDex.Core.Keyboard
         }
 
         /// <summary>
-        /// Attempts every hotkey even after failures, then reports the failed recipe names and
-        /// rethrows the failures together.
+        /// Attempts every hotkey even after failures, then reports the failed recipe names, with
+        /// those left out for sharing a hotkey, and rethrows the failures together.
         /// </summary>
-        private void Register(IEnumerable<(string RecipeName, KeyboardCombination Combination)> hotkeys)
+        private void Register(IEnumerable<(string RecipeName, KeyboardCombination Combination)> hotkeys, IEnumerable<string> disabledRecipeNames)
         {
             var registrationErrors = new List<Exception>();
-            var failedRecipeNames = new List<string>();
+            var failedRecipeNames = new List<string>(disabledRecipeNames);
             foreach (var hotkey in hotkeys)
             {
                 try

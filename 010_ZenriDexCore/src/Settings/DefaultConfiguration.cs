@@ -667,7 +667,7 @@ namespace ZenriDex.Core.Settings
                     Name = DefaultConfigurationStrings.PresetVertical,
                     Splits = new Split
                     {
-                        Orientation = Orientation.Vertical,
+                        Orientation = Orientation.Horizontal,
                         Distance = 0.5d
                     }
                 },
@@ -676,7 +676,7 @@ namespace ZenriDex.Core.Settings
                     Name = DefaultConfigurationStrings.PresetHorizontal,
                     Splits = new Split
                     {
-                        Orientation = Orientation.Horizontal,
+                        Orientation = Orientation.Vertical,
                         Distance = 0.5d
                     }
                 },

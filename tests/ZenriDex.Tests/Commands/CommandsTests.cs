@@ -71,26 +71,6 @@ namespace ZenriDex.Tests.Commands
             public override string CommandName { get; set; } = "window:unknown";
         }
 
-        /// <summary>
-        /// The core: its configuration and the commands ServerModule runs, with its event-driven
-        /// services started, as the program does once the bus is connected.
-        /// </summary>
-        private async Task<SimpleContainer> StartCore()
-        {
-            var core = await Start(ApplicationPart.Core, container =>
-            {
-                container
-                    .Use<WindowCommandsImplementationModule>()
-                    .Use<RegionsCommandsImplementationModule>()
-                    .Use<MouseCommandsImplementationModule>()
-                    .Use<SettingsCommandsImplementationModule>();
-                container.Singleton<ICommandExecutor, CommandExecutor>();
-                container.Singleton<IEventDrivenService, CommandListener>();
-            });
-            core.GetInstance<EventDriver>();
-            return core;
-        }
-
         private static async Task<CommandResult> Execute(SimpleContainer core, string name, object arguments)
         {
             var request = core.GetInstance<ICommandRegistry>().CreateRequest(name,
@@ -128,12 +108,12 @@ namespace ZenriDex.Tests.Commands
             var core = await StartCore();
             var window = SystemWindowManager.Current.FromHandle((IntPtr)0x10020);
 
-            // The first preset, in effect everywhere, divides each monitor into top and bottom.
+            // The first preset, in effect everywhere, divides each monitor into left and right.
             await Execute(core, "window:move", new { region = "50%,75%" });
-            Assert.Equal(new Rectangle(0, 520, 1920, 520), window.Position);
+            Assert.Equal(new Rectangle(960, 0, 960, 1040), window.Position);
 
-            await Execute(core, "window:move", new { direction = "Up" });
-            Assert.Equal(new Rectangle(0, 0, 1920, 520), window.Position);
+            await Execute(core, "window:move", new { direction = "Left" });
+            Assert.Equal(new Rectangle(0, 0, 960, 1040), window.Position);
 
             await Execute(core, "window:size", new { window = "notepad", size = "50%,50%" });
             Assert.Equal(new Size(960, 520), window.Position.Size);

@@ -1,0 +1,113 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Xunit;
+using ZenriDex.Core.Communication;
+using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.Keyboard;
+using ZenriDex.Core.Native.Windows;
+using ZenriDex.Core.Recipes;
+using ZenriDex.Core.Settings;
+using ZenriDex.Core.Settings.Triggers;
+using ZenriDex.Tests.Native;
+
+namespace ZenriDex.Tests.Recipes
+{
+    public class RecipesTests : HubTestBase
+    {
+        private static readonly Rectangle LeftHalf = new Rectangle(0, 0, 960, 1040);
+
+        private static ISystemWindow Notepad => SystemWindowManager.Current.FromHandle((IntPtr)0x10020);
+
+        private static void UseNotepad() =>
+            NativeLayerTests.UseDesktop("window 0x10020 pid 1 class Notepad rect 100 100 900 700 title Untitled", "foreground 0x10020");
+
+        /// <summary>
+        /// Presses Windows+Left on the desktop stand-in's keyboard and answers whether the hook
+        /// swallowed it, as seen by a hook handler set after the core's.
+        /// </summary>
+        private static async Task<bool> PressWindowsLeft()
+        {
+            var heard = new TaskCompletionSource<bool>();
+            KeyboardHook.ExtendedKeyEventHandler handler = (sender, e) => heard.TrySetResult(e.Handled);
+            KeyboardHook.KeyDown += handler;
+            try
+            {
+                File.AppendAllLines(Environment.GetEnvironmentVariable("ZENRIDEX_DESKTOP"),
+                    new[] { "key 0x5b", "key 0x25", $"event {DateTime.UtcNow.Ticks} down 0x25" });
+                await Bounded(heard.Task);
+                return heard.Task.Result;
+            }
+            finally
+            {
+                KeyboardHook.KeyDown -= handler;
+            }
+        }
+
+        [Fact]
+        public async Task RecipeRunOverTheBusMovesTheWindowAndIsAnswered()
+        {
+            UseNotepad();
+            await StartCore();
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+
+            async Task<RecipeExecutedResponse> Run(string name)
+            {
+                var answer = ui.PublishWait<RecipeExecutedResponse>(new ExecuteRecipeMessage(name, "keyboard:hotkey"));
+                await Bounded(answer);
+                return answer.Result;
+            }
+
+            var response = await Run("Move left");
+            Assert.True(response.Success);
+            Assert.Equal(1, response.CommandsExecuted);
+            Assert.Equal(LeftHalf, Notepad.Position);
+
+            Assert.False((await Run("No such recipe")).Success);
+        }
+
+        [Fact]
+        public async Task HotkeyRunsItsRecipeAndIsSwallowed()
+        {
+            UseNotepad();
+            await StartCore();
+
+            Assert.True(await PressWindowsLeft());
+
+            await WaitFor(() => Notepad.Position == LeftHalf);
+        }
+
+        [Fact]
+        public async Task DisabledRecipeDoesNotRunAndItsHotkeyIsLetThrough()
+        {
+            UseNotepad();
+            var core = await StartCore();
+            var configuration = core.GetInstance<IConfigurationManager>();
+
+            await configuration.UpdateConfiguration(c => c.Recipes.Single(r => r.Id == "__builtin.move.left").Enabled = false);
+
+            Assert.False(await PressWindowsLeft());
+            await Task.Delay(500);
+            Assert.Equal(new Rectangle(100, 100, 800, 600), Notepad.Position);
+        }
+
+        [Fact]
+        public async Task RecipesSharingAHotkeyAreReportedAndNotRegistered()
+        {
+            var core = await StartCore();
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+            var configuration = core.GetInstance<IConfigurationManager>();
+
+            await configuration.UpdateConfiguration(c =>
+                ((HotkeyTriggerConfiguration)c.Recipes.Single(r => r.Id == "__builtin.move.right").Triggers.Single()).Hotkey = "Windows+Left");
+
+            await WaitFor(() => ui.GetStateMessage<HotkeyStateMessage>(HotkeyStateMessage.KeyName)?.DisabledRecipes.Count() == 2);
+            Assert.Equal(new[] { "Move left", "Move right" }, ui.GetStateMessage<HotkeyStateMessage>(HotkeyStateMessage.KeyName).DisabledRecipes);
+            Assert.Equal(HotkeyAvailability.Overridable, core.GetInstance<IHotkeyManager>().IsCombinationAvailable(KeyboardCombination.Parse("Windows+Left")));
+            Assert.Equal(HotkeyAvailability.InUse, core.GetInstance<IHotkeyManager>().IsCombinationAvailable(KeyboardCombination.Parse("Windows+Up")));
+        }
+    }
+}

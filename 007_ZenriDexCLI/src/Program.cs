@@ -28,6 +28,16 @@ namespace ZenriDex.CLI
             LogSetup.Setup(true);
             var container = CreateContainer();
 
+            // With a verb's name first, that verb runs with the rest of the arguments.
+            var verb = Assembly.GetExecutingAssembly().GetTypes()
+                .FirstOrDefault(t => typeof(IVerb).IsAssignableFrom(t) && t.GetCustomAttribute<VerbAttribute>()?.Name == args.FirstOrDefault());
+            if (verb != null)
+            {
+                container.RegisterPerRequest(verb, null, verb);
+                await ((IVerb)container.GetInstance(verb, null)).Execute(args.Skip(1).ToArray());
+                return;
+            }
+
             var commandRegistry = container.GetInstance<ICommandRegistry>();
             // Prints all registered command definitions as indented JSON.
             System.Console.WriteLine(JsonConvert.SerializeObject(commandRegistry.Definitions, Formatting.Indented));

@@ -21,12 +21,18 @@ namespace ZenriDex.Core
             Setup(ApplicationPart.CommandLine, debug);
         }
 
+        /// <summary>
+        /// The level of the process's log, which the configuration may change later.
+        /// </summary>
+        public static LoggingLevelSwitch Level { get; } = new LoggingLevelSwitch();
+
         /// <param name="debug">Also log the Debug level.</param>
         public static void Setup(ApplicationPart part, bool debug)
         {
             var folder = new DefaultConfigurationLocation(Logger.None).Folder;
+            Level.MinimumLevel = debug ? LogEventLevel.Debug : LogEventLevel.Information;
             Log.Logger = new LoggerConfiguration()
-                .MinimumLevel.Is(debug ? LogEventLevel.Debug : LogEventLevel.Information)
+                .MinimumLevel.ControlledBy(Level)
                 .WriteTo.File(Path.Combine(folder, "Logs", $"{part}.log"))
                 .CreateLogger();
         }

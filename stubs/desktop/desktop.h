@@ -48,6 +48,7 @@ void desktop_place(state_t *s, int from, int to);
 void desktop_raise(state_t *s, intptr_t hwnd, int activate);
 setting_t *desktop_setting(state_t *s, const char *name);
 int desktop_key_down(state_t *s, int vk);
+int desktop_keys_down(const int *key, int nkey, int vk);
 
 int desktop_x11_window(intptr_t hwnd);
 /* Posts a window message to a window of a real (Mono WinForms) program through X11. */

@@ -220,15 +220,17 @@ setting_t *desktop_setting(state_t *s, const char *name)
 }
 
 /* The generic Shift, Control and Alt keys are down when either of their sides is. */
-int desktop_key_down(state_t *s, int vk)
+int desktop_keys_down(const int *key, int nkey, int vk)
 {
-    for (int i = 0; i < s->nkey; i++) {
-        int k = s->key[i];
+    for (int i = 0; i < nkey; i++) {
+        int k = key[i];
         if (k == vk || (vk >= 0x10 && vk <= 0x12 && (k == 0xA0 + 2 * (vk - 0x10) || k == 0xA1 + 2 * (vk - 0x10))))
             return 1;
     }
     return 0;
 }
+
+int desktop_key_down(state_t *s, int vk) { return desktop_keys_down(s->key, s->nkey, vk); }
 
 static int x11_error;
 static int ignore_error(Display *display, XErrorEvent *error) { return x11_error = 1, 0; }

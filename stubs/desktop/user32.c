@@ -445,12 +445,13 @@ static pthread_t watcher;
 
 /* The hooks are managed code: each key goes to them on a thread of its own that ends afterwards,
    as Mono would otherwise wait at exit for a thread that called into it (Windows calls them on the
-   thread that set them). */
-typedef struct { intptr_t message; int info[6]; } key_call_t;
+   thread that set them). While they run, GetAsyncKeyState answers with the keys held at the event. */
+typedef struct { intptr_t message; int info[6]; int key[32], nkey; } key_call_t;
+static __thread key_call_t *held;
 
 static void *call_hooks(void *argument)
 {
-    key_call_t *call = argument;
+    key_call_t *call = held = argument;
     pthread_mutex_lock(&hook_lock);
     for (int h = 7; h >= 0; h--)
         if (hooks[h] && hooks[h](0, call->message, call->info)) break;
@@ -462,18 +463,31 @@ static void *watch_keys(void *unused)
 {
     for (;;) {
         usleep(10000);
-        keyevent_t events[16];
-        int n = 0, alt = 0;
+        key_call_t calls[16];
+        int n = 0;
         state_t *s = desktop_open(0);
         if (!s) continue;
-        for (int i = 0; i < s->nev; i++)
-            if (s->ev[i].seq > seen) events[n++] = s->ev[i], seen = s->ev[i].seq;
-        alt = desktop_key_down(s, 0x12);
+        for (int i = 0; i < s->nev; i++) {
+            if (s->ev[i].seq <= seen) continue;
+            key_call_t *call = &calls[n++];
+            /* The keys held at the event: those held now, less the later events. */
+            memcpy(call->key, s->key, sizeof call->key);
+            call->nkey = s->nkey;
+            for (int j = s->nev - 1; j > i; j--) {
+                int k = 0;
+                while (k < call->nkey && call->key[k] != s->ev[j].vk) k++;
+                if (s->ev[j].down && k < call->nkey) call->key[k] = call->key[--call->nkey];
+                if (!s->ev[j].down && k == call->nkey && k < 32) call->key[call->nkey++] = s->ev[j].vk;
+            }
+            call->message = (s->ev[i].down ? 0x100 : 0x101) + (desktop_keys_down(call->key, call->nkey, 0x12) ? 4 : 0);
+            call->info[0] = s->ev[i].vk, call->info[1] = 0, call->info[2] = s->ev[i].down ? 0 : 0x80;
+            seen = s->ev[i].seq;
+        }
         desktop_close(s, 0);
         for (int i = 0; i < n; i++) {
-            key_call_t call = { (events[i].down ? 0x100 : 0x101) + (alt ? 4 : 0), { events[i].vk, 0, events[i].down ? 0 : 0x80 } };
+            key_call_t *call = &calls[i];
             pthread_t caller;
-            if (pthread_create(&caller, NULL, call_hooks, &call) == 0) pthread_join(caller, NULL);
+            if (pthread_create(&caller, NULL, call_hooks, call) == 0) pthread_join(caller, NULL);
         }
         pthread_mutex_lock(&hook_lock);
         int hooked = 0;
@@ -516,6 +530,7 @@ EXPORT intptr_t CallNextHookEx(intptr_t hook, int code, intptr_t wparam, void *l
 
 EXPORT short GetAsyncKeyState(int vk)
 {
+    if (held) return desktop_keys_down(held->key, held->nkey, vk) ? (short)0x8000 : 0;
     state_t *s = desktop_open(0);
     int down = s && desktop_key_down(s, vk);
     desktop_close(s, 0);

@@ -5,26 +5,18 @@ using System.Threading.Tasks;
 using Caliburn.Micro;
 using Serilog;
 using Xunit;
-using ZenriDex.Core;
-using ZenriDex.Core.Commands;
-using ZenriDex.Core.Commands.Mouse;
-using ZenriDex.Core.Commands.Regions;
-using ZenriDex.Core.Commands.Settings;
-using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Events;
 using ZenriDex.Core.IoC;
-using ZenriDex.Core.Keyboard;
-using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Settings;
 
 namespace ZenriDex.Tests
 {
     /// <summary>
-    /// Processes made of the program's modules (the satellites of SatelliteModule, Core of the
-    /// settings part of ServerModule), around a hub, on a pipe and an AppData folder of the
-    /// test's own. They join the desktop stand-in's collection, whose file is process-wide.
+    /// Processes made of the program's modules (the satellites of SatelliteModule, the core of
+    /// ServerModule), around a hub, on a pipe and an AppData folder of the test's own. They
+    /// join the desktop stand-in's collection, whose file is process-wide.
     /// </summary>
     [Collection("Desktop")]
     public abstract class HubTestBase : IDisposable
@@ -59,24 +51,13 @@ namespace ZenriDex.Tests
         }
 
         /// <summary>
-        /// Starts a process's configuration the way the program does: initializers first, then
-        /// the connection to the hub, which counts it before passing it messages.
+        /// Starts a process's configuration the way the program does (the core's of ServerModule,
+        /// the satellites' of SatelliteModule): initializers first, then the connection to the
+        /// hub, which counts it before passing it messages.
         /// </summary>
         protected async Task<SimpleContainer> Start(ApplicationPart part, Action<SimpleContainer> register = null)
         {
-            var container = new SimpleContainer();
-            if (part == ApplicationPart.Core)
-            {
-                container.Use<ConfigurationModule<CoreConfigurationManager>>();
-                container.Singleton<IMonitorConfigurationManager, CoreMonitorConfigurationManager>();
-                container.ReregisterAs<IAsyncInitializerService, IMonitorConfigurationManager>();
-                container.Use<SharedModule>();
-            }
-            else
-            {
-                container.Use<SatelliteModule>();
-            }
-
+            var container = part == ApplicationPart.Core ? Core() : new SimpleContainer().Use<SatelliteModule>();
             register?.Invoke(container);
             UseTestPipe(container, part);
             await container.GetInstance<AsyncInitializer>().InitializeAsync();
@@ -85,25 +66,25 @@ namespace ZenriDex.Tests
         }
 
         /// <summary>
-        /// The core: its configuration, the commands ServerModule runs, recipes and hotkeys, with
-        /// its event-driven services started, as the program does once the bus is connected.
+        /// The core, with its event-driven services started, as the program does once the bus is
+        /// connected.
         /// </summary>
         protected async Task<SimpleContainer> StartCore()
         {
-            var core = await Start(ApplicationPart.Core, container =>
-            {
-                container
-                    .Use<WindowCommandsImplementationModule>()
-                    .Use<RegionsCommandsImplementationModule>()
-                    .Use<MouseCommandsImplementationModule>()
-                    .Use<SettingsCommandsImplementationModule>();
-                container.Singleton<ICommandExecutor, CommandExecutor>();
-                container.Singleton<IEventDrivenService, CommandListener>();
-                container.Singleton<IHotkeyManager, HotkeyManager>();
-                container.Singleton<IEventDrivenService, HotkeyRegistrationService>();
-                container.Singleton<IEventDrivenService, RecipeExecutor>();
-            });
+            var core = await Start(ApplicationPart.Core);
             _drivers.Add(core.GetInstance<EventDriver>());
+            return core;
+        }
+
+        /// <summary>
+        /// The core's container; the hub that its Bootstrapper hosts is on a pipe of the test's
+        /// own, beside the test's hub.
+        /// </summary>
+        protected SimpleContainer Core()
+        {
+            var core = new SimpleContainer().Use<ServerModule>();
+            core.UnregisterHandler<NamedPipeServerManagerOptions>();
+            core.Instance(new NamedPipeServerManagerOptions(_pipe + "-core"));
             return core;
         }
 
@@ -112,6 +93,7 @@ namespace ZenriDex.Tests
         /// </summary>
         protected void UseTestPipe(SimpleContainer container, ApplicationPart part)
         {
+            container.UnregisterHandler<ApplicationPart>();
             container.Instance(part);
             container.UnregisterHandler<NamedPipeClient>();
             container.Singleton(c => new NamedPipeClient(c.GetInstance<ILogger>(), c.GetInstance<IMessageProtocol>(), _pipe, "."),

@@ -21,6 +21,9 @@ namespace ZenriDex.Core.Communication
             _part = part;
             _client.Received += (sender, args) =>
             {
+                // Every part answers a ping, so that a pinger learns which parts run.
+                if (args.Message is Ping ping)
+                    Publish(new Pong { InResponseTo = ping.Id });
                 if (args.Message is Message message)
                     MessageReceived?.Invoke(this, message);
             };

@@ -14,6 +14,7 @@ using ZenriDex.Core.Commands.Settings;
 using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Recipes.Triggers;
+using ZenriDex.Core.UAC;
 
 namespace ZenriDex.Core.IoC
 {
@@ -73,6 +74,7 @@ namespace ZenriDex.Core.IoC
             container
                 .ReregisterAs<IEventDrivenService, IRestartService>();
 
+            container.Singleton<IUpdateService, UpdateService>();
             container
                 .ReregisterAs<IAsyncInitializerService, IUpdateService>();
 
@@ -82,6 +84,7 @@ namespace ZenriDex.Core.IoC
                 .ReregisterAs<IAsyncInitializerService, ILoginRegistrationService>();
 
             container.Singleton<ILegacyUninstaller, LegacyUninstaller>();
+            container.Singleton<IUserAccountControl, UserAccountControl>();
 
             container.Use<MessagingServerModule>();
         }

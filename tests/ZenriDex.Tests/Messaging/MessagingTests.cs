@@ -57,16 +57,12 @@ namespace ZenriDex.Tests.Messaging
         [Fact]
         public async Task RequestGetsItsResponse()
         {
-            var core = await Connect(ApplicationPart.Core);
+            await Connect(ApplicationPart.Core);
             var cli = await Connect(ApplicationPart.CommandLine);
-            core.MessageReceived += (sender, message) =>
-            {
-                if (message is Ping ping)
-                    core.Publish(new Pong { InResponseTo = ping.Id });
-            };
 
+            // Every part answers a ping, the pinger too.
             var request = new Ping();
-            var response = await cli.RequestOne<Ping, Pong>(request, Timeout);
+            var response = await cli.RequestOne<Ping, Pong>(request, pong => pong.Sender == ApplicationPart.Core, Timeout);
 
             Assert.Equal(request.Id, response.InResponseTo);
             Assert.Equal(ApplicationPart.Core, response.Sender);

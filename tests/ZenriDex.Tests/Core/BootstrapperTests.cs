@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using Microsoft.Win32;
+using Xunit;
+using ZenriDex.Core;
+using ZenriDex.Core.Communication;
+using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.Settings;
+using ZenriDex.Core.UAC;
+using ZenriDex.Tests.Native;
+
+namespace ZenriDex.Tests.Core
+{
+    public class BootstrapperTests : HubTestBase
+    {
+        /// <summary>Starts no process, but notes what it was asked to start.</summary>
+        private class StartRecorder : IUserAccountControl
+        {
+            public List<(ProcessStartInfo StartInfo, bool Elevated)> Started { get; } = new List<(ProcessStartInfo, bool)>();
+
+            public bool IsEnabledOnMachine => true;
+
+            public bool IsCurrentProcessElevated => false;
+
+            public bool TryRun(ProcessStartInfo startInfo, bool elevated, out Process process)
+            {
+                Started.Add((startInfo, elevated));
+                process = null;
+                return true;
+            }
+        }
+
+        /// <summary>The core as the program makes it, started by its Bootstrapper.</summary>
+        private (SimpleContainer Core, Task Run) RunCore(IUserAccountControl userAccountControl = null, params string[] arguments)
+        {
+            var core = Core();
+            UseTestPipe(core, ApplicationPart.Core);
+            if (userAccountControl != null)
+            {
+                core.UnregisterHandler<IUserAccountControl>();
+                core.Instance(userAccountControl);
+            }
+
+            return (core, core.GetInstance<Bootstrapper>().Run(arguments));
+        }
+
+        /// <summary>Pings until the core answers.</summary>
+        private static async Task WaitForCore(IMessageBus bus)
+        {
+            var pongs = new List<Pong>();
+            bus.MessageReceived += (s, m) => { if (m is Pong pong && pong.Sender == ApplicationPart.Core) lock (pongs) pongs.Add(pong); };
+            await WaitFor(() =>
+            {
+                bus.Publish(new Ping());
+                lock (pongs) return pongs.Any();
+            });
+        }
+
+        [Fact]
+        public async Task CoreStartsWithItsConfigurationAndStopsWhenTerminated()
+        {
+            NativeLayerTests.UseDesktop();
+            var (_, run) = RunCore();
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+
+            await WaitForCore(ui);
+            Assert.True(File.Exists(ConfigurationPath));
+
+            await Bounded(RunCore(null, "--terminate").Run);
+            await Bounded(run);
+        }
+
+        [Fact]
+        public async Task RestartMessageStartsTheCoreAgainElevatedAsConfiguredAndEndsThisOne()
+        {
+            NativeLayerTests.UseDesktop();
+            var recorder = new StartRecorder();
+            var (core, run) = RunCore(recorder);
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+            await WaitForCore(ui);
+
+            await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c => c.Startup.RunElevated = true);
+            ui.Publish(new RestartMessage());
+
+            await Bounded(run);
+            var started = Assert.Single(recorder.Started);
+            Assert.Equal(Bootstrapper.ExecutablePath, started.StartInfo.FileName);
+            Assert.True(started.Elevated);
+        }
+
+        [Fact]
+        public async Task StartOnLogonIsRegisteredAndUnregisteredWithItsSetting()
+        {
+            var configuration = (await Start(ApplicationPart.Core)).GetInstance<IConfigurationManager>();
+            string RunValue() => (string)Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run")?.GetValue("ZenriDex");
+
+            Assert.Equal($"\"{Bootstrapper.ExecutablePath}\"", RunValue());
+
+            await configuration.UpdateConfiguration(c => c.Startup.StartOnLogon = false);
+            await WaitFor(() => RunValue() == null);
+        }
+    }
+}

@@ -1,5 +1,7 @@
+using System;
 using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace ZenriDex.Core.Communication
 {
@@ -9,7 +11,11 @@ namespace ZenriDex.Core.Communication
     /// </summary>
     public class JsonMessageProtocol : IMessageProtocol
     {
-        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
+        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            TypeNameHandling = TypeNameHandling.Auto,
+            Converters = { new ExceptionConverter() }
+        };
 
         public object Decode(byte[] message)
         {
@@ -26,6 +32,34 @@ namespace ZenriDex.Core.Communication
         public byte[] Encode(object message)
         {
             return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(message, typeof(object), Settings));
+        }
+
+        /// <summary>
+        /// An exception in a message (a command's or a recipe's failure) whose type cannot be
+        /// rebuilt from JSON, as HttpRequestException, arrives as an Exception with its message.
+        /// </summary>
+        private class ExceptionConverter : JsonConverter
+        {
+            private static readonly JsonSerializer Plain = JsonSerializer.Create(new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
+
+            public override bool CanWrite => false;
+
+            public override bool CanConvert(Type objectType) => typeof(Exception).IsAssignableFrom(objectType);
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                var json = JToken.Load(reader);
+                try
+                {
+                    return json.ToObject(objectType, Plain);
+                }
+                catch (JsonSerializationException)
+                {
+                    return new Exception((string)json["Message"]);
+                }
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => throw new NotSupportedException();
         }
     }
 }

@@ -1,5 +1,13 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Net.Http;
 using Caliburn.Micro;
+using GarneNo.Rett;
+using GarneNo.Rett.Serializer.JSON;
 using ZenriDex.Core.IoC;
+using ZenriDex.Core.Licensing;
+using ZenriDex.Core.Settings;
 
 namespace ZenriDex.Core.Commands.License
 {
@@ -7,6 +15,17 @@ namespace ZenriDex.Core.Commands.License
     {
         public void Register(SimpleContainer container)
         {
+            // The licence as GarneNo.Rett checks it: signed with the product's key, confirmed by the
+            // licence server, kept in the configuration folder. The server's address and the public
+            // key are the program's settings; without a key, no licence passes.
+            var endpoint = ConfigurationManager.AppSettings["LicenseValidationEndpoint"];
+            var publicKey = ConfigurationManager.AppSettings["LicensePublicKey"];
+            container.Instance(new LicenseOptions(endpoint != null ? new Uri(endpoint) : new Uri(Constants.BaseUri, "license/validate")));
+            container.Instance<IVerifier>(string.IsNullOrEmpty(publicKey) ? new NoKeyVerifier() : new JsonSignatureEngine().GetVerifier(publicKey));
+            container.Singleton(c => new HttpClient());
+            container.Singleton<ILicenseStorage>(c => new FileBasedLicenseStorage(Path.Combine(c.GetInstance<IConfigurationLocation>().Folder, "license.key")));
+            container.Singleton<LicenseManager<SoftwareLicense>>();
+
             // All three licence commands are shared singletons.
             container.Singleton<ICommand, ApplyCommand>();
             container.Singleton<ICommand, RemoveCommand>();

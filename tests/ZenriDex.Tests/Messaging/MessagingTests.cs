@@ -77,6 +77,17 @@ namespace ZenriDex.Tests.Messaging
             Assert.Throws<ProtocolViolationException>(() => protocol.Decode(Encoding.UTF8.GetBytes("{ \"$type\": \"No.Such.Type, ZenriDex.Core\" }")));
         }
 
+        [Fact]
+        public void ExceptionThatJsonCannotRebuildArrivesWithItsMessage()
+        {
+            var protocol = new JsonMessageProtocol();
+
+            var decoded = (ZenriDex.Core.Commands.CommandResponse)protocol.Decode(protocol.Encode(
+                new ZenriDex.Core.Commands.CommandResponse { Exception = new System.Net.Http.HttpRequestException("Connection refused") }));
+
+            Assert.Equal("Connection refused", decoded.Exception.Message);
+        }
+
         /// <summary>
         /// A process's bus as SharedModule makes it.
         /// </summary>

@@ -38,6 +38,8 @@ namespace ZenriDex.Core
         Link = 59163 ,
         Filter = 59164 ,
         AllApps = 59165,
+        /// <summary>The AllApps glyph, under the name ZenriDex's UI gives it.</summary>
+        Apps = 59165,
         Zoom = 59166 ,
         ZoomOut = 59167 ,
         Microphone = 59168 ,
@@ -152,6 +154,8 @@ namespace ZenriDex.Core
         AspectRatio = 59289 ,
         DataSenseBar = 59301 ,
         Redo = 59302 ,
+        /// <summary>The Redo glyph, under the name ZenriDex's UI gives it.</summary>
+        Redo9 = 59302,
         Undo = 59303 ,
         Crop = 59304 ,
         OpenWith = 59308 ,
@@ -463,6 +467,8 @@ namespace ZenriDex.Core
         ThreeBars = 59655,
         FourBars = 59656,
         World = 59657,
+        /// <summary>The World glyph, under the name ZenriDex's UI gives it.</summary>
+        Earth = 59657,
         Comment = 59658,
         MusicInfo = 59659,
         DockLeft = 59660,
@@ -803,6 +809,7 @@ namespace ZenriDex.Core
         DeviceDiscovery = 60382 ,
         WindDirection = 60390 ,
         RightArrowKeyTime0 = 60391 ,
+        Bug = 60392,
         TabletMode = 60412 ,
         StatusCircleLeft = 60413 ,
         StatusTriangleLeft = 60414,
@@ -885,6 +892,8 @@ namespace ZenriDex.Core
         ScrollUpDown = 60559 ,
         DateTime = 60562 ,
         Tiles = 60581 ,
+        /// <summary>The Tiles glyph, under the name ZenriDex's UI gives it.</summary>
+        Logo = 60581,
         PartyLeader = 60583 ,
         AppIconDefault = 60586 ,
         AddSurfaceHub = 60612 ,

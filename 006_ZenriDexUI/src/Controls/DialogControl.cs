@@ -9,6 +9,12 @@ namespace ZenriDex.UI.Controls
     /// </summary>
     public class DialogContainer : UserControl
     {
+        static DialogContainer()
+        {
+            // The template, showing Dialog over the content, is in Themes/Generic.xaml.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DialogContainer), new FrameworkPropertyMetadata(typeof(DialogContainer)));
+        }
+
         public static readonly DependencyProperty DialogProperty = DependencyProperty.Register(
             "Dialog", typeof(Control), typeof(DialogContainer));
 

@@ -44,6 +44,12 @@ namespace ZenriDex.UI.Controls
 
         private FrameworkElement _dragHandle;
 
+        static FluentWindow()
+        {
+            // The template, with the parts named below, is in Themes/Generic.xaml.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(FluentWindow), new FrameworkPropertyMetadata(typeof(FluentWindow)));
+        }
+
         public FluentWindow()
         {
             Loaded += WindowLoaded;

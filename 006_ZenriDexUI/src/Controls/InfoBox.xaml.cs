@@ -1,4 +1,3 @@
-using ZenriDex.Core.System;
 using System.Windows;
 using System.Windows.Controls;
 

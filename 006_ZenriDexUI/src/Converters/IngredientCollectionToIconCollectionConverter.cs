@@ -1,7 +1,6 @@
 using MahApps.Metro.IconPacks;
 using ZenriDex.Core.Commands;
 using ZenriDex.Core.Settings;
-using ZenriDex.Core.System;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,9 +35,9 @@ namespace ZenriDex.UI.Converters {
 		/// </summary>
 		public ICommandRegistry CommandRegistry {
 			set {
-				// ToDictionary throws if two definitions share a normalized name. Each assignment
+				// ToDictionary throws if two definitions share a name. Each assignment
 				// replaces the whole map.
-				_iconMap = value.GetDefinitions().ToDictionary(d => d.NormalizedName, d => d.Icon);
+				_iconMap = value.Definitions.ToDictionary(d => d.Name, d => d.Shared.LegacyIcon);
 				// Add a fallback in case the user has corrupted their settings.
 				_iconMap.Add(string.Empty, FallbackIcon);
 			}
@@ -63,7 +62,7 @@ namespace ZenriDex.UI.Converters {
 		/// An enumeration of icons corresponding to the ingredient types.
 		/// </returns>
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
-			// Lookup uses the raw Command string against normalized names, so a command stored in
+			// Lookup uses the raw Command string against command names, so a command stored in
 			// another form gets the fallback. A value that is not an ICollection of ingredient
 			// configurations makes the cast yield null and Select throw. The result is lazy and
 			// reads the map as it stands when enumerated.

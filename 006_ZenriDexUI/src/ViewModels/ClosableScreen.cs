@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Caliburn.Micro;
@@ -7,7 +8,7 @@ namespace ZenriDex.UI.ViewModels
 {
     public abstract class ClosableScreen : Screen
     {
-        public override void TryClose(bool? dialogResult = null)
+        public override async Task TryCloseAsync(bool? dialogResult = null)
         {
             // If the hosting window is already closing, closing again is skipped so the close is
             // not re-entered.
@@ -26,7 +27,7 @@ namespace ZenriDex.UI.ViewModels
                     return;
                 }
             }
-            base.TryClose(dialogResult);
+            await base.TryCloseAsync(dialogResult);
         }
     }
     

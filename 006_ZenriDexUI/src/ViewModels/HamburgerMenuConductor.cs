@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
@@ -67,12 +68,12 @@ namespace ZenriDex.UI.ViewModels
                 Items
                     .OfType<HamburgerMenuItemWrapper<T>>()
                     .FirstOrDefault(i => i.Screen == screen);
-            ActivateItem(item);
+            ActivateItemAsync(item);
         }
 
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(System.Threading.CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivateAsync(cancellationToken);
             PopulateCollections();
         }
         
@@ -90,12 +91,12 @@ namespace ZenriDex.UI.ViewModels
             t.Elapsed += (sender, args) =>
             {
                 t.Stop();
-                OnUIThread(() => ActivateItem(Items.First()));
+                OnUIThread(() => ActivateItemAsync(Items.First()));
             };
             t.Start();
         }
 
-        protected override void ChangeActiveItem(HamburgerMenuItem newItem, bool closePrevious)
+        protected override async Task ChangeActiveItemAsync(HamburgerMenuItem newItem, bool closePrevious, System.Threading.CancellationToken cancellationToken)
         {
             var wrapper = ActiveItem as HamburgerMenuItemWrapper<T>;
             // If the current page can veto deactivation, the menu selection is put back first and
@@ -126,7 +127,7 @@ namespace ZenriDex.UI.ViewModels
             }
             else
             {
-                base.ChangeActiveItem(newItem, closePrevious);
+                await base.ChangeActiveItemAsync(newItem, closePrevious, cancellationToken);
             }
         }
 
@@ -137,7 +138,7 @@ namespace ZenriDex.UI.ViewModels
         /// <param name="closePrevious">Indicates whether or not to close the previous active item.</param>
         private void ChangeActiveItem2(HamburgerMenuItem newItem, bool closePrevious)
         {
-            base.ChangeActiveItem(newItem, closePrevious);
+            base.ChangeActiveItemAsync(newItem, closePrevious, System.Threading.CancellationToken.None);
         }
 
         private void OnPropertyChanged(object o, PropertyChangedEventArgs args)

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using MahApps.Metro.Controls;
 using ZenriDex.Core;
@@ -44,7 +46,7 @@ namespace ZenriDex.UI.ViewModels
 
         public bool IsActive => Screen.IsActive;
         
-        public event EventHandler<ActivationEventArgs> Activated
+        public event AsyncEventHandler<ActivationEventArgs> Activated
         {
             add => Screen.Activated += value;
             remove => Screen.Activated -= value;
@@ -56,7 +58,7 @@ namespace ZenriDex.UI.ViewModels
             remove => Screen.AttemptingDeactivation -= value;
         }
 
-        public event EventHandler<DeactivationEventArgs> Deactivated
+        public event AsyncEventHandler<DeactivationEventArgs> Deactivated
         {
             add => Screen.Deactivated += value;
             remove => Screen.Deactivated -= value;
@@ -68,24 +70,24 @@ namespace ZenriDex.UI.ViewModels
             remove => Screen.PropertyChanged -= value;
         }
 
-        public void Activate()
+        public Task ActivateAsync(CancellationToken cancellationToken = default)
         {
-            Screen.Activate();
+            return Screen.ActivateAsync(cancellationToken);
         }
 
-        public void Deactivate(bool close)
+        public Task DeactivateAsync(bool close, CancellationToken cancellationToken = default)
         {
-            Screen.Deactivate(close);
+            return Screen.DeactivateAsync(close, cancellationToken);
         }
 
-        public void TryClose(bool? dialogResult = null)
+        public Task TryCloseAsync(bool? dialogResult = null)
         {
-            Screen.TryClose(dialogResult);
+            return Screen.TryCloseAsync(dialogResult);
         }
 
-        public void CanClose(Action<bool> callback)
+        public Task<bool> CanCloseAsync(CancellationToken cancellationToken = default)
         {
-            Screen.CanClose(callback);
+            return Screen.CanCloseAsync(cancellationToken);
         }
 
         public void NotifyOfPropertyChange(string propertyName)

@@ -35,7 +35,7 @@ namespace ZenriDex.UI.ViewModels
 
         public void ChangeRegions()
         {
-            _windowController.Open(UIWindow.Regions);
+            _windowController.Open(UIWindow.ChangeRegions);
         }
 
         public void Settings()

@@ -8,6 +8,7 @@ using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace ZenriDex.UI.ViewModels
 {
@@ -46,7 +47,7 @@ namespace ZenriDex.UI.ViewModels
             {
                 model.Loading = true;
                 _logger.Debug("Showing region editor on monitor {deviceName}", model.Monitor.DeviceName);
-                _windowManager.ShowWindow(model);
+                _windowManager.ShowWindowAsync(model);
                 _logger.Debug("Showed region editor on monitor {deviceName}", model.Monitor.DeviceName);
             }
 
@@ -76,7 +77,7 @@ namespace ZenriDex.UI.ViewModels
                 IsActive = false;
                 foreach (var vm in _models)
                 {
-                    vm.TryClose();
+                    vm.TryCloseAsync();
                 }
             }
         }
@@ -87,9 +88,10 @@ namespace ZenriDex.UI.ViewModels
             window.Opacity = 0;
         }
 
-        private void OnClosed(object sender, Caliburn.Micro.DeactivationEventArgs e)
+        private Task OnClosed(object sender, Caliburn.Micro.DeactivationEventArgs e)
         {
             Close();
+            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -51,9 +51,9 @@ namespace ZenriDex.UI.ViewModels
 
         /// <summary>
         /// Ignore takes precedence over DisableSubclassing; for example, a shim with both set gives
-        /// Notice, not Warning.
+        /// Info, not Warning.
         /// </summary>
-        public NoticeLevel Level =>  Details.Ignore ? NoticeLevel.Notice : Details.DisableSubclassing ? NoticeLevel.Warning : NoticeLevel.Info;
+        public NoticeLevel Level =>  Details.Ignore ? NoticeLevel.Info : Details.DisableSubclassing ? NoticeLevel.Warning : NoticeLevel.Info;
 
         public ICollection<string> AffectedFeatures
         {

@@ -21,7 +21,7 @@ namespace ZenriDex.UI.Components.Settings
                 // implements IClose.
                 if (ViewModelLocator.LocateForView(this) is IClose model)
                 {
-                    model.TryClose();
+                    model.TryCloseAsync();
                 }
             }
         }

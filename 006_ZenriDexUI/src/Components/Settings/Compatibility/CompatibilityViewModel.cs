@@ -1,4 +1,6 @@
 using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using MahApps.Metro.IconPacks;
 using ZenriDex.Core;
@@ -40,19 +42,19 @@ namespace ZenriDex.UI.Components.Settings.Compatibility
 
         public Expression<System.Func<Configuration, object>> ConfigurationPath => c => c.Shims;
 
-        public void Reset() => this.ActivateItem(this._index);
+        public void Reset() => this.ActivateItemAsync(this._index);
 
         /// <summary>
         /// CanGoBack depends on ActiveItem, so it is raised after every activation, including
         /// Reset.
         /// </summary>
-        public override void ActivateItem(IScreen item)
+        public override async Task ActivateItemAsync(IScreen item, CancellationToken cancellationToken = default)
         {
-            base.ActivateItem(item);
+            await base.ActivateItemAsync(item, cancellationToken);
             this.NotifyOfPropertyChange(nameof(this.CanGoBack));
         }
 
-        public void ShowDetails(IScreen screen) => this.ActivateItem(screen);
+        public void ShowDetails(IScreen screen) => this.ActivateItemAsync(screen);
 
         /// <summary>
         /// Going back always returns to the index, never to an earlier details screen.

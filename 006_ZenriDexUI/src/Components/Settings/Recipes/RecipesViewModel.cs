@@ -1,5 +1,7 @@
 using System;
 using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
 using MahApps.Metro.IconPacks;
 using ZenriDex.Core;
 using ZenriDex.UI.Components.Settings.Recipes.Editor;
@@ -28,7 +30,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes
             DisplayName = IndexStrings.DisplayName;
 
             // The index is the first screen shown, so ActiveItem is never null after construction.
-            ActivateItem(_indexViewModel);
+            ActivateItemAsync(_indexViewModel);
         }
 
         public PackIconModernKind Icon { get; } = PackIconModernKind.ListBox;
@@ -47,7 +49,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes
             // Each call builds a new editor for the given recipe; the previous editor is replaced
             // as the active item.
             var vm = _editorFactory.Create(recipe);
-            ActivateItem(vm);
+            ActivateItemAsync(vm);
             return vm;
         }
 
@@ -66,9 +68,9 @@ namespace ZenriDex.UI.Components.Settings.Recipes
             callback(true);
         }
 
-        public override void ActivateItem(Caliburn.Micro.IScreen item)
+        public override async Task ActivateItemAsync(Caliburn.Micro.IScreen item, CancellationToken cancellationToken = default)
         {
-            base.ActivateItem(item);
+            await base.ActivateItemAsync(item, cancellationToken);
             // CanGoBack depends on ActiveItem, so it must be raised after every switch.
             NotifyOfPropertyChange(nameof(CanGoBack));
         }
@@ -81,7 +83,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes
             {
                 if (canDeactivate)
                 {
-                    ActivateItem(_indexViewModel);
+                    ActivateItemAsync(_indexViewModel);
                 }
             });
         }
@@ -89,10 +91,10 @@ namespace ZenriDex.UI.Components.Settings.Recipes
         /// <summary>
         /// Reopening the page always lands on the index rather than a previously open editor.
         /// </summary>
-        protected override void OnActivate()
+        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
-            ActivateItem(_indexViewModel);
+            await base.OnActivateAsync(cancellationToken);
+            await ActivateItemAsync(_indexViewModel, cancellationToken);
         }
     }
     #pragma warning restore CA1812

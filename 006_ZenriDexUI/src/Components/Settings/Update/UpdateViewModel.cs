@@ -55,20 +55,20 @@ namespace ZenriDex.UI.Components.Settings.Update
         }
 
         /// <summary>
-        /// Before any message has been sent, the page shows Idle, no last-checked time and an empty
+        /// Before any message has been sent, the page shows Unchecked, no last-checked time and an empty
         /// version.
         /// </summary>
-        public UpdateState State => StateMessage?.State ?? UpdateState.Idle;
+        public UpdateState State => StateMessage?.State ?? UpdateState.Unchecked;
 
         public DateTime? LastChecked => StateMessage?.Sent;
 
         public string UpdatingTo => StateMessage?.Version ?? string.Empty;
 
         /// <summary>
-        /// True while a check, download or install is in progress; PendingRestart, NoUpdateFound
-        /// and NewUpdateFound count as not working.
+        /// True while a check, download or install is in progress; ReadyToRun, NoUpdate and
+        /// UpdateAvailable count as not working.
         /// </summary>
-        public bool IsWorking => State == UpdateState.CheckingForUpdates || State == UpdateState.Downloading || State == UpdateState.PerformingUpdate;
+        public bool IsWorking => State == UpdateState.CheckingForUpdates || State == UpdateState.Downloading || State == UpdateState.Installing;
 
         private UpdateStateMessage StateMessage => _bus.GetStateMessage<UpdateStateMessage>("Updates");
 
@@ -84,14 +84,14 @@ namespace ZenriDex.UI.Components.Settings.Update
 
         public bool CanRestart()
         {
-            return State == UpdateState.PendingRestart;
+            return State == UpdateState.ReadyToRun;
         }
 
         public bool CanUpdate()
         {
             // Checking is allowed only from a resting state, so a second check cannot start
             // mid-download or mid-install.
-            return State == UpdateState.Idle || State == UpdateState.NoUpdateFound || State == UpdateState.NewUpdateFound;
+            return State == UpdateState.Unchecked || State == UpdateState.NoUpdate || State == UpdateState.UpdateAvailable;
         }
 
         /// <summary>

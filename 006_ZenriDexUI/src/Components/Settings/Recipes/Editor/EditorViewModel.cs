@@ -214,7 +214,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
                 }
             });
 
-            TryClose();
+            TryCloseAsync();
         }
 
         public async Task Save()
@@ -372,7 +372,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             // instead of asking to discard them.
             _shouldSaveChangesOnKeep = true;
 
-            TryClose();
+            TryCloseAsync();
 
             _shouldSaveChangesOnKeep = false;
         }

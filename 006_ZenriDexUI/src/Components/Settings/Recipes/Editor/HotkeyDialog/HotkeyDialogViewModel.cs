@@ -2,7 +2,6 @@ using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Settings;
-using ZenriDex.Core.System;
 using ZenriDex.UI.Helpers.Dialogs;
 using System;
 using System.Windows;
@@ -69,7 +68,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor.HotkeyDialog {
 		public HotkeyAvailability HotkeyAvailability {
 			get {
 				// default to available if user hasn't inputed anything
-				return Hotkey == _initialHotkey ? HotkeyAvailability.CanBeUsed : _hotkeyManager.IsCombinationAvailable(Hotkey);
+				return Hotkey == _initialHotkey ? HotkeyAvailability.Available : _hotkeyManager.IsCombinationAvailable(Hotkey);
 			}
 		}
 
@@ -77,7 +76,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor.HotkeyDialog {
 			get {
 				// Confirm stays disabled until the hotkey has changed at least once, even if the
 				// current one is available.
-				return _hasChangedHotkeySinceOpening && HotkeyAvailability == HotkeyAvailability.CanBeUsed;
+				return _hasChangedHotkeySinceOpening && HotkeyAvailability == HotkeyAvailability.Available;
 			}
 		}
 

@@ -1,0 +1,4 @@
+using System.Windows;
+
+// The templates of the UI's own controls are in Themes/Generic.xaml, for every system theme.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]

@@ -25,7 +25,7 @@ namespace ZenriDex.Core
         public static string ExecutablePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenriDex.exe");
 
         /// <summary>The satellites, started from the core's own folder.</summary>
-        private static readonly string[] Satellites = { "ZenriDex.Companion.exe" };
+        private static readonly string[] Satellites = { "ZenriDex.Companion.exe", "ZenriDex.UI.exe" };
 
         /// <summary>How long a core that is still running, as before a restart, is waited for.</summary>
         private static readonly TimeSpan RunningCoreTimeout = TimeSpan.FromSeconds(10);
@@ -92,6 +92,7 @@ namespace ZenriDex.Core
             var hub = _container.GetInstance<NamedPipeServerManager>();
             bus.Subscribe(this);
             await bus.Connect();
+            bus.Publish(new ElevationStateMessage(_userAccountControl.IsCurrentProcessElevated));
             var eventDriver = _container.GetInstance<EventDriver>();
             foreach (var satellite in Satellites)
             {
@@ -124,9 +125,16 @@ namespace ZenriDex.Core
                 return;
             }
 
-            if (!_userAccountControl.TryRun(new ProcessStartInfo(path, SatelliteHelper.HandshakeArgument) { UseShellExecute = false }, false, out _))
+            if (!_userAccountControl.TryRun(new ProcessStartInfo(path, SatelliteHelper.HandshakeArgument) { UseShellExecute = false }, false, out var process))
             {
                 _logger.Warning("Satellite {Path} did not start", path);
+                return;
+            }
+
+            if (process != null)
+            {
+                process.EnableRaisingEvents = true;
+                process.Exited += (sender, args) => _logger.Information("Satellite {Path} ended with {ExitCode}", path, process.ExitCode);
             }
         }
 

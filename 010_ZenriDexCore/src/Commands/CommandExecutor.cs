@@ -5,7 +5,7 @@ namespace ZenriDex.Core.Commands
     using System.Linq;
     using System.Threading.Tasks;
 
-    internal class CommandExecutor : ICommandExecutor
+    public class CommandExecutor : ICommandExecutor
     {
         private readonly IDictionary<string, ICommand> _commands;
 

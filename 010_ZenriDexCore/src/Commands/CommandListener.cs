@@ -5,7 +5,7 @@ namespace ZenriDex.Core.Commands
     using ZenriDex.Core.Communication;
     using ZenriDex.Core.Communication.Messages;
 
-    internal class CommandListener : IEventDrivenService
+    public class CommandListener : IEventDrivenService
     {
         private readonly ICommandExecutor _executor;
         private readonly IMessageBus _bus;

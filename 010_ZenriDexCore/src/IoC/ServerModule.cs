@@ -14,7 +14,6 @@ using ZenriDex.Core.Commands.Settings;
 using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Recipes.Triggers;
-using ZenriDex.Core.UAC;
 
 namespace ZenriDex.Core.IoC
 {
@@ -84,7 +83,6 @@ namespace ZenriDex.Core.IoC
                 .ReregisterAs<IAsyncInitializerService, ILoginRegistrationService>();
 
             container.Singleton<ILegacyUninstaller, LegacyUninstaller>();
-            container.Singleton<IUserAccountControl, UserAccountControl>();
 
             container.Use<MessagingServerModule>();
         }

@@ -12,9 +12,11 @@ using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Recipes;
+using ZenriDex.Core.Recipes.Triggers;
 using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Shims;
+using ZenriDex.Core.UAC;
 
 namespace ZenriDex.Core.IoC
 {
@@ -45,6 +47,11 @@ namespace ZenriDex.Core.IoC
             container.Singleton<IRegionService, RegionService>();
             container.ReregisterAs<IAsyncInitializerService, IRegionService>();
             container.Singleton<IRecipeController, DefaultRecipeController>();
+            container.Singleton<ITriggerRegistry, TriggerRegistry>();
+            // The process's language, and starting processes with or without elevation.
+            container.Singleton<ILanguageManager, LanguageManager>();
+            container.ReregisterAs<IAsyncInitializerService, ILanguageManager>();
+            container.Singleton<IUserAccountControl, UserAccountControl>();
             container.Singleton<IZenriDexWindowOperationsAccessor, ZenriDexWindowOperationsAccessor>();
             // Every command's definition, so that any process can ask for any command; each
             // command runs in the process that registers its implementation.

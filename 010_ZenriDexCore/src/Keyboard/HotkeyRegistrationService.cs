@@ -172,6 +172,10 @@ namespace ZenriDex.Core.Keyboard
         /// </summary>
         private async void HotkeyPressed(object sender, HotkeyPressedEventArgs e)
         {
+            var recipe = _configurationManager.Configuration.Recipes.FirstOrDefault(r => r.Enabled &&
+                r.Triggers.OfType<HotkeyTriggerConfiguration>().Any(t => KeyboardCombination.TryParse(t.Hotkey, out var hotkey) && hotkey.Equals(e.Hotkey)));
+            _bus.Publish(new HotkeyPressedMessage { Hotkey = e.Hotkey, RecipeName = recipe?.Name });
+
             var result = await _recipeController.ExecuteWithFilter<HotkeyTriggerConfiguration>(trigger =>
                 !string.IsNullOrEmpty(trigger.Hotkey) && e.Hotkey.Equals(KeyboardCombination.Parse(trigger.Hotkey)));
 

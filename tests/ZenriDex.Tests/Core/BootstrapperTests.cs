@@ -11,6 +11,7 @@ using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.UAC;
+using ZenriDex.Core.Update;
 using ZenriDex.Tests.Native;
 
 namespace ZenriDex.Tests.Core
@@ -69,6 +70,9 @@ namespace ZenriDex.Tests.Core
 
             await WaitForCore(ui);
             Assert.True(File.Exists(ConfigurationPath));
+            // What the core tells the parts that join it: a plain build's updates are unmanaged.
+            Assert.Equal(UpdateState.Unmanaged, ui.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName).State);
+            Assert.NotNull(ui.GetStateMessage<ElevationStateMessage>(ElevationStateMessage.KeyName));
 
             await Bounded(RunCore(null, "--terminate").Run);
             await Bounded(run);

@@ -74,10 +74,15 @@ namespace ZenriDex.Tests.Recipes
         {
             UseNotepad();
             await StartCore();
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+            var pressed = new TaskCompletionSource<HotkeyPressedMessage>();
+            ui.MessageReceived += (sender, message) => { if (message is HotkeyPressedMessage hotkey) pressed.TrySetResult(hotkey); };
 
             Assert.True(await PressWindowsLeft());
 
             await WaitFor(() => Notepad.Position == LeftHalf);
+            await Bounded(pressed.Task);
+            Assert.Equal("Move left", pressed.Task.Result.RecipeName);
         }
 
         [Fact]
@@ -88,6 +93,7 @@ namespace ZenriDex.Tests.Recipes
             var configuration = core.GetInstance<IConfigurationManager>();
 
             await configuration.UpdateConfiguration(c => c.Recipes.Single(r => r.Id == "__builtin.move.left").Enabled = false);
+            await WaitFor(() => core.GetInstance<IHotkeyManager>().IsCombinationAvailable(KeyboardCombination.Parse("Windows+Left")) != HotkeyAvailability.InUse);
 
             Assert.False(await PressWindowsLeft());
             await Task.Delay(500);

@@ -20,6 +20,16 @@ namespace ZenriDex.Core
             return GetStringResource(type.Assembly, type.FullName.Replace('+', '.') + "Strings", key, required);
         }
 
+        /// <summary>
+        /// The name of an enum's value (given as that enum or as a number) from the string resources
+        /// named after the enum, or else the member's own name.
+        /// </summary>
+        public static string GetLocalizedEnumName(this Type type, object value)
+        {
+            var name = Enum.ToObject(type, value).ToString();
+            return type.GetStringResource(name, false) ?? name;
+        }
+
         internal static string GetStringResource(Assembly assembly, string baseName, string key, bool required = true)
         {
             string value = null;

@@ -12,7 +12,7 @@ namespace ZenriDex.Core.Commands
     /// or the configuration at the time.
     /// </summary>
     [JsonObject(MemberSerialization.OptIn)]
-    public class ArgumentDefinition
+    public class ArgumentDefinition : NoticeProducerBase
     {
         public ArgumentDefinition(PropertyInfo property, string title, string description, string defaultDescription)
         {

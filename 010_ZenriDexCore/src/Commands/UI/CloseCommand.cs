@@ -1,10 +1,26 @@
+using System.Threading.Tasks;
+
 namespace ZenriDex.Core.Commands.UI
 {
 	/// <summary>
-	/// Describes only the request and result; no implementation is registered with it.
+	/// Closes a window of the user interface; it runs in the UI process.
 	/// </summary>
-	public class CloseCommand
+	[CommandImplementation("ui:close")]
+	public class CloseCommand : CommandBase<CloseCommand.Request, CloseCommand.Result>
 	{
+		private readonly IWindowController _windowController;
+
+		public CloseCommand(IWindowController windowController)
+		{
+			_windowController = windowController;
+		}
+
+		protected override Task<Result> Execute(Request request)
+		{
+			_windowController.Close(request.Window);
+			return Task.FromResult(new Result());
+		}
+
 		public class Request : CommandRequest
 		{
 			public override string CommandName { get; set; } = "ui:close";

@@ -1,11 +1,26 @@
+using System.Threading.Tasks;
+
 namespace ZenriDex.Core.Commands.UI
 {
 	/// <summary>
-	/// Describes only the request and result for showing a notification with a title, text and
-	/// severity.
+	/// Shows the user a notification with a title, text and severity; it runs in the UI process.
 	/// </summary>
-	public class NotifyCommand
+	[CommandImplementation("ui:notify")]
+	public class NotifyCommand : CommandBase<NotifyCommand.Request, NotifyCommand.Result>
 	{
+		private readonly INotifyUser _notifyUser;
+
+		public NotifyCommand(INotifyUser notifyUser)
+		{
+			_notifyUser = notifyUser;
+		}
+
+		protected override Task<Result> Execute(Request request)
+		{
+			_notifyUser.ShowMessage(request.Title, request.Text, request.Severity);
+			return Task.FromResult(new Result());
+		}
+
 		public class Request : CommandRequest
 		{
 			public override string CommandName { get; set; } = "ui:notify";

@@ -1,10 +1,26 @@
+using System.Threading.Tasks;
+
 namespace ZenriDex.Core.Commands.UI
 {
 	/// <summary>
-	/// Describes only the request and result for opening an interface window.
+	/// Opens a window of the user interface; it runs in the UI process.
 	/// </summary>
-	public class OpenCommand
+	[CommandImplementation("ui:open")]
+	public class OpenCommand : CommandBase<OpenCommand.Request, OpenCommand.Result>
 	{
+		private readonly IWindowController _windowController;
+
+		public OpenCommand(IWindowController windowController)
+		{
+			_windowController = windowController;
+		}
+
+		protected override Task<Result> Execute(Request request)
+		{
+			_windowController.Open(request.Window);
+			return Task.FromResult(new Result());
+		}
+
 		public class Request : CommandRequest
 		{
 			public override string CommandName { get; set; } = "ui:open";

@@ -1,6 +1,7 @@
 // Stand-in for Caliburn.Micro's WPF platform (Caliburn.Micro.Platform), which NuGet does not serve
 // here: the window manager. It shows a view model in its view, wrapped in a window unless the view is
-// one (EnsureWindow, which a program overrides to make its own windows), titled by the model's
+// one (EnsureWindow, which a program overrides to make its own windows, given the context that
+// the caller passes), titled by the model's
 // DisplayName; the model is activated before the window shows and deactivated (closed) when the
 // window has closed.
 using System.Threading.Tasks;
@@ -20,7 +21,7 @@ namespace Caliburn.Micro
         {
             var view = ViewLocator.LocateForModel(rootModel, null, context);
             ViewModelBinder.Bind(rootModel, view, context);
-            var window = EnsureWindow(rootModel, view);
+            var window = EnsureWindow(rootModel, view, context);
             window.DataContext = rootModel;
             if (rootModel is IHaveDisplayName && BindingOperations.GetBinding(window, Window.TitleProperty) == null)
             {
@@ -40,7 +41,7 @@ namespace Caliburn.Micro
             window.Show();
         }
 
-        protected virtual Window EnsureWindow(object model, object view) =>
+        protected virtual Window EnsureWindow(object model, object view, object context) =>
             view as Window ?? new Window { Content = view, SizeToContent = SizeToContent.WidthAndHeight };
     }
 }

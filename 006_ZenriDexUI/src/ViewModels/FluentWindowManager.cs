@@ -6,14 +6,15 @@ namespace ZenriDex.UI.ViewModels
 {
     /// <summary>
     /// Shows every window as a FluentWindow (a view that is not one is put into one), set up by its
-    /// view model where that is an IConfigureWindow.
+    /// view model where that is an IConfigureWindow, and then by the context passed with it where that is one.
     /// </summary>
     public sealed class FluentWindowManager : WindowManager
     {
-        protected override Window EnsureWindow(object model, object view)
+        protected override Window EnsureWindow(object model, object view, object context)
         {
             var window = view as FluentWindow ?? new FluentWindow { Content = view };
             (model as IConfigureWindow)?.Configure(window);
+            (context as IConfigureWindow)?.Configure(window);
             return window;
         }
     }

@@ -54,8 +54,8 @@ namespace ZenriDex.UI.ViewModels
             var window = GetView() as NotificationIconView;
             window.Dispatcher.Invoke(() =>
             {
-                var icon = window.TrayIcon.Content as Hardcodet.Wpf.TaskbarNotification.TaskbarIcon;
-                icon.ShowBalloonTip(title, text, severity);
+                var icon = window.TrayIcon.Content as H.NotifyIcon.TaskbarIcon;
+                icon.ShowNotification(title, text, (H.NotifyIcon.Core.NotificationIcon)severity);
             });
         }
     }

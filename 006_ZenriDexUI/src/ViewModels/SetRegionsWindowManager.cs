@@ -47,7 +47,7 @@ namespace ZenriDex.UI.ViewModels
             {
                 model.Loading = true;
                 _logger.Debug("Showing region editor on monitor {deviceName}", model.Monitor.DeviceName);
-                _windowManager.ShowWindowAsync(model);
+                _windowManager.ShowWindowAsync(model, this);
                 _logger.Debug("Showed region editor on monitor {deviceName}", model.Monitor.DeviceName);
             }
 

@@ -113,9 +113,7 @@ namespace ZenriDex.UI.Components.Settings
             var confirmed = await _dialogManager.ShowDialog(dialog, this);
             if (confirmed)
             {
-                var configurable = ActiveScreen as ICanRestoreDefaults;
-
-                await _resetter.RestoreDefaults(configurable.ConfigurationPath);
+                await _resetter.RestoreDefaults();
             }
         }
 

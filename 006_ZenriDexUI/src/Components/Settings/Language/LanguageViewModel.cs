@@ -79,7 +79,7 @@ namespace ZenriDex.UI.Components.Settings.Language
 
         public bool CultureHasChanged { get; private set; }
 
-        public ICollection<CultureViewModel> AvailableCultures { get; private set; }
+        public IList<CultureViewModel> AvailableCultures { get; private set; }
 
         public void Restart() => this._bus.Publish(new RestartMessage());
 

@@ -26,12 +26,14 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
         {
             _recipe = recipe;
             Arguments = arguments;
+            var row = 0;
             foreach (var arg in Arguments)
             {
                 arg.PropertyChanged += ArgumentPropertyChanged;
                 ((NoticeProducerBase) arg.Definition).Check(arg.UntypedValue, _recipe);
                 // Built-in recipes have their arguments shown but not editable.
                 arg.IsEnabled = recipe.IsCustomRecipe;
+                arg.RowIndex = row++;
             }
 
             // DefaultIfEmpty makes the level default(NoticeLevel) when no argument has notices,

@@ -15,6 +15,12 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
             InitializeComponent();
         }
         
+        private void OpenRecipe(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (((ListBox)sender).SelectedItem is RecipeViewModel recipe)
+                (DataContext as IndexViewModel).ShowDetails(recipe);
+        }
+
         private void FilterChanged(object sender, FilterEventArgs e)
         {
             // Assumes the DataContext is an IndexViewModel with a non-null Filter, and that every

@@ -76,7 +76,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor.HotkeyDialog {
 			get {
 				// Confirm stays disabled until the hotkey has changed at least once, even if the
 				// current one is available.
-				return _hasChangedHotkeySinceOpening && HotkeyAvailability == HotkeyAvailability.Available;
+				return _hasChangedHotkeySinceOpening && (HotkeyAvailability == HotkeyAvailability.Available || HotkeyAvailability == HotkeyAvailability.Overridable);
 			}
 		}
 

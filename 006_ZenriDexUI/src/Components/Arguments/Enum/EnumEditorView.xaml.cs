@@ -1,0 +1,10 @@
+namespace ZenriDex.UI.Components.Arguments.Enum
+{
+    public partial class EnumEditorView
+    {
+        public EnumEditorView()
+        {
+            InitializeComponent();
+        }
+    }
+}

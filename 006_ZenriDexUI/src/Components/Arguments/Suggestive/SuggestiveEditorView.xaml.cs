@@ -1,0 +1,10 @@
+namespace ZenriDex.UI.Components.Arguments.Suggestive
+{
+    public partial class SuggestiveEditorView
+    {
+        public SuggestiveEditorView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenriDex.UI.Components.Settings.Compatibility.Details
+{
+    public partial class DetailsView
+    {
+        public DetailsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

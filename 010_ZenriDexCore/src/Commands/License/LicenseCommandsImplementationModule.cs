@@ -1,10 +1,8 @@
-using System;
 using System.Configuration;
 using System.IO;
 using System.Net.Http;
 using Caliburn.Micro;
 using GarneNo.Rett;
-using GarneNo.Rett.Serializer.JSON;
 using ZenriDex.Core.IoC;
 using ZenriDex.Core.Licensing;
 using ZenriDex.Core.Settings;
@@ -18,10 +16,9 @@ namespace ZenriDex.Core.Commands.License
             // The licence as GarneNo.Rett checks it: signed with the product's key, confirmed by the
             // licence server, kept in the configuration folder. The server's address and the public
             // key are the program's settings; without a key, no licence passes.
-            var endpoint = ConfigurationManager.AppSettings["LicenseValidationEndpoint"];
-            var publicKey = ConfigurationManager.AppSettings["LicensePublicKey"];
-            container.Instance(new LicenseOptions(endpoint != null ? new Uri(endpoint) : new Uri(Constants.BaseUri, "license/validate")));
-            container.Instance<IVerifier>(string.IsNullOrEmpty(publicKey) ? new NoKeyVerifier() : new JsonSignatureEngine().GetVerifier(publicKey));
+            var settings = new LicenseSettings(key => ConfigurationManager.AppSettings[key]);
+            container.Instance(new LicenseOptions(settings.Endpoint));
+            container.Instance(settings.Verifier);
             container.Singleton(c => new HttpClient());
             container.Singleton<ILicenseStorage>(c => new FileBasedLicenseStorage(Path.Combine(c.GetInstance<IConfigurationLocation>().Folder, "license.key")));
             container.Singleton<LicenseManager<SoftwareLicense>>();

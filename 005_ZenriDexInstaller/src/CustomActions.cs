@@ -39,9 +39,9 @@ namespace ZenriDex.Installer
                         session[ParameterRegisterTo],
                         Assembly.GetAssembly(license.GetType()).GetName().Version.ToString());
 
-                    // Only an HTTP 200 reply counts as valid. Any other code leaves the stored
+                    // Only an Ok reply counts as valid. Any other code leaves the stored
                     // registration unchanged.
-                    if(result.ReturnCode == System.Net.HttpStatusCode.OK)
+                    if(result.ReturnCode == DTO.LicenseResult.Ok)
                     {
                         session.Log("Serial code valid and stored");
                         settings.RegisteredTo = session[ParameterRegisterTo];

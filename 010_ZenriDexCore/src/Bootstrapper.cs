@@ -21,8 +21,11 @@ namespace ZenriDex.Core
     /// </summary>
     public class Bootstrapper : IHandleMessage<ExitMessage>
     {
-        /// <summary>The core's program, which satellites are started beside.</summary>
-        public static string ExecutablePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenriDex.exe");
+        /// <summary>
+        /// The core's program, beside ZenriDex.Core wherever it runs (in an installer's host too),
+        /// and the satellites beside it.
+        /// </summary>
+        public static string ExecutablePath => Path.Combine(Path.GetDirectoryName(typeof(Bootstrapper).Assembly.Location), "ZenriDex.exe");
 
         /// <summary>The satellites, started from the core's own folder.</summary>
         private static readonly string[] Satellites = { "ZenriDex.Companion.exe", "ZenriDex.UI.exe" };

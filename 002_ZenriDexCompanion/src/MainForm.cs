@@ -64,7 +64,7 @@ namespace ZenriDex.Companion
             result.Use<SatelliteModule>();
 
             //Tell the satellite about what we are
-            result.Instance(ApplicationPart.Companion);
+            result.Instance(Environment.Is64BitProcess ? ApplicationPart.CompanionX64 : ApplicationPart.CompanionX86);
 
             //Add message handlers
             result
@@ -75,6 +75,7 @@ namespace ZenriDex.Companion
                 .Singleton<IWindowMessageHandler, SystemMaximizeWindowMessageHandler>()
                 .Singleton<IWindowMessageHandler, CreateWindowMessageHandler>()
                 .Singleton<IWindowMessageHandler, ShowWindowMessageHandler>();
+            result.Singleton<IWindowMessageHandler, DragAndDivideMessageHandler>();
 
             //Setup hook
             result.Singleton<IHookController, HookController>();

@@ -16,7 +16,7 @@ namespace ZenriDex.Companion
                 return;
 
             // Logging is set up before the form runs so startup errors are recorded.
-            LogSetup.Setup(ApplicationPart.Companion, true);
+            LogSetup.Setup(Environment.Is64BitProcess ? ApplicationPart.CompanionX64 : ApplicationPart.CompanionX86, true);
 
             Application.Run(new MainForm());
         }

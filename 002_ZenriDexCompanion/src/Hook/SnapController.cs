@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Serilog;
 using ZenriDex.Core;
+using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Regions;
@@ -27,8 +28,9 @@ namespace ZenriDex.Companion.Hook
 
         private readonly IConfigurationSubscription _configurationSubscription;
 
-        public SnapController(IConfigurationManager configurationManager, IHookMethods hook, IRegionService regionService, ILogger logger)
+        public SnapController(IConfigurationManager configurationManager, IHookMethods hook, IRegionService regionService, ILogger logger, IMessageBus bus)
         {
+            bus.Subscribe<RegionsChangedMessage>(this);
             _hook                = hook;
             _regionService       = regionService;
             _logger              = logger;
@@ -61,18 +63,18 @@ namespace ZenriDex.Companion.Hook
             // Snap targets build up in order: monitor working areas first, then regions;
             // duplicates are not removed.
             var additionalSnapAreas = new List<Rectangle>();
-            if (configuration.To.Contains(SnapTo.ScreenEdges))
+            if (configuration.To.Contains(SnapTo.Screen))
             {
                 additionalSnapAreas.AddRange(Monitor.AttachedMonitors.Select(m => m.WorkingArea));
             }
-            if (configuration.To.Contains(SnapTo.SubscribedRegionEdges))
+            if (configuration.To.Contains(SnapTo.Region))
             {
                 additionalSnapAreas.AddRange(_regionService.Regions);
             }
             
             // The snap distance is cast to uint on the native side, so it is expected to be
             // non-negative.
-            _hook.SetSnapOptions(configuration.To.Contains(SnapTo.Windows), configuration.Distance, additionalSnapAreas);
+            _hook.SetSnapOptions(configuration.To.Contains(SnapTo.Window), configuration.Distance, additionalSnapAreas);
             _logger.Debug("Notified hook of snap settings.");
         }
 

@@ -60,7 +60,7 @@ namespace ZenriDex.Companion.MessageHandlers
         {
             // Alt (Menu) is the drag modifier; its state is read once and used for both the moving
             // and moved branches.
-            var moveModifierDown = _keyboard.IsModifierPressed(KeyModifiers.Menu);
+            var moveModifierDown = _keyboard.IsModifierPressed(KeyModifiers.Alt);
             if (messageName == "ZenriDexWindowMoving" && moveModifierDown)
             {
                 // While the cursor stays inside the current region nothing changes, which avoids

@@ -64,11 +64,16 @@ namespace ZenriDex.Tests.Core
         public async Task CoreStartsWithItsConfigurationAndStopsWhenTerminated()
         {
             NativeLayerTests.UseDesktop();
-            var (_, run) = RunCore();
+            var recorder = new StartRecorder();
+            var (_, run) = RunCore(recorder);
             var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
 
             await WaitForCore(ui);
             Assert.True(File.Exists(ConfigurationPath));
+            await WaitFor(() => recorder.Started.Any());
+            var companion = Assert.Single(recorder.Started).StartInfo;
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(Bootstrapper.ExecutablePath), "ZenriDex.Companion.exe"), companion.FileName);
+            Assert.Equal(SatelliteHelper.HandshakeArgument, companion.Arguments);
 
             await Bounded(RunCore(null, "--terminate").Run);
             await Bounded(run);
@@ -82,12 +87,14 @@ namespace ZenriDex.Tests.Core
             var (core, run) = RunCore(recorder);
             var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
             await WaitForCore(ui);
+            // The Companion is started once the core's services listen.
+            await WaitFor(() => recorder.Started.Any());
 
             await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c => c.Startup.RunElevated = true);
             ui.Publish(new RestartMessage());
 
             await Bounded(run);
-            var started = Assert.Single(recorder.Started);
+            var started = recorder.Started.Last();
             Assert.Equal(Bootstrapper.ExecutablePath, started.StartInfo.FileName);
             Assert.True(started.Elevated);
         }

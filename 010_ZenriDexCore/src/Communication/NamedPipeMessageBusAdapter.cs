@@ -43,9 +43,17 @@ namespace ZenriDex.Core.Communication
             _client.Send(message);
         }
 
-        public Task Connect()
+        /// <summary>
+        /// Ends once the hub has counted this client (it tells every client the count), so that
+        /// ClientCount is known to whoever waits for answers.
+        /// </summary>
+        public async Task Connect()
         {
-            return _client.Connect();
+            await _client.Connect();
+            while (ClientCount == 0)
+            {
+                await Task.Delay(10);
+            }
         }
 
         public T GetStateMessage<T>(string key) where T : IStateMessage

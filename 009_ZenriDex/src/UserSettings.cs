@@ -50,10 +50,8 @@ namespace ZenriDex
             {
                 var settings = Instance;
                 settings._configuration.UpdateConfiguration(c => c.Startup.StartOnLogon = value).Wait();
-                if (value)
-                    settings._loginRegistration.Register();
-                else
-                    settings._loginRegistration.DeleteTask();
+                // The registration service registers or unregisters as the setting now says.
+                settings._loginRegistration.InitializeAsync().Wait();
             }
         }
 

@@ -28,9 +28,10 @@ namespace ZenriDex.CLI
             LogSetup.Setup(true);
             var container = CreateContainer();
 
-            // With a verb's name first, that verb runs with the rest of the arguments.
+            // With a verb's name first, that verb runs with the rest of the arguments; otherwise the
+            // definitions are printed.
             var verb = Assembly.GetExecutingAssembly().GetTypes()
-                .FirstOrDefault(t => typeof(IVerb).IsAssignableFrom(t) && t.GetCustomAttribute<VerbAttribute>()?.Name == args.FirstOrDefault());
+                .FirstOrDefault(t => args.Length > 0 && typeof(IVerb).IsAssignableFrom(t) && t.GetCustomAttribute<VerbAttribute>()?.Name == args[0]);
             if (verb != null)
             {
                 container.RegisterPerRequest(verb, null, verb);

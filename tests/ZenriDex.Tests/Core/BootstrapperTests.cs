@@ -72,8 +72,9 @@ namespace ZenriDex.Tests.Core
             await WaitForCore(ui);
             Assert.True(File.Exists(ConfigurationPath));
             // What the core tells the parts that join it: a plain build's updates are unmanaged.
-            Assert.Equal(UpdateState.Unmanaged, ui.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName).State);
-            Assert.NotNull(ui.GetStateMessage<ElevationStateMessage>(ElevationStateMessage.KeyName));
+            // (The hub may pass them on after the core's answer to the ping.)
+            await WaitFor(() => ui.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName)?.State == UpdateState.Unmanaged);
+            await WaitFor(() => ui.GetStateMessage<ElevationStateMessage>(ElevationStateMessage.KeyName) != null);
             await WaitFor(() => recorder.Started.Any());
             var companion = Assert.Single(recorder.Started).StartInfo;
             Assert.Equal(Path.Combine(Path.GetDirectoryName(Bootstrapper.ExecutablePath), "ZenriDex.Companion.exe"), companion.FileName);

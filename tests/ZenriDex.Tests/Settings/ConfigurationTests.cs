@@ -44,12 +44,16 @@ namespace ZenriDex.Tests.Settings
             await Start(ApplicationPart.Core);
             var companion = (await Start(ApplicationPart.CompanionX64)).GetInstance<IConfigurationManager>();
             var changed = new TaskCompletionSource<bool>();
-            companion.SubscribeTo(c => c.Behavior.PassiveMode).Changed += (sender, args) => changed.TrySetResult(companion.Configuration.Behavior.PassiveMode);
+            // A change announced before the edit (the core's own first write) holds the old value.
+            companion.SubscribeTo(c => c.Behavior.PassiveMode).Changed += (sender, args) =>
+            {
+                if (companion.Configuration.Behavior.PassiveMode)
+                    changed.TrySetResult(true);
+            };
 
             File.WriteAllText(ConfigurationPath, File.ReadAllText(ConfigurationPath).Replace("\"PassiveMode\": false", "\"PassiveMode\": true"));
 
             await Bounded(changed.Task);
-            Assert.True(changed.Task.Result);
         }
 
         [Fact]

@@ -7,14 +7,15 @@ namespace ZenriDex.Core
     public static class ExpressionExtensions
     {
         /// <summary>
-        /// The property that a selector such as <c>c =&gt; c.Behavior</c> reads; a value-type
-        /// property boxed to object is unwrapped first.
+        /// The property that a selector such as <c>c =&gt; c.Behavior</c> or
+        /// <c>c =&gt; c.Behavior.Snap</c> ends in; a value-type property boxed to object is
+        /// unwrapped first.
         /// </summary>
         public static PropertyInfo GetPropertyInfo<TSource, TProperty>(this Expression<Func<TSource, TProperty>> selector)
         {
             var body = selector.Body is UnaryExpression conversion ? conversion.Operand : selector.Body;
 
-            if (body is MemberExpression member && member.Member is PropertyInfo property && member.Expression is ParameterExpression)
+            if (body is MemberExpression member && member.Member is PropertyInfo property)
             {
                 return property;
             }

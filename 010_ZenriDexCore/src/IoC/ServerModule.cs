@@ -64,6 +64,7 @@ namespace ZenriDex.Core.IoC
             container.Singleton<IEventDrivenService, MonitorTriggerController>();
             container.Singleton<IEventDrivenService, VirtualDesktopTriggerController>();
             container.Singleton<IEventDrivenService, WindowsEventsTriggerController>();
+            container.Singleton<IEventDrivenService, NetworkTriggerController>();
 
             container.Singleton<IEventDrivenService, RecipeExecutor>();
             container.Singleton<IRestartService, RestartService>();

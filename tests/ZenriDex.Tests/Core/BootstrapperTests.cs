@@ -75,10 +75,11 @@ namespace ZenriDex.Tests.Core
             // (The hub may pass them on after the core's answer to the ping.)
             await WaitFor(() => ui.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName)?.State == UpdateState.Unmanaged);
             await WaitFor(() => ui.GetStateMessage<ElevationStateMessage>(ElevationStateMessage.KeyName) != null);
-            await WaitFor(() => recorder.Started.Any());
-            var companion = Assert.Single(recorder.Started).StartInfo;
-            Assert.Equal(Path.Combine(Path.GetDirectoryName(Bootstrapper.ExecutablePath), "ZenriDex.Companion.exe"), companion.FileName);
-            Assert.Equal(SatelliteHelper.HandshakeArgument, companion.Arguments);
+            // Both satellites are beside the tests, as beside ZenriDex.exe.
+            await WaitFor(() => recorder.Started.Count == 2);
+            var folder = Path.GetDirectoryName(Bootstrapper.ExecutablePath);
+            Assert.Equal(new[] { "ZenriDex.Companion.exe", "ZenriDex.UI.exe" }.Select(satellite => Path.Combine(folder, satellite)), recorder.Started.Select(started => started.StartInfo.FileName));
+            Assert.All(recorder.Started, started => Assert.Equal(SatelliteHelper.HandshakeArgument, started.StartInfo.Arguments));
 
             await Bounded(RunCore(null, "--terminate").Run);
             await Bounded(run);
@@ -92,8 +93,8 @@ namespace ZenriDex.Tests.Core
             var (core, run) = RunCore(recorder);
             var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
             await WaitForCore(ui);
-            // The Companion is started once the core's services listen.
-            await WaitFor(() => recorder.Started.Any());
+            // The satellites are started once the core's services listen.
+            await WaitFor(() => recorder.Started.Count == 2);
 
             await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c => c.Startup.RunElevated = true);
             ui.Publish(new RestartMessage());

@@ -6,6 +6,7 @@ using Xunit;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.IoC;
+using Message = ZenriDex.Core.Communication.Messages.Message;
 
 namespace ZenriDex.Tests.Messaging
 {

@@ -1,15 +1,20 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Xunit;
+using ZenriDex.Core;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Recipes;
+using ZenriDex.Core.Recipes.Triggers;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Settings.Triggers;
 using ZenriDex.Tests.Native;
@@ -114,6 +119,72 @@ namespace ZenriDex.Tests.Recipes
             Assert.Equal(new[] { "Move left", "Move right" }, ui.GetStateMessage<HotkeyStateMessage>(HotkeyStateMessage.KeyName).DisabledRecipes);
             Assert.Equal(HotkeyAvailability.Overridable, core.GetInstance<IHotkeyManager>().IsCombinationAvailable(KeyboardCombination.Parse("Windows+Left")));
             Assert.Equal(HotkeyAvailability.InUse, core.GetInstance<IHotkeyManager>().IsCombinationAvailable(KeyboardCombination.Parse("Windows+Up")));
+        }
+
+        [Fact]
+        public async Task TriggerRegistryOfASatelliteHoldsEveryTriggerWithItsTexts()
+        {
+            var registry = (await Start(ApplicationPart.UserInterface)).GetInstance<ITriggerRegistry>();
+
+            Assert.Equal(20, registry.Definitions.Count);
+            Assert.Contains(registry.Definitions, d => d.NormalizedName == "window:opened" && d.DisplayName == "Window opened");
+            Assert.All(registry.Definitions, d => Assert.False(string.IsNullOrEmpty(d.DisplayName) || string.IsNullOrEmpty(d.Description)));
+        }
+
+        private static void Ip(string arguments)
+        {
+            using (var ip = Process.Start(new ProcessStartInfo("ip", arguments) { UseShellExecute = false }))
+            {
+                ip.WaitForExit();
+                Assert.Equal(0, ip.ExitCode);
+            }
+        }
+
+        private static RecipeConfiguration NetworkRecipe(string name, NetworkTriggerConfigurationBase trigger, string adapter)
+        {
+            trigger.Adapter = adapter;
+            return new RecipeConfiguration { Id = name, Name = name, Triggers = { trigger } };
+        }
+
+        [Fact]
+        public async Task NetworkTriggersRunForTheAdapterThatCameUpOrWentDownAndOnlyThoseThatNameIt()
+        {
+            // Virtual adapters on this machine: zdup0 comes up, zddown0 goes down (and its peer with it).
+            Ip("link add zdup0 type veth peer name zdup1");
+            Ip("link add zddown0 type veth peer name zddown1");
+            try
+            {
+                Ip("link set zddown0 up");
+                Ip("link set zddown1 up");
+                var core = await StartCore();
+                var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+                var run = new ConcurrentQueue<string>();
+                ui.MessageReceived += (sender, message) => { if (message is ExecuteRecipeMessage recipe) run.Enqueue(recipe.Name); };
+                await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c =>
+                {
+                    c.Recipes.Add(NetworkRecipe("Up here", new NetworkConnectedTriggerConfiguration(), "zdup0"));
+                    c.Recipes.Add(NetworkRecipe("Any up", new NetworkConnectedTriggerConfiguration(), ""));
+                    c.Recipes.Add(NetworkRecipe("Up elsewhere", new NetworkConnectedTriggerConfiguration(), "zdother0"));
+                    c.Recipes.Add(NetworkRecipe("Down here", new NetworkDisconnectedTriggerConfiguration(), "zddown0"));
+                    c.Recipes.Add(NetworkRecipe("Down there", new NetworkDisconnectedTriggerConfiguration(), "zdup0"));
+                });
+
+                Ip("link set zdup0 up");
+                Ip("link set zdup1 up");
+                Ip("link set zddown0 down");
+                var controller = core.GetAllInstances<IEventDrivenService>().OfType<NetworkTriggerController>().Single();
+                typeof(NetworkTriggerController).GetMethod("OnNetworkAddressChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(controller, new object[] { null, EventArgs.Empty });
+
+                await WaitFor(() => run.Contains("Up here") && run.Contains("Any up") && run.Contains("Down here"));
+                await Task.Delay(500);
+                Assert.Equal(new[] { "Any up", "Down here", "Up here" }, run.Distinct().OrderBy(name => name));
+            }
+            finally
+            {
+                Process.Start("ip", "link del zdup0")?.WaitForExit();
+                Process.Start("ip", "link del zddown0")?.WaitForExit();
+            }
         }
     }
 }

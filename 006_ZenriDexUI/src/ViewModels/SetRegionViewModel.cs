@@ -40,7 +40,8 @@ namespace ZenriDex.UI.ViewModels
             set
             {
                 _loading = value;
-                if (!value && GetView() is DependencyObject view)
+                // The view is attached under the context that the window was shown with.
+                if (!value && Views.Values.FirstOrDefault() is DependencyObject view)
                     Window.GetWindow(view).Opacity = 1;
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using Caliburn.Micro;
 using ZenriDex.Core.Commands;
 using ZenriDex.UI.ViewModels;
@@ -24,14 +25,14 @@ namespace ZenriDex.UI.Components.Arguments.Nullable
         public IArgumentEditorViewModel Inner { get; }
 
         /// <summary>
-        /// Given a value, the argument takes the inner editor's (a value type's default at first).
+        /// Given a value, the argument takes the inner editor's (its type's default at first).
         /// </summary>
         public bool HasValue
         {
             get => _reference.RawValue != null;
             set
             {
-                _reference.RawValue = value ? Inner.UntypedValue : null;
+                _reference.RawValue = value ? Inner.UntypedValue ?? Activator.CreateInstance(Definition.DataType) : null;
                 NotifyOfPropertyChange(nameof(HasValue));
             }
         }

@@ -265,7 +265,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
                 }
                 else
                 {
-                    callback.Invoke(shouldCancel);
+                    callback.Invoke(!shouldCancel);
                 }
             }
             else

@@ -1,9 +1,11 @@
 using System.Diagnostics;
+using System.IO;
 using Serilog;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.UAC;
+using ZenriDex.Core.Update;
 
 namespace ZenriDex.Core
 {
@@ -27,9 +29,17 @@ namespace ZenriDex.Core
             _bus.Subscribe(this);
         }
 
+        /// <summary>
+        /// Once an update is ready to run, the new version starts (as Squirrel's launcher starts the
+        /// newest app-&lt;version&gt; folder beside this one's); otherwise this version again.
+        /// </summary>
         public bool TryRestart()
         {
-            var startInfo = new ProcessStartInfo(Bootstrapper.ExecutablePath) { UseShellExecute = false };
+            var update = _bus.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName);
+            var path = update?.State == UpdateState.ReadyToRun
+                ? Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Bootstrapper.ExecutablePath)), "app-" + update.Version, "ZenriDex.exe")
+                : Bootstrapper.ExecutablePath;
+            var startInfo = new ProcessStartInfo(path) { UseShellExecute = false };
             return _userAccountControl.TryRun(startInfo, _configurationManager.Configuration.Startup.RunElevated, out _);
         }
 

@@ -46,6 +46,10 @@ namespace ZenriDex.Core.Keyboard
             _bus.Subscribe<EnableHotkeyMessage>(this);
             _bus.Subscribe<DisableHotkeysMessage>(this);
             _bus.Subscribe<ExitMessage>(this);
+            // Configuration may be null at start-up; the null-conditional then passes null recipes
+            // on to RegisterAll. This comes before the subscription below, whose handler would
+            // otherwise clear the registrations while they are being made.
+            RegisterAll(_configurationManager.Configuration?.Recipes);
             // On any change to recipes, everything is cleared first and then re-registered, so
             // removed or edited shortcuts do not linger.
             _configurationManager.SubscribeTo(s => s.Recipes).Changed += (sender, args) =>
@@ -54,9 +58,6 @@ namespace ZenriDex.Core.Keyboard
                 Unregister();
                 RegisterAll(_configurationManager.Configuration.Recipes);
             };
-            // Configuration may be null at start-up; the null-conditional then passes null recipes
-            // on to RegisterAll.
-            RegisterAll(_configurationManager.Configuration?.Recipes);
         }
 
         public void HandleMessage(EnableHotkeyMessage message)

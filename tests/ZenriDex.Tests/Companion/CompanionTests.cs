@@ -145,8 +145,9 @@ namespace ZenriDex.Tests.Companion
             foreach (var monitor in Monitor.AttachedMonitors)
                 await core.GetInstance<IRegionService>().SetActiveRegionForMonitor(monitor, new SplitRegionConfiguration { Name = "Whole" });
 
+            // Each controller hears the change of regions on its own.
             await WaitFor(() => HookSetting("disabled-areas") == "0,0,1920,1040 1920,0,3840,1080");
-            Assert.Equal("windows 0 range 10 areas 0,0,1920,1040 1920,0,3840,1080 0,0,1920,1040 1920,0,3840,1080", HookSetting("snap"));
+            await WaitFor(() => HookSetting("snap") == "windows 0 range 10 areas 0,0,1920,1040 1920,0,3840,1080 0,0,1920,1040 1920,0,3840,1080");
         }
 
         [Fact]

@@ -61,6 +61,19 @@ namespace ZenriDex.Tests.Core
             });
         }
 
+        /// <summary>The core started by its Bootstrapper, once it answers and has started its satellites.</summary>
+        private async Task<(SimpleContainer Core, Task Run, IMessageBus UI, StartRecorder Recorder)> RunCoreUntilItsSatellitesStart()
+        {
+            NativeLayerTests.UseDesktop();
+            var recorder = new StartRecorder();
+            var (core, run) = RunCore(recorder);
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+            await WaitForCore(ui);
+            // The satellites are started once the core's services listen.
+            await WaitFor(() => recorder.Started.Count == 2);
+            return (core, run, ui, recorder);
+        }
+
         [Fact]
         public async Task CoreStartsWithItsConfigurationAndStopsWhenTerminated()
         {
@@ -88,14 +101,7 @@ namespace ZenriDex.Tests.Core
         [Fact]
         public async Task RestartMessageStartsTheCoreAgainElevatedAsConfiguredAndEndsThisOne()
         {
-            NativeLayerTests.UseDesktop();
-            var recorder = new StartRecorder();
-            var (core, run) = RunCore(recorder);
-            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
-            await WaitForCore(ui);
-            // The satellites are started once the core's services listen.
-            await WaitFor(() => recorder.Started.Count == 2);
-
+            var (core, run, ui, recorder) = await RunCoreUntilItsSatellitesStart();
             await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c => c.Startup.RunElevated = true);
             ui.Publish(new RestartMessage());
 
@@ -103,6 +109,21 @@ namespace ZenriDex.Tests.Core
             var started = recorder.Started.Last();
             Assert.Equal(Bootstrapper.ExecutablePath, started.StartInfo.FileName);
             Assert.True(started.Elevated);
+        }
+
+        [Fact]
+        public async Task RestartOnceAnUpdateIsReadyStartsTheNewVersion()
+        {
+            var (core, run, ui, recorder) = await RunCoreUntilItsSatellitesStart();
+            // As the update service tells it once it has applied a release.
+            var bus = core.GetInstance<IMessageBus>();
+            bus.Publish(new UpdateStateMessage(UpdateState.ReadyToRun, "1.1.0"));
+            await WaitFor(() => bus.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName)?.State == UpdateState.ReadyToRun);
+            ui.Publish(new RestartMessage());
+
+            await Bounded(run);
+            var installation = Path.GetDirectoryName(Path.GetDirectoryName(Bootstrapper.ExecutablePath));
+            Assert.Equal(Path.Combine(installation, "app-1.1.0", "ZenriDex.exe"), recorder.Started.Last().StartInfo.FileName);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using Xunit;
 using ZenriDex.Core;
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.Events;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.UAC;
 using ZenriDex.Core.Update;
@@ -61,19 +62,6 @@ namespace ZenriDex.Tests.Core
             });
         }
 
-        /// <summary>The core started by its Bootstrapper, once it answers and has started its satellites.</summary>
-        private async Task<(SimpleContainer Core, Task Run, IMessageBus UI, StartRecorder Recorder)> RunCoreUntilItsSatellitesStart()
-        {
-            NativeLayerTests.UseDesktop();
-            var recorder = new StartRecorder();
-            var (core, run) = RunCore(recorder);
-            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
-            await WaitForCore(ui);
-            // The satellites are started once the core's services listen.
-            await WaitFor(() => recorder.Started.Count == 2);
-            return (core, run, ui, recorder);
-        }
-
         [Fact]
         public async Task CoreStartsWithItsConfigurationAndStopsWhenTerminated()
         {
@@ -101,7 +89,14 @@ namespace ZenriDex.Tests.Core
         [Fact]
         public async Task RestartMessageStartsTheCoreAgainElevatedAsConfiguredAndEndsThisOne()
         {
-            var (core, run, ui, recorder) = await RunCoreUntilItsSatellitesStart();
+            NativeLayerTests.UseDesktop();
+            var recorder = new StartRecorder();
+            var (core, run) = RunCore(recorder);
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+            await WaitForCore(ui);
+            // The satellites are started once the core's services listen.
+            await WaitFor(() => recorder.Started.Count == 2);
+
             await core.GetInstance<IConfigurationManager>().UpdateConfiguration(c => c.Startup.RunElevated = true);
             ui.Publish(new RestartMessage());
 
@@ -114,16 +109,23 @@ namespace ZenriDex.Tests.Core
         [Fact]
         public async Task RestartOnceAnUpdateIsReadyStartsTheNewVersion()
         {
-            var (core, run, ui, recorder) = await RunCoreUntilItsSatellitesStart();
-            // As the update service tells it once it has applied a release.
+            var recorder = new StartRecorder();
+            var core = await Start(ApplicationPart.Core, c =>
+            {
+                c.UnregisterHandler<IUserAccountControl>();
+                c.Instance<IUserAccountControl>(recorder);
+            });
+            core.GetInstance<EventDriver>();
             var bus = core.GetInstance<IMessageBus>();
+
+            // As the update service tells it once it has applied a release.
             bus.Publish(new UpdateStateMessage(UpdateState.ReadyToRun, "1.1.0"));
             await WaitFor(() => bus.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName)?.State == UpdateState.ReadyToRun);
-            ui.Publish(new RestartMessage());
+            bus.Publish(new RestartMessage());
 
-            await Bounded(run);
+            await WaitFor(() => recorder.Started.Any());
             var installation = Path.GetDirectoryName(Path.GetDirectoryName(Bootstrapper.ExecutablePath));
-            Assert.Equal(Path.Combine(installation, "app-1.1.0", "ZenriDex.exe"), recorder.Started.Last().StartInfo.FileName);
+            Assert.Equal(Path.Combine(installation, "app-1.1.0", "ZenriDex.exe"), recorder.Started.Single().StartInfo.FileName);
         }
 
         [Fact]

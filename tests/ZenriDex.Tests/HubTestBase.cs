@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.NetworkInformation;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Serilog;
@@ -27,6 +28,17 @@ namespace ZenriDex.Tests
         private readonly List<IMessageBus> _buses = new List<IMessageBus>();
         private readonly List<EventDriver> _drivers = new List<EventDriver>();
         protected readonly NamedPipeServerManager _hub;
+
+        /// <summary>
+        /// Every core that a test makes listens to NetworkChange and lets it go when it ends. Mono
+        /// closes its network socket when the last listener goes, and the socket's handle closes
+        /// that descriptor number once more when it is finalized, whatever file or pipe holds it
+        /// by then; one listener for the whole run keeps the socket open.
+        /// </summary>
+        static HubTestBase()
+        {
+            NetworkChange.NetworkAddressChanged += (sender, e) => { };
+        }
 
         protected HubTestBase()
         {

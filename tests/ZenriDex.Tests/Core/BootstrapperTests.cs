@@ -22,7 +22,10 @@ namespace ZenriDex.Tests.Core
         /// <summary>Starts no process, but notes what it was asked to start.</summary>
         private class StartRecorder : IUserAccountControl
         {
-            public List<(ProcessStartInfo StartInfo, bool Elevated)> Started { get; } = new List<(ProcessStartInfo, bool)>();
+            private readonly List<(ProcessStartInfo StartInfo, bool Elevated)> _started = new List<(ProcessStartInfo, bool)>();
+
+            /// <summary>What was started so far; the core's threads add to it while a test reads it.</summary>
+            public List<(ProcessStartInfo StartInfo, bool Elevated)> Started { get { lock (_started) return _started.ToList(); } }
 
             public bool IsEnabledOnMachine => true;
 
@@ -30,7 +33,8 @@ namespace ZenriDex.Tests.Core
 
             public bool TryRun(ProcessStartInfo startInfo, bool elevated, out Process process)
             {
-                Started.Add((startInfo, elevated));
+                lock (_started)
+                    _started.Add((startInfo, elevated));
                 process = null;
                 return true;
             }

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Threading.Tasks;
 using Caliburn.Micro;
@@ -140,6 +141,9 @@ namespace ZenriDex.Tests.Recipes
             }
         }
 
+        private static Task AdapterIs(string name, OperationalStatus status) =>
+            WaitFor(() => NetworkInterface.GetAllNetworkInterfaces().Any(adapter => adapter.Name == name && adapter.OperationalStatus == status));
+
         private static RecipeConfiguration NetworkRecipe(string name, NetworkTriggerConfigurationBase trigger, string adapter)
         {
             trigger.Adapter = adapter;
@@ -156,6 +160,7 @@ namespace ZenriDex.Tests.Recipes
             {
                 Ip("link set zddown0 up");
                 Ip("link set zddown1 up");
+                await AdapterIs("zddown0", OperationalStatus.Up);
                 var core = await StartCore();
                 var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
                 var run = new ConcurrentQueue<string>();
@@ -172,6 +177,9 @@ namespace ZenriDex.Tests.Recipes
                 Ip("link set zdup0 up");
                 Ip("link set zdup1 up");
                 Ip("link set zddown0 down");
+                // The kernel tells an adapter's state a moment after ip returns.
+                await AdapterIs("zdup0", OperationalStatus.Up);
+                await AdapterIs("zddown0", OperationalStatus.Down);
                 var controller = core.GetAllInstances<IEventDrivenService>().OfType<NetworkTriggerController>().Single();
                 typeof(NetworkTriggerController).GetMethod("OnNetworkAddressChanged", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(controller, new object[] { null, EventArgs.Empty });

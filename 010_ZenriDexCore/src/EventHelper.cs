@@ -16,7 +16,7 @@ namespace ZenriDex.Core
             var tcs = new TaskCompletionSource<T>();
 
             // Registered before attaching, so an already-cancelled token ends the wait at once.
-            cancellationToken.Register(() => tcs.TrySetCanceled());
+            using var registration = cancellationToken.Register(() => tcs.TrySetCanceled());
             EventHandler<T> handler = (sender, args) => tcs.TrySetResult(args);
             try
             {

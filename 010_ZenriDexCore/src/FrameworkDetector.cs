@@ -72,7 +72,10 @@ namespace ZenriDex.Core
                             {
                                 RegistryKey subKey = currentKey.OpenSubKey(subKeyName);
                                 name = (string)subKey.GetValue("Version", "");
-                                versions.Add(new Version(name));
+                                if (name != "")
+                                {
+                                    versions.Add(new Version(name));
+                                }
                             }
                         }
                     }

@@ -84,9 +84,13 @@ namespace ZenriDex.Core.Commands
                     var overlapping = candidates
                         .Where(w => w.Position.IntersectsWith(position))
                         .Where(w => Monitor.FromWindow(w).Equals(monitor));
-                    // Both ends may be null when no candidate overlaps the window.
+                    // Both ends are null when no candidate overlaps the window; focus then stays.
                     var top = overlapping.FirstOrDefault();
                     var bottom = overlapping.LastOrDefault();
+                    if (top == null)
+                    {
+                        break;
+                    }
                     _windowManager.ForegroundWindow = top;
                     window.SetPosition(
                         Rectangle.Empty, 
@@ -98,7 +102,7 @@ namespace ZenriDex.Core.Commands
                     var overlappingWindows = candidates
                         .Where(w => w.Position.IntersectsWith(position))
                         .Where(w => Monitor.FromWindow(w).Equals(monitor));
-                    _windowManager.ForegroundWindow = overlappingWindows.LastOrDefault();
+                    _windowManager.ForegroundWindow = overlappingWindows.LastOrDefault() ?? window;
                     break;
                 // Any other direction focuses the starting window again.
                 default:

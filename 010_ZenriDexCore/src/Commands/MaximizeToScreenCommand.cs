@@ -44,6 +44,10 @@ namespace ZenriDex.Core.Commands
             var targetMonitor = string.IsNullOrWhiteSpace(request.Monitor)
                 ? Monitor.FromWindow(window)
                 : Monitor.AttachedMonitors.Find(request.Monitor);
+            if (targetMonitor == null)
+            {
+                throw new ArgumentException($"Could not find monitor matching {request.Monitor}");
+            }
             // Centering on the target monitor first makes the later maximize happen on that
             // monitor.
             if (!targetMonitor.Equals(currentMonitor))

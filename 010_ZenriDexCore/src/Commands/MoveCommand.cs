@@ -126,9 +126,10 @@ namespace ZenriDex.Core.Commands
                     .Where(w => w.Position == result)
                     .ToList();
                 window.ZenriDex().MoveToRectangle(result, true);
-                if (request.Swap)
+                if (request.Swap && distance != Rectangle.Empty)
                 {
-                    // With Swap, those windows go to the region the moved window came from.
+                    // With Swap, those windows go to the region the moved window came from, if
+                    // its center lay in one.
                     foreach (var affectedWindow in affectedWindows)
                     {
                         affectedWindow.ZenriDex().MoveToRectangle(distance, true);

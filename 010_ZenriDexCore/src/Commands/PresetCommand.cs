@@ -32,6 +32,10 @@ namespace ZenriDex.Core.Commands
         public async Task<Result> Execute(Request request)
         {
             var preset = _presetManager.Get(request.Name);
+            if (preset == null)
+            {
+                throw new System.ArgumentException($"Could not find preset '{request.Name}'.", nameof(Request.Name));
+            }
 
             // With no monitor filter, only the monitor of the foreground window gets the preset;
             // otherwise every attached monitor matching the filter does.

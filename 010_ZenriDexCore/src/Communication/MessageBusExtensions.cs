@@ -65,7 +65,7 @@ namespace ZenriDex.Core.Communication
         {
             // Keeps listening until a reply passes the validator; non-matching or invalid replies
             // are dropped. Times out with an exception by default.
-            return (await PublishWait<TResponse>(bus, request, response => response.InResponseTo == request.Id && validator(response), (msg, count, receivers) => !validator(msg), timeout)).First();
+            return (await PublishWait<TResponse>(bus, request, response => response.InResponseTo == request.Id && validator(response), (msg, count, receivers) => count == 0, timeout)).First();
         }
 
         /// <summary>

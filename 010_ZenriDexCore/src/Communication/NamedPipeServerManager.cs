@@ -49,7 +49,7 @@ namespace ZenriDex.Core.Communication
         /// A server that is not available is holding a client, so the number of busy servers is the
         /// number of clients.
         /// </summary>
-        public int ClientCount => Servers.Count(s => !s.IsAvailable);
+        public int ClientCount { get { lock (_lock) { return Servers.Count(s => !s.IsAvailable); } } }
 
         public int ServerCount => Servers.Count;
 

@@ -46,10 +46,10 @@ namespace ZenriDex.Core.Keyboard
             _bus.Subscribe<EnableHotkeyMessage>(this);
             _bus.Subscribe<DisableHotkeysMessage>(this);
             _bus.Subscribe<ExitMessage>(this);
-            // Configuration may be null at start-up; the null-conditional then passes null recipes
-            // on to RegisterAll. This comes before the subscription below, whose handler would
+            // Configuration may be null at start-up; there are then no recipes to register yet.
+            // This comes before the subscription below, whose handler would
             // otherwise clear the registrations while they are being made.
-            RegisterAll(_configurationManager.Configuration?.Recipes);
+            RegisterAll(_configurationManager.Configuration?.Recipes ?? new List<RecipeConfiguration>());
             // On any change to recipes, everything is cleared first and then re-registered, so
             // removed or edited shortcuts do not linger.
             _configurationManager.SubscribeTo(s => s.Recipes).Changed += (sender, args) =>
@@ -170,9 +170,15 @@ namespace ZenriDex.Core.Keyboard
 
         /// <summary>
         /// Parses each trigger's text again on every press; a result of 0 means no recipe matched.
+        /// While hotkeys are disabled, a press runs nothing.
         /// </summary>
         private async void HotkeyPressed(object sender, HotkeyPressedEventArgs e)
         {
+            if (!_enabled)
+            {
+                return;
+            }
+
             var recipe = _configurationManager.Configuration.Recipes.FirstOrDefault(r => r.Enabled &&
                 r.Triggers.OfType<HotkeyTriggerConfiguration>().Any(t => KeyboardCombination.TryParse(t.Hotkey, out var hotkey) && hotkey.Equals(e.Hotkey)));
             _bus.Publish(new HotkeyPressedMessage { Hotkey = e.Hotkey, RecipeName = recipe?.Name });

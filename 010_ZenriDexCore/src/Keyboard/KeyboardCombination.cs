@@ -143,7 +143,7 @@ namespace ZenriDex.Core.Keyboard
 
         private static readonly IList<Keys> BlacklistedKeys = new List<Keys>
         {
-            Keys.Alt, Keys.LMenu, Keys.RMenu, // alt
+            Keys.Alt, Keys.Menu, Keys.LMenu, Keys.RMenu, // alt
             Keys.Shift, Keys.ShiftKey, Keys.LShiftKey, Keys.RShiftKey, // shift
             Keys.LWin, Keys.RWin, // windows
             Keys.Control, Keys.RControlKey, Keys.LControlKey, Keys.ControlKey, // control

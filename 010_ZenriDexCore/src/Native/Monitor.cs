@@ -204,9 +204,8 @@ namespace ZenriDex.Core.Native
         private static void DetectChanges()
         {
             // Takes a copy of the old list before replacing it, so the comparisons below see the
-            // previous snapshot. attachedMonitors must already have been loaded through
-            // AttachedMonitors, or ToList throws on null.
-            var existingMonitors = attachedMonitors.ToList();
+            // previous snapshot, loaded through AttachedMonitors if nothing has read it yet.
+            var existingMonitors = AttachedMonitors.ToList();
             var newMonitors = GetMonitors();
             attachedMonitors = newMonitors;
 

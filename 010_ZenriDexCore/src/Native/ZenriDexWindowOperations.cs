@@ -79,9 +79,9 @@ namespace ZenriDex.Core.Native
         }
 
         /// <summary>
-        /// Reads from this window itself, not from the root owner that StorePosition writes to.
+        /// Reads from the root owner, where StorePosition writes.
         /// </summary>
-        private Rectangle RecallPosition() => new Rectangle(_window.GetProperty("ZENRIDEX_LEFT"), _window.GetProperty("ZENRIDEX_TOP"), _window.GetProperty("ZENRIDEX_WIDTH"), _window.GetProperty("ZENRIDEX_HEIGHT"));
+        private Rectangle RecallPosition() => new Rectangle(_window.RootOwner.GetProperty("ZENRIDEX_LEFT"), _window.RootOwner.GetProperty("ZENRIDEX_TOP"), _window.RootOwner.GetProperty("ZENRIDEX_WIDTH"), _window.RootOwner.GetProperty("ZENRIDEX_HEIGHT"));
 
         private void MoveToRectangleInternal(Rectangle region)
         {

@@ -34,8 +34,8 @@ namespace ZenriDex.Core.POCOPath
 			}
 			// A value that cannot be assigned as-is is converted with Convert.ChangeType, or parsed
 			// by name for an enum. For example, the string "5" becomes 5 for an int property. A
-			// failed conversion is reported as ArgumentException.
-			if (!Property.PropertyType.IsAssignableFrom(value.GetType()))
+			// failed conversion is reported as ArgumentException. Null is set as is.
+			if (value != null && !Property.PropertyType.IsAssignableFrom(value.GetType()))
 			{
 				try
 				{

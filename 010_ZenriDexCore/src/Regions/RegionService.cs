@@ -135,6 +135,11 @@ namespace ZenriDex.Core.Regions
 
         public void Dispose()
         {
+            Monitor.LayoutChanged -= DisplaySettingsChanged;
+            if (VirtualDesktop.IsSupported)
+            {
+                VirtualDesktop.CurrentChanged -= VirtualDesktopChanged;
+            }
             _bus.Dispose();
         }
 

@@ -184,7 +184,7 @@ namespace ZenriDex.Core.Regions
 
         public override bool Equals(object obj)
         {
-            return Equals((RelativePoint)obj);
+            return Equals(obj as RelativePoint);
         }
 
         public bool Equals(RelativePoint other)

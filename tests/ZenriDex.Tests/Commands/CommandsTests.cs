@@ -66,6 +66,8 @@ namespace ZenriDex.Tests.Commands
 
     public class CommandsTests : HubTestBase
     {
+        private static readonly Rectangle LeftHalf = new Rectangle(0, 0, 960, 1040);
+
         public class UnknownRequest : CommandRequest
         {
             public override string CommandName { get; set; } = "window:unknown";
@@ -73,11 +75,16 @@ namespace ZenriDex.Tests.Commands
 
         private static async Task<CommandResult> Execute(SimpleContainer core, string name, object arguments)
         {
-            var request = core.GetInstance<ICommandRegistry>().CreateRequest(name,
-                JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(JsonConvert.SerializeObject(arguments)));
-            var response = await core.GetInstance<ICommandExecutor>().Execute(request);
+            var response = await Respond(core, name, arguments);
             Assert.Null(response.Exception);
             return (CommandResult)response.Result;
+        }
+
+        private static Task<CommandResponse> Respond(SimpleContainer core, string name, object arguments)
+        {
+            var request = core.GetInstance<ICommandRegistry>().CreateRequest(name,
+                JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(JsonConvert.SerializeObject(arguments)));
+            return core.GetInstance<ICommandExecutor>().Execute(request);
         }
 
         [Fact]
@@ -120,6 +127,42 @@ namespace ZenriDex.Tests.Commands
         }
 
         [Fact]
+        public async Task SwapLeavesTheDisplacedWindowWhenTheMovedOneLayInNoRegion()
+        {
+            NativeLayerTests.UseDesktop("window 0x10020 pid 1 class Notepad rect 100 1045 300 1075 title Untitled",
+                "window 0x10024 pid 1 class Chrome_WidgetWin_1 rect 0 0 960 1040 title New Tab", "foreground 0x10020");
+            var core = await StartCore();
+
+            await Execute(core, "window:move", new { window = "notepad", direction = "Up", swap = true });
+
+            Assert.Equal(LeftHalf, SystemWindowManager.Current.FromHandle((IntPtr)0x10020).Position);
+            Assert.Equal(LeftHalf, SystemWindowManager.Current.FromHandle((IntPtr)0x10024).Position);
+        }
+
+        [Fact]
+        public async Task EdgeWithNoSnapLineAheadStaysWhereItIs()
+        {
+            NativeLayerTests.UseDesktop("window 0x10020 pid 1 class Notepad rect 2000 100 3840 700 title Untitled", "foreground 0x10020");
+            var core = await StartCore();
+
+            await Execute(core, "window:expand", new { window = "notepad", edge = "Right" });
+            await Execute(core, "window:contract", new { window = "notepad", edge = "Top", to = "Window" });
+
+            Assert.Equal(Rectangle.FromLTRB(2000, 100, 3840, 700), SystemWindowManager.Current.FromHandle((IntPtr)0x10020).Position);
+        }
+
+        [Fact]
+        public async Task MonitorOrWindowThatMatchesNothingIsAnArgumentError()
+        {
+            NativeLayerTests.UseDesktop("window 0x10020 pid 1 class Notepad rect 100 100 900 700 title Untitled", "foreground 0x10020");
+            var core = await StartCore();
+
+            Assert.IsType<ArgumentException>((await Respond(core, "window:focus", new { monitor = "3", region = "50%,50%" })).Exception);
+            Assert.IsType<ArgumentException>((await Respond(core, "window:maximize", new { window = "notepad", monitor = "3" })).Exception);
+            Assert.IsType<ArgumentException>((await Respond(core, "window:transparency", new { window = "nothing", amount = 128 })).Exception);
+        }
+
+        [Fact]
         public async Task RegionsAreAppliedToAMonitor()
         {
             NativeLayerTests.UseDesktop();
@@ -155,7 +198,11 @@ namespace ZenriDex.Tests.Commands
             await Execute(core, "settings:set", new { setting = "behavior.passiveMode", mode = "Toggle" });
             await Execute(core, "settings:set", new { setting = "updates.channel", value = "Beta" });
 
+            await Execute(core, "settings:set", new { setting = "language", value = "da" });
+            await Execute(core, "settings:set", new { setting = "language", value = (string)null });
+
             Assert.True(configuration.Configuration.Behavior.PassiveMode);
+            Assert.Null(configuration.Configuration.Language);
             Assert.Equal(UpdateChannelType.Beta, configuration.Configuration.Updates.Channel);
         }
     }

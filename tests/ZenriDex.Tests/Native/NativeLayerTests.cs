@@ -56,6 +56,9 @@ namespace ZenriDex.Tests.Native
             Assert.Equal(144u, monitors[1].HorizontalDpi);
             Assert.Same(monitors[1], Monitor.AttachedMonitors.Find("dell u2720q"));
             Assert.Equal(new Rectangle(0, 0, 3840, 1080), Monitor.DesktopBounds);
+
+            UseDesktop("monitor rect 0 -1080 1920 0");
+            Assert.Equal(new Rectangle(0, -1080, 3840, 2160), Monitor.DesktopBounds);
         }
 
         [Fact]

@@ -92,6 +92,25 @@ namespace ZenriDex.Tests.Recipes
         }
 
         [Fact]
+        public async Task HotkeysDisabledOverTheBusRunNoRecipeUntilEnabled()
+        {
+            UseNotepad();
+            await StartCore();
+            var ui = (await Start(ApplicationPart.UserInterface)).GetInstance<IMessageBus>();
+
+            ui.Publish(new DisableHotkeysMessage());
+            await Task.Delay(500);
+            await PressWindowsLeft();
+            await Task.Delay(500);
+            Assert.Equal(new Rectangle(100, 100, 800, 600), Notepad.Position);
+
+            ui.Publish(new EnableHotkeyMessage());
+            await Task.Delay(500);
+            await PressWindowsLeft();
+            await WaitFor(() => Notepad.Position == LeftHalf);
+        }
+
+        [Fact]
         public async Task DisabledRecipeDoesNotRunAndItsHotkeyIsLetThrough()
         {
             UseNotepad();

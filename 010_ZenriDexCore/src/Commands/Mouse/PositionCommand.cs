@@ -43,13 +43,13 @@ namespace ZenriDex.Core.Commands.Mouse
                 var currentMonitor = Monitor.AttachedMonitors.First(m => m.Bounds.Contains(Cursor.Position));
                 // The monitor under the cursor is passed as context, apparently for relative
                 // monitor names.
-                bounds = Monitor.AttachedMonitors.Find(request.Monitor, currentMonitor).Bounds;
+                bounds = (Monitor.AttachedMonitors.Find(request.Monitor, currentMonitor) ?? throw new ArgumentException("Could not find monitor matching " + request.Monitor)).Bounds;
             }
             // window specified?
             if (hasWindow)
             {
                 var window = _windowManager.SearchWindow(request.Window);
-                bounds = window.Position;
+                bounds = (window ?? throw new ArgumentException("Could not find window matching " + request.Window)).Position;
             }
 
             if (!RelativePoint.TryParse(request.Position, out var point))

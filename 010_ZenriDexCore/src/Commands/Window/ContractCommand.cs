@@ -99,6 +99,12 @@ namespace ZenriDex.Core.Commands.Window
                 .Where(e => Math.Abs(( isHorizontal ? e.Left : e.Top ) - movingEdgePosition ) > 0)
                 .FirstOrDefault();
 
+            // With no edge ahead, the window stays as it is.
+            if (candidates.IsEmpty)
+            {
+                return Task.FromResult(new Result());
+            }
+
             // The system minimum window size limits how far the window may shrink.
             int minimumWindowWidth = NativeMethods.GetSystemMetrics(SystemMetric.MinimumWindowWidth);
             int minimumWindowHeight = NativeMethods.GetSystemMetrics(SystemMetric.MinimumWindowHeight);

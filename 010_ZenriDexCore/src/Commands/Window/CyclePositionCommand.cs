@@ -89,6 +89,11 @@ namespace ZenriDex.Core.Commands.Window
                 .Select(p => p.ToAbsolute(monitor.WorkingArea))
                 .ToList();
 
+            if (points.Count == 0)
+            {
+                throw new ArgumentException("The Positions parameter holds no position.");
+            }
+
             // Matching uses exact rectangle equality. A window on no entry gets IndexOf -1, which
             // becomes 0 and starts at the first entry. Example: with 3 entries and the window on
             // entry 2, (2 + 1) % 3 = 0 wraps round.
@@ -99,10 +104,10 @@ namespace ZenriDex.Core.Commands.Window
             }
 
             // An explicit Number bypasses cycling and picks an entry directly, wrapped by the
-            // count: 4 with 3 entries selects entry 1.
+            // count: 4 with 3 entries selects entry 1, and -1 the last entry.
             if (request.Number.HasValue)
             {
-                to = request.Number.Value % points.Count;
+                to = (request.Number.Value % points.Count + points.Count) % points.Count;
             }
 
             _zenridexAccessor

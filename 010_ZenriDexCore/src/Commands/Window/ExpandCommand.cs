@@ -90,6 +90,12 @@ namespace ZenriDex.Core.Commands.Window
                 .Where(e => Math.Abs(( isHorizontal ? e.Left : e.Top ) - movingEdgePosition ) > 0)
                 .FirstOrDefault();
 
+            // With no edge ahead, the window stays as it is.
+            if (candidates.IsEmpty)
+            {
+                return Task.FromResult(new Result());
+            }
+
             // Only the chosen edge changes and the opposite edge stays put, so the window grows
             // rather than moves.
             switch(request.Edge)

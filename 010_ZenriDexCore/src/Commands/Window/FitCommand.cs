@@ -66,7 +66,7 @@ namespace ZenriDex.Core.Commands.Window
 				windows = windows.Where(w => w.Matches(request.Windows));
 			}
 
-			_logger.Debug("{Count} windows left to move before starting.");
+			_logger.Debug("{Count} windows left to move before starting.", windows.Count());
 
 			int moved = 0;
 			foreach (var window in windows)

@@ -45,6 +45,10 @@ namespace ZenriDex.Core.Commands.Window
 				if (monitorMode)
 				{
 					monitor = Monitor.AttachedMonitors.Find(request.Monitor);
+					if (monitor == null)
+					{
+						throw new ArgumentException("Could not find monitor matching " + request.Monitor);
+					}
 				}
 				else
 				{
@@ -161,10 +165,13 @@ namespace ZenriDex.Core.Commands.Window
 
 					// Focus moves to the first overlapping window, and the starting window is
 					// placed in z-order relative to the last one without moving, resizing or
-					// activating it.
-					_windowManager.ForegroundWindow = topWindow;
-					window.SetPosition(System.Drawing.Rectangle.Empty,
-						ShowWindowPosition.NoActivate | ShowWindowPosition.NoMove | ShowWindowPosition.NoSize, backWindow);
+					// activating it; with none overlapping, focus stays put.
+					if (topWindow != null)
+					{
+						_windowManager.ForegroundWindow = topWindow;
+						window.SetPosition(System.Drawing.Rectangle.Empty,
+							ShowWindowPosition.NoActivate | ShowWindowPosition.NoMove | ShowWindowPosition.NoSize, backWindow);
+					}
 					break;
 				case Direction3D.Out:
 					var overlappingWindowsInDepthOrder2 = windowsToSelectFrom
@@ -172,8 +179,12 @@ namespace ZenriDex.Core.Commands.Window
 						.Where(w => Monitor.FromWindow(w).Equals(monitor));
 
 					// Out focuses the last overlapping window, the opposite end from the one In
-					// focuses.
-					_windowManager.ForegroundWindow = overlappingWindowsInDepthOrder2.LastOrDefault();
+					// focuses; with none overlapping, focus stays put.
+					var lastWindow = overlappingWindowsInDepthOrder2.LastOrDefault();
+					if (lastWindow != null)
+					{
+						_windowManager.ForegroundWindow = lastWindow;
+					}
 					break;
 				case Direction3D.None:
 				default:

@@ -46,6 +46,9 @@ namespace ZenriDex.Core.Commands.Window
 				? Monitor.FromWindow(window) 
 				: Monitor.AttachedMonitors.Find(request.Monitor);
 
+			if (targetMonitor == null)
+				throw new ArgumentException("Could not find monitor matching " + request.Monitor);
+
 			if(!targetMonitor.Equals(windowMonitor))
 			{
 				// Centering first means the maximize that follows fills the target monitor rather

@@ -200,9 +200,9 @@ namespace ZenriDex.Core.Commands.Window
 					{
 						remoteWindow.MaximizeToRegion(chosenRectangle);
 
-						// Displaced windows go to the region the moved window started in. That
-						// region may be empty if its center lay in no region.
-						if (request.Swap)
+						// Displaced windows go to the region the moved window started in; when its
+						// center lay in no region, they stay where they are.
+						if (request.Swap && rectForInitialSelection != Rectangle.Empty)
 						{
 							var windowsInRectangle = _windowManager
 								.DesktopWindows

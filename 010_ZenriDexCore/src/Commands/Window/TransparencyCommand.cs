@@ -22,6 +22,11 @@ namespace ZenriDex.Core.Commands.Window
 				? _windowManager.ForegroundWindow
 				: _windowManager.SearchWindow(request.Window);
 
+			if (window == null)
+			{
+				throw new ArgumentException("Could not find window matching " + request.Window);
+			}
+
 			// Amount must fit a byte, 0 to 255. The Range attribute alone does not enforce this at
 			// run time.
 			if (request.Amount < 0 || request.Amount > 255)

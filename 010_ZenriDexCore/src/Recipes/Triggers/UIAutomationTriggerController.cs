@@ -28,6 +28,7 @@ namespace ZenriDex.Core.Recipes.Triggers
 
     public void Dispose()
     {
+      Automation.RemoveAutomationEventHandler(WindowPattern.WindowOpenedEvent, AutomationElement.RootElement, OnWindowOpen);
     }
 
     private void OnWindowOpen(object sender, AutomationEventArgs e)
@@ -42,7 +43,7 @@ namespace ZenriDex.Core.Recipes.Triggers
           try
           {
             var info = automationElement.Current;
-            if (info.LocalizedControlType == "window" && info.NativeWindowHandle != 0)
+            if (info.ControlType == ControlType.Window && info.NativeWindowHandle != 0)
             {
               var window = _windowManager.FromHandle(new IntPtr(automationElement.Current.NativeWindowHandle));
               // A trigger with a blank Window filter fires for every opened window.

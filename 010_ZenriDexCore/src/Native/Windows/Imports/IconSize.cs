@@ -5,8 +5,8 @@ namespace ZenriDex.Core.Native.Windows.Imports
         /// <summary>
         /// Values match the native icon size codes.
         /// </summary>
-        Big = 0,
-        Small = 1,
+        Small = 0,
+        Big = 1,
         Small2 = 2
     }
 }

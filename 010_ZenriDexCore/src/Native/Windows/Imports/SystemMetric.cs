@@ -87,8 +87,8 @@ namespace ZenriDex.Core.Native.Windows.Imports
         /// VirtualScreen entries give the bounds covering all monitors, whose left and top may be
         /// negative.
         /// </summary>
-        VirtualScreenTop = 76,
-        VirtualScreenLeft = 77,
+        VirtualScreenLeft = 76,
+        VirtualScreenTop = 77,
         VirtualScreenWidth = 78,
         VirtualScreenHeight = 79,
         MonitorCount = 80,

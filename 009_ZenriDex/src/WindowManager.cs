@@ -72,8 +72,7 @@ namespace ZenriDex
             currentRegion = r;
             windowList = new List<IntPtr>();
             Win32.EnumWindows(EnumWindowsProc, 0);
-            // The list is ordered by numeric handle value.
-            windowList.Sort(CompareIntPtr);
+            // EnumWindows lists the windows from top to bottom, and the list keeps that order.
             return windowList;
         }
         #endregion

@@ -153,7 +153,7 @@ namespace ZenriDex.Hook
                     l.AddRange(MainForm.Regions);
                 }
                 HookImport32.SetSnapRectangles(l);
-                if (WOW64Detector.Is64Bit() && SubProcess64 != null)
+                if (WOW64Detector.Is64Bit() && SubProcess64 != null && !SubProcess64.HasExited)
                 {
                     // The helper gets the list one coordinate per message, keyed by index.
                     // Clearing first means a shorter list leaves no stale entries from the
@@ -192,7 +192,7 @@ namespace ZenriDex.Hook
                     i++;
                 }
                 HookImport32.SetDisabledAreas(rects, (uint)value.Count);
-                if (WOW64Detector.Is64Bit() && SubProcess64 != null)
+                if (WOW64Detector.Is64Bit() && SubProcess64 != null && !SubProcess64.HasExited)
                 {
                     // As with snap rectangles, the helper is cleared first and then rebuilt one
                     // coordinate per message, keyed by index.

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 namespace ZenriDex.Hotkeys {
-    public delegate void HotkeyActionCalled(HotkeyAction someHotkeyAction);
-
     public class HotkeyManager {
         private static HotkeyManager _instance;
         private readonly Control _windowMessageControl;

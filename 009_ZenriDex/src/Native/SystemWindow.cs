@@ -174,9 +174,9 @@ namespace ZenriDex.Native
 
         MouseWheelPresent = 75,
 
-        VirtualScreenTop = 76,
+        VirtualScreenLeft = 76,
 
-        VirtualScreenLeft = 77,
+        VirtualScreenTop = 77,
 
         VirtualScreenWidth = 78,
 
@@ -198,7 +198,7 @@ namespace ZenriDex.Native
 
         /// <summary>
         /// These three are counts of metrics rather than metrics, and 76 and 83 repeat
-        /// VirtualScreenTop and FocusRectangleWidth.
+        /// VirtualScreenLeft and FocusRectangleWidth.
         /// </summary>
         MetricsOther = 76,
 

@@ -11,25 +11,26 @@ namespace ZenriDex.Native
             if (!Environment.Is64BitOperatingSystem)
                 return true;
 
-            return CheckRegistryKeyVersion(@"Software\Microsoft\DevDiv\vc\Servicing\12.0\RuntimeMinimum", "Version", new Version(12, 0));
+            return CheckRegistryKeyVersion(@"Software\Microsoft\DevDiv\vc\Servicing\12.0\RuntimeMinimum", "Version", new Version(12, 0), RegistryView.Registry64);
         }
 
         public static bool Has32BitRedistributable()
         {
-            return CheckRegistryKeyVersion(@"Software\Microsoft\DevDiv\vc\Servicing\12.0\RuntimeMinimum", "Version", new Version(12, 0));
+            return CheckRegistryKeyVersion(@"Software\Microsoft\DevDiv\vc\Servicing\12.0\RuntimeMinimum", "Version", new Version(12, 0), RegistryView.Registry32);
         }
 
-        private static bool CheckRegistryKeyVersion(string keyPath, string valueName, Version minimumVersion)
+        private static bool CheckRegistryKeyVersion(string keyPath, string valueName, Version minimumVersion, RegistryView view)
         {
             try
             {
                 // A missing key yields null, and the dereference below throws, which is caught as
                 // not installed.
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(keyPath, RegistryKeyPermissionCheck.ReadSubTree);
-                Version actualVersion = new Version((string)key.GetValue(valueName));
-                // Strictly greater, so a stored version exactly equal to the minimum, such as
-                // "12.0", returns false.
-                return actualVersion.CompareTo(minimumVersion) > 0;
+                using (RegistryKey key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view).OpenSubKey(keyPath, RegistryKeyPermissionCheck.ReadSubTree))
+                {
+                    Version actualVersion = new Version((string)key.GetValue(valueName));
+                    // A stored version equal to the minimum, such as "12.0", meets it.
+                    return actualVersion.CompareTo(minimumVersion) >= 0;
+                }
             }
             catch (Exception)
             {

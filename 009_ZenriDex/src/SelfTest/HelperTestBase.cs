@@ -66,12 +66,14 @@ namespace ZenriDex.SelfTest
             // Task.Run keeps the blocking WaitForInputIdle off the caller's thread.
             var exitCode = await Task.Run(async () =>
             {
-                Process process = elevation == Windows.UserAccountControlElevation.Deelevated
-                    ? Hook.UserAccountControl.CreateProcessAsStandardUser(startInfo)
-                    : Process.Start(startInfo);
+                Process process = null;
 
                 try
                 {
+                    process = elevation == Windows.UserAccountControlElevation.Deelevated
+                        ? Hook.UserAccountControl.CreateProcessAsStandardUser(startInfo)
+                        : Process.Start(startInfo);
+
                     // Stays AccessDenied (-2) unless the Exited handler runs before the wait below
                     // ends.
                     int code = Convert.ToInt32(ExitCode.AccessDenied);
@@ -123,6 +125,8 @@ namespace ZenriDex.SelfTest
                             process.Kill();
                     }
                     catch (Win32Exception) { }
+                    if (process != null)
+                        process.Dispose();
                 }
             });
 

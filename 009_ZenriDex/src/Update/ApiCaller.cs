@@ -45,7 +45,7 @@ namespace ZenriDex.Update
             // serial sends no serialCode at all. Only values are escaped; keys are appended as
             // given.
             foreach (var kvp in list.Where(kvp => !string.IsNullOrWhiteSpace(kvp.Value)))
-                query.AppendFormat("{0}={1}&", kvp.Key, Uri.EscapeUriString(kvp.Value));
+                query.AppendFormat("{0}={1}&", kvp.Key, Uri.EscapeDataString(kvp.Value));
 
             // Drops the trailing '&'. For example, a="x y" and b="" give "a=x%20y".
             if (query.Length > 0)

@@ -103,6 +103,9 @@ namespace ZenriDex.Update
             if (!UserSettings.Instance.AutomaticUpdates)
                 return;
 
+            // Removed first, so a later check does not add a second pair of handlers to the worker.
+            Worker.DoWork -= new DoWorkEventHandler(DoDownload);
+            Worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(Done);
             Worker.DoWork += new DoWorkEventHandler(DoDownload);
             Worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(Done);
             // Returns at once; any dialog appears later from Done.

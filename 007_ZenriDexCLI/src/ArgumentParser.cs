@@ -16,8 +16,8 @@ namespace ZenriDex.CLI
                 var key = arguments[i].Trim();
                 if (key.StartsWith("-") || key.StartsWith("/"))
                 {
-                    // Add throws on a repeated switch, so "-x -x" fails.
-                    result.Add(key.Trim('-', '/'), null);
+                    // A repeated switch is taken again, so "-x -x" gives one "x".
+                    result[key.Trim('-', '/')] = null;
                 }
                 // A following token that does not start with a dash or slash is taken as the value
                 // and skipped. A bare token becomes a key too, so "a b" maps "a" to "b".

@@ -18,11 +18,16 @@ namespace ZenriDex.CLI
 
         public async Task Run(string[] args)
         {
-            await Bus.Connect();
-            var pongs = await Bus.Request<Ping, Pong>(new Ping());
-            System.Console.WriteLine(pongs.Count);
-            // The bus is disposed only when the request completes; an exception skips this.
-            Bus.Dispose();
+            try
+            {
+                await Bus.Connect();
+                var pongs = await Bus.Request<Ping, Pong>(new Ping());
+                System.Console.WriteLine(pongs.Count);
+            }
+            finally
+            {
+                Bus.Dispose();
+            }
         }
     }
 }

@@ -19,18 +19,22 @@ namespace ZenriDex.CLI
 
         public async Task Execute(string[] arguments)
         {
-            await _bus.Connect();
-
-            // Each running part answers once, so the count is the number of parts reached.
-            var pongs = await _bus.Request<Ping, Pong>(new Ping());
-            System.Console.WriteLine($"Received responses from {pongs.Count} parts: ");
-            foreach (var pong in pongs)
+            try
             {
-                System.Console.WriteLine($"- {pong.Sender}");
-            }
+                await _bus.Connect();
 
-            // An exception in the request skips this dispose.
-            _bus.Dispose();
+                // Each running part answers once, so the count is the number of parts reached.
+                var pongs = await _bus.Request<Ping, Pong>(new Ping());
+                System.Console.WriteLine($"Received responses from {pongs.Count} parts: ");
+                foreach (var pong in pongs)
+                {
+                    System.Console.WriteLine($"- {pong.Sender}");
+                }
+            }
+            finally
+            {
+                _bus.Dispose();
+            }
         }
     }
 }

@@ -59,7 +59,7 @@ namespace ZenriDex.Companion.Hook
                     {
                         _hook.ClearHook();
                     }
-                    catch (Win32Exception e)
+                    catch (Exception e)
                     {
                         _logger.Error(e, "Failed to clear hook");
                     }

@@ -70,6 +70,7 @@ namespace ZenriDex.Companion.MessageHandlers
                 // between drags.
                 _movingWindow = null;
                 _borders = null;
+                _closestBorder = null;
             }
         }
     }

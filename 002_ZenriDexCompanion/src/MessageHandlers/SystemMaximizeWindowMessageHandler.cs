@@ -24,9 +24,10 @@ namespace ZenriDex.Companion.MessageHandlers
         {
             var windowHandle = message.WParam;
             var window = _windowManager.FromHandle(windowHandle);
-            // A blank window filter matches every window without evaluating window.
+            // A blank window filter matches every window without evaluating window; a window that
+            // no longer exists matches no other filter.
             _recipeController.ExecuteWithFilter<WindowMaximizedTriggerConfiguration>(
-                t => string.IsNullOrWhiteSpace(t.Window) || window.Matches(t.Window));
+                t => string.IsNullOrWhiteSpace(t.Window) || window != null && window.Matches(t.Window));
         }
     }
 }

@@ -31,8 +31,8 @@ namespace ZenriDex.Companion.MessageHandlers
         protected override void ActInternal(string messageName, Message message)
         {
             // Environment.TickCount is in milliseconds. Repeated notifications for the same window
-            // within 500 ms are dropped, except as this condition otherwise allows.
-            var shouldActOnMessage = _lastActivated.time + 500 < Environment.TickCount || _lastActivated.hWnd != message.WParam || _lastActivated.lParam == message.LParam;
+            // with the same lParam within 500 ms are dropped.
+            var shouldActOnMessage = _lastActivated.time + 500 < Environment.TickCount || _lastActivated.hWnd != message.WParam || _lastActivated.lParam != message.LParam;
             if (shouldActOnMessage)
             {
                 var window = _systemWindowManager.FromHandle(message.WParam);

@@ -1,20 +1,25 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Caliburn.Micro;
 using Xunit;
+using ZenriDex.Companion;
 using ZenriDex.Companion.Hook;
 using ZenriDex.Companion.MessageHandlers;
 using ZenriDex.Core.Communication.Messages;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Native.Windows.Imports;
+using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
+using ZenriDex.Core.Settings.Triggers;
 using ZenriDex.Tests.Native;
 
 namespace ZenriDex.Tests.Companion
@@ -159,6 +164,90 @@ namespace ZenriDex.Tests.Companion
             typeof(Monitor).GetMethod("DetectChanges", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 
             await WaitFor(() => HookSetting("snap") == "windows 1 range 10 areas 0,0,1920,1040 1920,0,3840,1080 3840,0,5760,1080");
+        }
+
+        [Fact]
+        public async Task AFailedClearOfTheHookStillDisablesIt()
+        {
+            NativeLayerTests.UseDesktop();
+            await StartCore();
+            var companion = await Start(ApplicationPart.CompanionX64, c => c
+                .Instance<IWindowMessageSource>(new HookWindow())
+                .Singleton<IHookMethods, HookMethodsWithAFailingClear>()
+                .Singleton<WindowMessageHandlerDispatcher>()
+                .Singleton<IHookController, HookController>());
+            var hook = companion.GetInstance<IHookController>();
+            hook.Enabled = true;
+
+            hook.Enabled = false;
+
+            Assert.False(hook.Enabled);
+        }
+
+        /// <summary>
+        /// The native library's methods, but its clear fails, as HookMethods reports a failure.
+        /// </summary>
+        private class HookMethodsWithAFailingClear : HookMethods, IHookMethods
+        {
+            public new void ClearHook() => Marshal.ThrowExceptionForHR(unchecked((int)0x80004005));
+        }
+
+        /// <summary>
+        /// A window for the hook's messages, with the Companion's handle in the desktop's sample.
+        /// </summary>
+        private class HookWindow : IWindowMessageSource
+        {
+            public event EventHandler<System.Windows.Forms.Message> WindowMessage;
+            public IntPtr WindowHandle => (IntPtr)0x3a00007;
+            public void RunOnUIThread(Action action) => action();
+            public T RunOnUIThread<T>(Func<T> action) => action();
+        }
+
+        /// <summary>
+        /// Runs each recipe filter on one trigger whose window pattern is Notepad and keeps its answers.
+        /// </summary>
+        private class Recipes : IRecipeController
+        {
+            public readonly List<bool> Matched = new List<bool>();
+
+            public bool HasTrigger<T>() where T : TriggerConfiguration => true;
+
+            public Task<int> Execute<T>() where T : TriggerConfiguration => ExecuteWithFilter((T _) => true);
+
+            public Task<int> ExecuteWithFilter<T>(Func<T, bool> filter) where T : TriggerConfiguration
+            {
+                var trigger = Activator.CreateInstance<T>();
+                (trigger as WindowTriggerConfigurationBase).Window = "Notepad";
+                Matched.Add(filter(trigger));
+                return Task.FromResult(0);
+            }
+        }
+
+        private static void Act(IWindowMessageHandler handler) =>
+            handler.Act(System.Windows.Forms.Message.Create(IntPtr.Zero, handler.WindowMessages.Single(), (IntPtr)0x10020, (IntPtr)1));
+
+        [Fact]
+        public void ASecondActivationOfAWindowWithinHalfASecondRunsNoRecipes()
+        {
+            NativeLayerTests.UseDesktop("window 0x10020 pid 1 class Notepad rect 100 100 900 700 title Untitled");
+            var recipes = new Recipes();
+            var handler = new WindowActivatedWindowMessageHandler(SystemWindowManager.Current, recipes);
+
+            Act(handler);
+            Act(handler);
+
+            Assert.Equal(new[] { true }, recipes.Matched);
+        }
+
+        [Fact]
+        public void AMaximizeOfAWindowThatIsGoneMatchesNoWindowPattern()
+        {
+            NativeLayerTests.UseDesktop();
+            var recipes = new Recipes();
+
+            Act(new SystemMaximizeWindowMessageHandler(SystemWindowManager.Current, recipes));
+
+            Assert.Equal(new[] { false }, recipes.Matched);
         }
     }
 }

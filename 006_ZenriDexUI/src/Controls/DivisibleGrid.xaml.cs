@@ -405,13 +405,18 @@ namespace ZenriDex.UI.Controls
                 this.Child1 = new DivisibleGrid(this) { ScaleFactor = this.ScaleFactor };
                 this.Child2 = new DivisibleGrid(this) { ScaleFactor = this.ScaleFactor };
 
+                // The other pair of panels may still hold the children of the previous orientation.
                 if (value == Orientation.Horizontal)
                 {
+                    this.Top.Children.Clear();
+                    this.Bottom.Children.Clear();
                     this.Left.Children.Add(this.Child1);
                     this.Right.Children.Add(this.Child2);
                 }
                 else if (value == Orientation.Vertical)
                 {
+                    this.Left.Children.Clear();
+                    this.Right.Children.Clear();
                     this.Top.Children.Add(this.Child1);
                     this.Bottom.Children.Add(this.Child2);
                 }

@@ -55,6 +55,12 @@ namespace ZenriDex.UI.Controls
             // one.
             preview.Canvas.Children.Clear();
 
+            // A cleared region leaves the preview empty.
+            if (preview.Region == null)
+            {
+                return;
+            }
+
             // The region is split inside the control's own Width and Height, so both need set
             // numeric values before Region changes.
             var rectangles = preview._regionParser.DivideAreaIntoRectangles(

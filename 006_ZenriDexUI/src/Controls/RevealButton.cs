@@ -15,7 +15,7 @@ namespace ZenriDex.UI.Controls
         public static readonly DependencyProperty IconProperty =
             DependencyProperty.Register("Icon",
             typeof(Symbol), typeof(RevealButton),
-            new PropertyMetadata(null));
+            new PropertyMetadata(default(Symbol)));
 
         public static readonly DependencyProperty ReplacementIconProperty =
             DependencyProperty.Register("ReplacementIcon",

@@ -5,7 +5,8 @@ namespace ZenriDex.UI.Helpers
     public class FluentWindowHelper
     {
         /// <summary>
-        /// Any change of the value runs OnLoaded, not only the first time it is set.
+        /// Any change of the value runs OnLoaded, not only the first time it is set; only true
+        /// makes the window transparent.
         /// </summary>
         public static readonly DependencyProperty EnableAcrylicProperty =
             DependencyProperty.RegisterAttached("EnableAcrylic", typeof(bool), typeof(FluentWindowHelper), new PropertyMetadata(false, OnLoaded));
@@ -23,12 +24,13 @@ namespace ZenriDex.UI.Helpers
         private static void OnLoaded(DependencyObject dependencyObject,
             DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
-            // Only windows are handled; anything else is ignored.
+            // Only windows are handled, and only when the effect is turned on; anything else is
+            // ignored.
             if (!(dependencyObject is Window window) ||
-                !(dependencyPropertyChangedEventArgs.NewValue is bool)) return;
+                !(dependencyPropertyChangedEventArgs.NewValue is true)) return;
             window.AllowsTransparency = true; //如果没有这个会导致对话框显示异常 Dialog Shows Abnormal
-            // Each change adds one more handler, and the value is read again at load time, so
-            // setting false later still blocks the effect.
+            // Each change to true adds one more handler, and the value is read again at load
+            // time, so setting false later still blocks the effect.
             window.Loaded += WindowOnLoaded;
         }
 

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Xunit;
@@ -28,6 +30,24 @@ namespace ZenriDex.Tests.UI
                 else
                     dialog.Cancel();
                 return dialog.Result;
+            }
+        }
+
+        /// <summary>The UI thread, which would end the process on what an async void handler throws.</summary>
+        private class UIThread : SynchronizationContext
+        {
+            public Exception Thrown { get; private set; }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                try
+                {
+                    callback(state);
+                }
+                catch (Exception exception)
+                {
+                    Thrown = exception;
+                }
             }
         }
 
@@ -72,6 +92,44 @@ namespace ZenriDex.Tests.UI
 
             Assert.True(await MayLeave(true));
             Assert.False(await MayLeave(false));
+        }
+
+        [Fact]
+        public async Task EditorOpensForARecipeWhoseCommandIsNoLongerRegistered()
+        {
+            var container = await StartUI();
+            var recipe = new RecipeConfiguration { Name = "Old" };
+            recipe.Ingredients.Add(new IngredientConfiguration { Command = "window:gone" });
+            recipe.Ingredients.Add(new IngredientConfiguration { Command = "window:cycle-position" });
+
+            var editor = container.GetInstance<EditorViewModelFactory>().Create(recipe);
+
+            Assert.Equal(2, editor.Panes.Count);
+            Assert.Equal(2, editor.Recipe.Ingredients.Count);
+        }
+
+        [Fact]
+        public async Task AnUnsavedRecipeTakesTheEnabledToggleAndACloneSavesTheEditsTheUserKeeps()
+        {
+            await Start(ApplicationPart.Core);
+            var container = await StartUI(new Answer { Confirm = false });
+            var configuration = container.GetInstance<IConfigurationManager>();
+            var editor = container.GetInstance<EditorViewModelFactory>().Create(new RecipeConfiguration { Name = "Mine" });
+            var general = editor.Panes.OfType<GeneralViewModel>().Single();
+
+            var uiThread = new UIThread();
+            SynchronizationContext.SetSynchronizationContext(uiThread);
+            general.Enabled = false;
+            SynchronizationContext.SetSynchronizationContext(null);
+            Assert.Null(uiThread.Thrown);
+            await editor.Save();
+            general.Name = "Renamed";
+            general.Clone();
+
+            await WaitFor(() => configuration.Configuration.Recipes.Any(r => r.Name == "Renamed"));
+            Assert.False(configuration.Configuration.Recipes.Single(r => r.Name == "Renamed").Enabled);
+            Assert.Contains(configuration.Configuration.Recipes, r => r.Name == "Renamed " + EditorStrings.RecipeCopy);
+            Assert.DoesNotContain(configuration.Configuration.Recipes, r => r.Name == "Mine");
         }
     }
 }

@@ -63,9 +63,9 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             NotifyOfPropertyChange(nameof(Arguments));
             var arg = (IArgumentEditorViewModel) sender;
             ((NoticeProducerBase) arg.Definition).Check(arg.UntypedValue, _recipe);
-            // Only the changed argument's notices count here, so this can lower the level below
-            // what other arguments still report.
-            MaxNoticeLevel = ((NoticeProducerBase) arg.Definition).Notices.Select(t => t.Level).DefaultIfEmpty().Max();
+            // The changed argument is checked again; the level is the highest over every argument,
+            // so the others' notices still count.
+            MaxNoticeLevel = Arguments.SelectMany(a => ((NoticeProducerBase) a.Definition).Notices).Select(t => t.Level).DefaultIfEmpty().Max();
         }
     }
 }

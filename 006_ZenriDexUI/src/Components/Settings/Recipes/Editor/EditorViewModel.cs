@@ -277,6 +277,10 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
         private IngredientViewModel AddIngredientViewModel(IngredientConfiguration ingredient)
         {
             var viewModel = _recipeHelper.CreateIngredientViewModel(ingredient, Recipe);
+            if (viewModel == null)
+            {
+                return null;
+            }
 
             Panes.Add(viewModel);
             viewModel.PropertyChanged += ChildPropertyChanged;
@@ -319,14 +323,18 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
 
         /// <summary>
         /// Writes only the enabled flag to the stored recipe, so toggling takes effect without
-        /// saving other edits. It needs a stored recipe under the original name.
+        /// saving other edits. A recipe not yet stored under the original name takes the flag
+        /// with its first save.
         /// </summary>
         private async Task EnableRecipe(bool enabled)
         {
             await _configurationManager.UpdateConfiguration(c =>
             {
                 var recipe = c.Recipes.FirstOrDefault(r => r.Name == _originalRecipeName);
-                recipe.Enabled = enabled;
+                if (recipe != null)
+                {
+                    recipe.Enabled = enabled;
+                }
             });
         }
 
@@ -362,19 +370,26 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
                 c.Recipes.Add(newRecipe);
             });
 
-            // Built-in recipes are disabled once copied, so the copy replaces them.
+            // Built-in recipes are disabled once copied, so the copy replaces them; the edited
+            // recipe too, as the edits the user keeps are saved below.
             if (!Recipe.IsCustomRecipe)
             {
+                Recipe.Enabled = false;
                 await EnableRecipe(false);
             }
 
-            // The flag is set only around TryClose so that CanDeactivate saves pending edits
-            // instead of asking to discard them.
+            // Closing does not ask the guard, so it is asked here; the flag stays set until the
+            // user has answered, so that CanDeactivate saves the edits the user keeps.
             _shouldSaveChangesOnKeep = true;
 
-            TryCloseAsync();
-
-            _shouldSaveChangesOnKeep = false;
+            CanDeactivate(canClose =>
+            {
+                _shouldSaveChangesOnKeep = false;
+                if (canClose)
+                {
+                    TryCloseAsync();
+                }
+            });
         }
     }
 }

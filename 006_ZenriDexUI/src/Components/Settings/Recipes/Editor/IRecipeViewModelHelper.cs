@@ -11,6 +11,9 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
     /// </summary>
     internal interface IRecipeViewModelHelper
     {
+        /// <summary>
+        /// Null when the ingredient's command is not registered.
+        /// </summary>
         IngredientViewModel CreateIngredientViewModel(IngredientConfiguration ingredient, RecipeConfiguration recipe);
 
         TriggerViewModel CreateTriggerViewModel(TriggerConfiguration configuration, TriggerDefinition definition, RecipeConfiguration recipe);

@@ -50,6 +50,12 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             var definition = _commandRegistry.Definitions.FirstOrDefault(
                 c => c.Shared.Name == ingredient.Command
             );
+            // A command that is not, or no longer, registered has no arguments to edit, so its
+            // ingredient gets no page; it stays in the recipe as it is.
+            if (definition == null)
+            {
+                return null;
+            }
 
             var request = _commandRegistry.CreateRequest(ingredient.Command, ingredient.Parameters);
             var arguments = definition.Arguments

@@ -127,9 +127,23 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
             // ShowDialog returns a nullable bool; only true means the user picked a file.
             if (dlg.ShowDialog() == true && File.Exists(dlg.FileName))
             {
-                // An invalid file makes DeserializeObject throw, and in an async void method that
-                // exception is not caught here.
-                var recipe = JsonConvert.DeserializeObject<RecipeConfiguration>(File.ReadAllText(dlg.FileName));
+                // A file that is not a recipe is not imported; an exception would end the
+                // program from this async void method.
+                RecipeConfiguration recipe;
+                try
+                {
+                    recipe = JsonConvert.DeserializeObject<RecipeConfiguration>(File.ReadAllText(dlg.FileName));
+                }
+                catch (JsonException)
+                {
+                    return;
+                }
+
+                if (recipe == null)
+                {
+                    return;
+                }
+
                 var vm = CreateViewModel(recipe);
                 Recipes.Add(vm);
                 // Saving through the editor is what persists the imported recipe.
@@ -149,8 +163,9 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
             var triggers = r.Triggers?.Select(t => _triggerRegistry.Definitions.First(d => d.NormalizedName == t.NormalizedName).Summarize(t))
                 .Where(t => t != null) ?? new List<string>();
             var joinedTriggers = string.Join(", ", triggers);
-            // Same rule for ingredients, matched by command name.
-            var ingredients = r.Ingredients?.Select(i => _commandRegistry.Definitions.First(d => d.Shared.Name == i.Command).Summarize(i))
+            // Ingredients are matched by command name; one whose command is not registered is
+            // left out of the summary.
+            var ingredients = r.Ingredients?.Select(i => _commandRegistry.Definitions.FirstOrDefault(d => d.Shared.Name == i.Command)?.Summarize(i))
                 .Where(t => t != null) ?? new List<string>();
             var joinedIngredients = string.Join(", ", ingredients);
 

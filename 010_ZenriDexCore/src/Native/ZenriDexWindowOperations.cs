@@ -81,7 +81,11 @@ namespace ZenriDex.Core.Native
         /// <summary>
         /// Reads from the root owner, where StorePosition writes.
         /// </summary>
-        private Rectangle RecallPosition() => new Rectangle(_window.RootOwner.GetProperty("ZENRIDEX_LEFT"), _window.RootOwner.GetProperty("ZENRIDEX_TOP"), _window.RootOwner.GetProperty("ZENRIDEX_WIDTH"), _window.RootOwner.GetProperty("ZENRIDEX_HEIGHT"));
+        private Rectangle RecallPosition()
+        {
+            ISystemWindow rootOwner = _window.RootOwner;
+            return new Rectangle(rootOwner.GetProperty("ZENRIDEX_LEFT"), rootOwner.GetProperty("ZENRIDEX_TOP"), rootOwner.GetProperty("ZENRIDEX_WIDTH"), rootOwner.GetProperty("ZENRIDEX_HEIGHT"));
+        }
 
         private void MoveToRectangleInternal(Rectangle region)
         {

@@ -71,9 +71,9 @@ namespace ZenriDex.CLI
         {
             // ToDictionary throws if two command types share a name after lowercasing.
             return AppDomain.CurrentDomain.GetAssemblies()
-                .SelectMany(s => s.GetTypes())
-                .Where(p => p.GetCustomAttributes(typeof(CommandImplementationAttribute), false).Length > 0)
-                .ToDictionary(v => v.GetCustomAttribute<CommandImplementationAttribute>(false).Name.ToLowerInvariant());
+                .SelectMany(assembly => assembly.GetTypes())
+                .Where(type => type.GetCustomAttributes(typeof(CommandImplementationAttribute), false).Length > 0)
+                .ToDictionary(type => type.GetCustomAttribute<CommandImplementationAttribute>(false).Name.ToLowerInvariant());
         }
 
         private static IEnumerable<Type> GetCommands(Assembly assembly)

@@ -17,7 +17,7 @@ namespace ZenriDex.Companion.MessageHandlers
         private readonly IRecipeController _recipeController;
         private readonly ICompatibilityShimsManager _shimsManager;
 
-        public CreateWindowMessageHandler(ISystemWindowManager windowManager, IRecipeController recipeController, ICompatibilityShimsManager shimsManager) : base("ZenridexWindowCreated")
+        public CreateWindowMessageHandler(ISystemWindowManager windowManager, IRecipeController recipeController, ICompatibilityShimsManager shimsManager) : base(WindowMessageNames.Created)
         {
             _windowManager = windowManager;
             _recipeController = recipeController;

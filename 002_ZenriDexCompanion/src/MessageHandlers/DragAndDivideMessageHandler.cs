@@ -24,7 +24,7 @@ namespace ZenriDex.Companion.MessageHandlers
         private IList<ISystemWindow> _borderingWindows = null;
 
         public DragAndDivideMessageHandler(IRegionService service, ISystemWindowManager systemWindowManager, ICursorService cursorService)
-            : base("ZenriDexWindowMoving", "ZenriDexWindowMoved")
+            : base(WindowMessageNames.Moving, WindowMessageNames.Moved)
         {
             _service = service;
             _systemWindowManager = systemWindowManager;
@@ -33,7 +33,7 @@ namespace ZenriDex.Companion.MessageHandlers
 
         protected override void ActInternal(string messageName, Message message)
         {
-            if (messageName == "ZenriDexWindowMoving")
+            if (messageName == WindowMessageNames.Moving)
             {
                 // The border list is rebuilt only when a different window starts moving, not on
                 // every moving message.
@@ -64,7 +64,7 @@ namespace ZenriDex.Companion.MessageHandlers
 
                 var distance = closest.DistanceTo(cursor);
             }
-            else if (messageName == "ZenriDexWindowMoved")
+            else if (messageName == WindowMessageNames.Moved)
             {
                 // Clearing these forces a rebuild on the next drag, because regions may change
                 // between drags.

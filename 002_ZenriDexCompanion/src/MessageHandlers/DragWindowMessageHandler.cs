@@ -35,7 +35,7 @@ namespace ZenriDex.Companion.MessageHandlers
         private readonly RegionHighlightForm _highlightForm;
         private Rectangle _lastRegion;
 
-        public DragWindowMessageHandler(ISystemWindowManager windowManager, IRegionService regionService, ICursorService cursorService, IKeyboardService keyboard, ILogger logger, IZenriDexWindowOperationsAccessor zenridexAccessor, IRecipeController recipeController, ICompatibilityShimsManager shimsManager) : base("ZenriDexWindowMoving", "ZenriDexWindowMoved")
+        public DragWindowMessageHandler(ISystemWindowManager windowManager, IRegionService regionService, ICursorService cursorService, IKeyboardService keyboard, ILogger logger, IZenriDexWindowOperationsAccessor zenridexAccessor, IRecipeController recipeController, ICompatibilityShimsManager shimsManager) : base(WindowMessageNames.Moving, WindowMessageNames.Moved)
         {
             _windowManager = windowManager;
             _regionService = regionService;
@@ -61,7 +61,7 @@ namespace ZenriDex.Companion.MessageHandlers
             // Alt (Menu) is the drag modifier; its state is read once and used for both the moving
             // and moved branches.
             var moveModifierDown = _keyboard.IsModifierPressed(KeyModifiers.Alt);
-            if (messageName == "ZenriDexWindowMoving" && moveModifierDown)
+            if (messageName == WindowMessageNames.Moving && moveModifierDown)
             {
                 // While the cursor stays inside the current region nothing changes, which avoids
                 // restarting the animation on every mouse move.
@@ -98,7 +98,7 @@ namespace ZenriDex.Companion.MessageHandlers
                     }
                 }
             }
-            if (messageName == "ZenriDexWindowMoved")
+            if (messageName == WindowMessageNames.Moved)
             {
                 var window = _windowManager.FromHandle(message.WParam);
                 if (window == null)
@@ -137,7 +137,7 @@ namespace ZenriDex.Companion.MessageHandlers
             // _lastRegion lets the next drag start fresh.
             if (_lastRegion != Rectangle.Empty)
             {
-                if ((messageName == "ZenriDexWindowMoved") || !moveModifierDown)
+                if ((messageName == WindowMessageNames.Moved) || !moveModifierDown)
                 {
                     _animationManager.Stop();
                     _highlightForm.Hide();

@@ -23,7 +23,7 @@ namespace ZenriDex.Companion.MessageHandlers
         private readonly IZenriDexWindowOperationsAccessor _zenridexAccessor;
 
         public MaximizeWindowMessageHandler(IRegionService service, ISystemWindowManager systemWindowManager, ICompatibilityShimsManager shims, ICursorService cursorService, ILogger logger, IZenriDexWindowOperationsAccessor zenridexAccessor)
-            : base("ZenriDexMaximize")
+            : base(WindowMessageNames.Maximize)
         {
             _service = service;
             _systemWindowManager = systemWindowManager;

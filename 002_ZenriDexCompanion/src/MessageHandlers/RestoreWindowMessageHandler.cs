@@ -19,7 +19,7 @@ namespace ZenriDex.Companion.MessageHandlers
         /// The logger is optional; every log call uses ?. so a missing logger is tolerated.
         /// </summary>
         public RestoreWindowMessageHandler(ISystemWindowManager systemWindowManager, IRecipeController recipeController, ILogger logger = null)
-            : base("ZenriDexRestore")
+            : base(WindowMessageNames.Restore)
         {
             _systemWindowManager = systemWindowManager;
             _recipeController = recipeController;

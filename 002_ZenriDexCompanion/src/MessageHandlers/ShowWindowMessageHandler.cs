@@ -15,7 +15,7 @@ namespace ZenriDex.Companion.MessageHandlers
         private readonly IRecipeController _recipeController;
         private readonly ICompatibilityShimsManager _shimsManager;
 
-        public ShowWindowMessageHandler(ISystemWindowManager windowManager, IRecipeController recipeController, ICompatibilityShimsManager shimsManager) : base("ZenriDexWindowShown")
+        public ShowWindowMessageHandler(ISystemWindowManager windowManager, IRecipeController recipeController, ICompatibilityShimsManager shimsManager) : base(WindowMessageNames.Shown)
         {
             _windowManager = windowManager;
             _recipeController = recipeController;

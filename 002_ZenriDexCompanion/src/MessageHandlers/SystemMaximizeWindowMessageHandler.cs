@@ -14,7 +14,7 @@ namespace ZenriDex.Companion.MessageHandlers
         private readonly IRecipeController _recipeController;
 
         public SystemMaximizeWindowMessageHandler(ISystemWindowManager windowManager, IRecipeController recipeController)
-            : base("ZenriDexSystemMaximize")
+            : base(WindowMessageNames.SystemMaximize)
         {
             _windowManager = windowManager;
             _recipeController = recipeController;

@@ -1,3 +1,4 @@
+using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Regions;
 using System.Collections.Generic;
@@ -56,7 +57,7 @@ namespace ZenriDex.Companion.MessageHandlers
                 if (!closest.Equals(_closestBorder))
                 {
                     _borderingWindows = _systemWindowManager.DesktopWindows
-                        .Where(w => w.HasProperty("MAXTOMIZED"))
+                        .Where(w => w.HasProperty(WindowProperties.MaximizedToRegion))
                         .Where(w => w.Position.GetBorders(SnapDistance).Any(b => b.Equals(closest)))
                         .ToList();
                     _closestBorder = closest;

@@ -51,7 +51,7 @@ namespace ZenriDex.Companion.MessageHandlers
 
             // The MAXTOMIZED property marks a window this tool already maximized, so a second
             // maximize restores it.
-            if (window.HasProperty("MAXTOMIZED"))
+            if (window.HasProperty(WindowProperties.MaximizedToRegion))
             {
                 operations.RestorePosition();
                 _logger.Debug("Restored {windowTitle} (#{windowHandle})", window.Title, window.Handle.ToString());

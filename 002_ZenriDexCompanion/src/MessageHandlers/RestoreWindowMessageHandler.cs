@@ -1,3 +1,4 @@
+using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Settings.Triggers;
@@ -35,7 +36,7 @@ namespace ZenriDex.Companion.MessageHandlers
                 _logger?.Debug("Received window restored message for {Window}.", window.Title);
 
                 // Without this, the next maximize would be treated as a toggle back to restore.
-                window.RemoveProperty("MAXTOMIZED");
+                window.RemoveProperty(WindowProperties.MaximizedToRegion);
 
                 // A blank window filter runs the recipe for every restored window.
                 _recipeController.ExecuteWithFilter<WindowRestoredTriggerConfiguration>(t =>

@@ -15,7 +15,7 @@ namespace ZenriDex.Companion.MessageHandlers
     {
         private const int SnapDistance = 25;
 
-        private readonly IRegionService _service;
+        private readonly IRegionService _regionService;
         private readonly ISystemWindowManager _systemWindowManager;
         private readonly ICursorService _cursorService;
 
@@ -24,10 +24,10 @@ namespace ZenriDex.Companion.MessageHandlers
         private Line _closestBorder = null;
         private IList<ISystemWindow> _borderingWindows = null;
 
-        public DragAndDivideMessageHandler(IRegionService service, ISystemWindowManager systemWindowManager, ICursorService cursorService)
+        public DragAndDivideMessageHandler(IRegionService regionService, ISystemWindowManager systemWindowManager, ICursorService cursorService)
             : base(WindowMessageNames.Moving, WindowMessageNames.Moved)
         {
-            _service = service;
+            _regionService = regionService;
             _systemWindowManager = systemWindowManager;
             _cursorService = cursorService;
         }
@@ -41,7 +41,7 @@ namespace ZenriDex.Companion.MessageHandlers
                 if (_movingWindow == null || _movingWindow.Handle != message.WParam)
                 {
                     _movingWindow = _systemWindowManager.FromHandle(message.WParam);
-                    _borders = _service.Regions
+                    _borders = _regionService.Regions
                         .SelectMany(r => r.GetBorders(SnapDistance)).ToList();
                 }
 

@@ -15,17 +15,17 @@ namespace ZenriDex.Companion.MessageHandlers
     /// </summary>
     internal class MaximizeWindowMessageHandler : WindowMessageHandlerBase
     {
-        private readonly IRegionService _service;
+        private readonly IRegionService _regionService;
         private readonly ISystemWindowManager _systemWindowManager;
         private readonly ICompatibilityShimsManager _shims;
         private readonly ICursorService _cursorService;
         private readonly ILogger _logger;
         private readonly IZenriDexWindowOperationsAccessor _zenridexAccessor;
 
-        public MaximizeWindowMessageHandler(IRegionService service, ISystemWindowManager systemWindowManager, ICompatibilityShimsManager shims, ICursorService cursorService, ILogger logger, IZenriDexWindowOperationsAccessor zenridexAccessor)
+        public MaximizeWindowMessageHandler(IRegionService regionService, ISystemWindowManager systemWindowManager, ICompatibilityShimsManager shims, ICursorService cursorService, ILogger logger, IZenriDexWindowOperationsAccessor zenridexAccessor)
             : base(WindowMessageNames.Maximize)
         {
-            _service = service;
+            _regionService = regionService;
             _systemWindowManager = systemWindowManager;
             _shims = shims;
             _cursorService = cursorService;
@@ -60,7 +60,7 @@ namespace ZenriDex.Companion.MessageHandlers
             {
                 var cursorPosition = _cursorService.Position;
 
-                var maximizeRegion = _service.Regions.FirstOrDefault(r => r.Contains(cursorPosition));
+                var maximizeRegion = _regionService.Regions.FirstOrDefault(r => r.Contains(cursorPosition));
                 // The position is captured before Restore and MaximizeToRegion change it, so
                 // StorePosition saves the true pre-maximize bounds.
                 var originalPosition = window.Position;
@@ -68,7 +68,7 @@ namespace ZenriDex.Companion.MessageHandlers
                 {
                     // If the cursor is outside every region, the nearest region is used. With no
                     // regions at all, nothing happens.
-                    maximizeRegion = _service.Regions
+                    maximizeRegion = _regionService.Regions
                         .OrderBy(r => r.GetDistance(cursorPosition)).FirstOrDefault();
                 }
 

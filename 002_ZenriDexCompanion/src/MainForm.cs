@@ -45,7 +45,7 @@ namespace ZenriDex.Companion
             _container.BuildUp(this);
 
             await Bus.Connect();
-            Bus.Subscribe<ExitMessage>((IHandleMessage<ExitMessage>)this);
+            Bus.Subscribe<ExitMessage>(this);
 
             // Resolving the event driver here creates it; the field keeps it alive for the life of
             // the form.

@@ -1,17 +1,7 @@
-using System.Windows.Forms;
-
 namespace ZenriDex.Hotkeys
 {
     /// <summary>
     /// Raised with the action itself, so one handler can serve every hotkey and tell them apart.
     /// </summary>
     public delegate void HotkeyActionCalled(HotkeyAction ha);
-
-    public enum HotkeyGroup
-    {
-        Movement,
-        MovementAlternate,
-        Swap,
-        Miscellaneous
-    }
 }

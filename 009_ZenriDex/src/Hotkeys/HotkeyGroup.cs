@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace ZenriDex.Hotkeys
+{
+    public enum HotkeyGroup
+    {
+        Movement,
+        MovementAlternate,
+        Swap,
+        Miscellaneous
+    }
+}

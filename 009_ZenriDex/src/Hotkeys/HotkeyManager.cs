@@ -10,8 +10,8 @@ namespace ZenriDex.Hotkeys {
         private ICollection<HotkeyAction> _actions = new Collection<HotkeyAction>();
         private bool _enabled = true;
 
-        private HotkeyManager(Control someControl) {
-            _windowMessageControl = someControl;
+        private HotkeyManager(Control windowMessageControl) {
+            _windowMessageControl = windowMessageControl;
             ReloadSettings();
         }
 
@@ -42,9 +42,9 @@ namespace ZenriDex.Hotkeys {
             Save();
         }
 
-        public static HotkeyManager Create(Control someControl) {
+        public static HotkeyManager Create(Control windowMessageControl) {
             // Each call replaces the instance that Get returns.
-            _instance = new HotkeyManager(someControl);
+            _instance = new HotkeyManager(windowMessageControl);
             return _instance;
         }
 
@@ -53,10 +53,10 @@ namespace ZenriDex.Hotkeys {
         }
 
         public void ReloadSettings() {
-            var tmp = UserSettings.Instance;
+            var settings = UserSettings.Instance;
             // Holds the settings' own collection rather than a copy, so additions here change the
             // settings object until Save replaces its list.
-            _actions = tmp.HotkeyActions;
+            _actions = settings.HotkeyActions;
         }
 
         /// <summary>
@@ -105,10 +105,10 @@ namespace ZenriDex.Hotkeys {
         }
 
         public void Save() {
-            UserSettings tmp = UserSettings.Instance;
+            UserSettings settings = UserSettings.Instance;
             // ToList copies the actions into a new list before the settings are written.
-            tmp.HotkeyActions = _actions.ToList();
-            tmp.Save();
+            settings.HotkeyActions = _actions.ToList();
+            settings.Save();
         }
 
         /// <summary>

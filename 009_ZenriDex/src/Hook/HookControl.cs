@@ -139,20 +139,20 @@ namespace ZenriDex.Hook
             {
                 // Rectangles collect in this order: working areas of all screens, then regions. If
                 // neither flag is set, an empty list is sent.
-                List<Rectangle> l = new List<Rectangle>();
+                List<Rectangle> rectangles = new List<Rectangle>();
                 if ((value & SnapEdges.Screen) == SnapEdges.Screen)
                 {
                     foreach (Screen s in Screen.AllScreens)
                     {
-                        l.Add(s.WorkingArea);
+                        rectangles.Add(s.WorkingArea);
                     }
                 }
                 // Region edges are skipped until MainForm has been assigned.
                 if ((value & SnapEdges.Region) == SnapEdges.Region && MainForm != null)
                 {
-                    l.AddRange(MainForm.Regions);
+                    rectangles.AddRange(MainForm.Regions);
                 }
-                HookImport32.SetSnapRectangles(l);
+                HookImport32.SetSnapRectangles(rectangles);
                 if (WOW64Detector.Is64Bit() && SubProcess64 != null && !SubProcess64.HasExited)
                 {
                     // The helper gets the list one coordinate per message, keyed by index.
@@ -160,7 +160,7 @@ namespace ZenriDex.Hook
                     // previous one.
                     Win32.PostMessage(SubProcess64.MainWindowHandle, WindowMessages.ClearSnapRectangles, 0, 0);
                     uint i = 0;
-                    foreach (Rectangle r in l)
+                    foreach (Rectangle r in rectangles)
                     {
                         Win32.PostMessage(SubProcess64.MainWindowHandle, WindowMessages.SetSnapRectangleLeft, i, (uint)(r.Left));
                         Win32.PostMessage(SubProcess64.MainWindowHandle, WindowMessages.SetSnapRectangleRight, i, (uint)(r.Right));

@@ -36,20 +36,20 @@ namespace ZenriDex
         }
 
         /// <summary>
-        /// Gets an unused Color for s.
+        /// Gets an unused Color for screen.
         /// </summary>
-        public static Color GetUnusedColorForScreen(Screen s)
+        public static Color GetUnusedColorForScreen(Screen screen)
         {
             ColorManager instance = ColorManager.Get();
             // The first request for a screen creates its empty list.
-            if (!instance.map.ContainsKey(s))
-                instance.map.Add(s, new List<Color>());
-            List<Color> l = instance.map[s];
+            if (!instance.map.ContainsKey(screen))
+                instance.map.Add(screen, new List<Color>());
+            List<Color> usedColors = instance.map[screen];
             // what color is not taken by this screen?
             foreach (Color c in instance.allColors)
-                if (!l.Contains(c))
+                if (!usedColors.Contains(c))
                 {
-                    l.Add(c);
+                    usedColors.Add(c);
                     return c;
                 }
             // After all six colors are taken for a screen, every further call returns

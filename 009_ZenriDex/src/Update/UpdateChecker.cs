@@ -50,7 +50,7 @@ namespace ZenriDex.Update
 
                 // Any status other than UpToDate counts as an update. NeedsUpdate both shows the
                 // dialog and sets NeedsUpgrade.
-                var g = new UpdateResult
+                var updateResult = new UpdateResult
                 {
                     FoundUpdate = result.Status != UpdateStatus.UpToDate,
                     NeedsUpgrade = result.Status == UpdateStatus.NeedsUpdate
@@ -63,14 +63,14 @@ namespace ZenriDex.Update
                     // Produces "Description", a blank line, then one "FeatureType: description"
                     // line per feature. A null Features throws here, and the default no-update
                     // result stands.
-                    g.Changelog = result.LatestAvailable.Description + "\n\n" + string.Join("\n", result.LatestAvailable.Features.Select(f => string.Format("{0}: {1}", f.FeatureType.ToString(), f.Description)));
-                    g.NewVersion = result.LatestAvailable.Version;
-                    g.UrlFile = result.LatestAvailable.DownloadUri;
+                    updateResult.Changelog = result.LatestAvailable.Description + "\n\n" + string.Join("\n", result.LatestAvailable.Features.Select(f => string.Format("{0}: {1}", f.FeatureType.ToString(), f.Description)));
+                    updateResult.NewVersion = result.LatestAvailable.Version;
+                    updateResult.UrlFile = result.LatestAvailable.DownloadUri;
                 }
 
                 // Assigned only once fully built, so a failure part-way never replaces the default
                 // result.
-                e.Result = g;
+                e.Result = updateResult;
             }
             // Ignore any errors in the worker thread
             catch { }
@@ -118,10 +118,10 @@ namespace ZenriDex.Update
         /// <param name="result">The result from the update check.</param>
         private static void UpdateFound(UpdateResult result)
         {
-            using (var f = new UpdateAvailableForm() { UpdateData = result })
+            using (var form = new UpdateAvailableForm() { UpdateData = result })
             {
                 // Show the dialog and act appropriately based on what the user answers
-                if (f.ShowDialog() == DialogResult.OK)
+                if (form.ShowDialog() == DialogResult.OK)
                 {
                     // If the browser cannot start, the helper stays enabled and the application
                     // keeps running.
@@ -140,7 +140,7 @@ namespace ZenriDex.Update
                 }
 
                 // If user chose to update or skip this update, update the settings
-                if (f.DialogResult == DialogResult.OK || f.DialogResult == DialogResult.Cancel)
+                if (form.DialogResult == DialogResult.OK || form.DialogResult == DialogResult.Cancel)
                 {
                     // Save the latest found update's version to the settings,
                     // to make sure we do not prompt for the same update again

@@ -18,7 +18,7 @@ namespace ZenriDex.SelfTest
     /// <summary>
     /// Starts at -1 so the first increment reaches 0 and pops the first test.
     /// </summary>
-    private int _testRun = -1;
+    private int _setupIndex = -1;
 
     public TestRun(IEnumerable<ITest> tests)
     {
@@ -66,12 +66,12 @@ namespace ZenriDex.SelfTest
 
     public async Task<TestResult> GetNextTestResultAsync()
     {
-      _testRun++;
+      _setupIndex++;
       // Wraps every _setups.Count calls, for example every 4th, which moves on to the next test
       // and resets the index to 0.
-      if (_testRun%_setups.Count == 0)
+      if (_setupIndex%_setups.Count == 0)
       {
-        _testRun = 0;
+        _setupIndex = 0;
 
         if (_tests.Count == 0)
           return null;
@@ -79,7 +79,7 @@ namespace ZenriDex.SelfTest
         _currentTest = _tests.Pop();
       }
 
-      Setup setup = _setups[_testRun];
+      Setup setup = _setups[_setupIndex];
       return await _currentTest.RunAsync(setup.Bitness, setup.Elevation);
     }
 

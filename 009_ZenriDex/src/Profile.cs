@@ -44,46 +44,46 @@ namespace ZenriDex
 
 			// The declaration node must come before the root element is appended.
 			xml.AppendChild(xml.CreateNode(XmlNodeType.XmlDeclaration, "", ""));
-			XmlElement mpf = xml.CreateElement("MonitorProfile");
-			xml.AppendChild(mpf);
+			XmlElement profileElement = xml.CreateElement("MonitorProfile");
+			xml.AppendChild(profileElement);
 
-			XmlElement e = SplitterSerializer.TraverseSave(xml, scbMain);
-			mpf.AppendChild(e);
+			XmlElement regionElement = SplitterSerializer.TraverseSave(xml, scbMain);
+			profileElement.AppendChild(regionElement);
 
 			XmlAttribute name = xml.CreateAttribute("ProfileName");
 			name.Value = this.Name;
-			mpf.Attributes.Append(name);
+			profileElement.Attributes.Append(name);
 
-			XmlAttribute _guid = xml.CreateAttribute("GUID");
-			_guid.Value = this.Guid.ToString();
-			mpf.Attributes.Append(_guid);
+			XmlAttribute guidAttribute = xml.CreateAttribute("GUID");
+			guidAttribute.Value = this.Guid.ToString();
+			profileElement.Attributes.Append(guidAttribute);
 
 			return xml;
 		}
 
 		public XmlElement SaveElement(XmlDocument xml)
 		{
-			XmlElement mpf = xml.CreateElement("MonitorProfile");
+			XmlElement profileElement = xml.CreateElement("MonitorProfile");
 
-			XmlElement e = SplitterSerializer.TraverseSave(xml, scbMain);
-			mpf.AppendChild(e);
+			XmlElement regionElement = SplitterSerializer.TraverseSave(xml, scbMain);
+			profileElement.AppendChild(regionElement);
 
 			XmlAttribute name = xml.CreateAttribute("ProfileName");
 			name.Value = this.Name;
-			mpf.Attributes.Append(name);
+			profileElement.Attributes.Append(name);
 
-			XmlAttribute _guid = xml.CreateAttribute("GUID");
-			_guid.Value = this.Guid.ToString();
-			mpf.Attributes.Append(_guid);
+			XmlAttribute guidAttribute = xml.CreateAttribute("GUID");
+			guidAttribute.Value = this.Guid.ToString();
+			profileElement.Attributes.Append(guidAttribute);
 
-			return mpf;
+			return profileElement;
 		}
 
 		public void Load(XmlElement element)
 		{
 			// Only the first Region element below this element is loaded, and it must exist.
-			XmlElement el = (XmlElement)element.GetElementsByTagName("Region")[0];
-			SplitterSerializer.TraverseLoad(el, scbMain);
+			XmlElement regionElement = (XmlElement)element.GetElementsByTagName("Region")[0];
+			SplitterSerializer.TraverseLoad(regionElement, scbMain);
 
 			this.Name = element.Attributes["ProfileName"].Value;
 
@@ -116,14 +116,14 @@ namespace ZenriDex
 			height -= miny;
 			foreach (Rectangle r in this.Rectangles)
 			{
-				Rectangle _new = new Rectangle();
+				Rectangle box = new Rectangle();
 				// Each box is 2 pixels smaller than its scaled size so neighbouring regions show a
 				// gap. At a 384-wide clip, a 1920 region becomes 190 wide.
-				_new.Width = r.Width * e.ClipRectangle.Width / width - 2;
-				_new.Height = r.Height * e.ClipRectangle.Height / height - 2;
-				_new.X = 1 + (r.Left - minx) * e.ClipRectangle.Width / width;
-				_new.Y = 1 + (r.Top - miny) * e.ClipRectangle.Height / height;
-				e.Graphics.FillRectangle(SystemBrushes.Highlight, _new);
+				box.Width = r.Width * e.ClipRectangle.Width / width - 2;
+				box.Height = r.Height * e.ClipRectangle.Height / height - 2;
+				box.X = 1 + (r.Left - minx) * e.ClipRectangle.Width / width;
+				box.Y = 1 + (r.Top - miny) * e.ClipRectangle.Height / height;
+				e.Graphics.FillRectangle(SystemBrushes.Highlight, box);
 			}
 		}
 	}

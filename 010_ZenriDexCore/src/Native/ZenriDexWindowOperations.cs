@@ -33,7 +33,7 @@ namespace ZenriDex.Core.Native
             if (region == Monitor.FromPoint(region.GetCenter()).WorkingArea)
             {
                 // The flag is set only while this block runs and is cleared on dispose.
-                using (_compatibilityShimsManager.SetTemporaryFlag(_window, "ZENRIDEX_IGNORE"))
+                using (_compatibilityShimsManager.SetTemporaryFlag(_window, WindowProperties.CompatibilityIgnore))
                 {
                     StorePosition(_window.Position);
                     MoveToRectangleInternal(region);
@@ -51,7 +51,7 @@ namespace ZenriDex.Core.Native
 
                 // Marks the window as placed into a region; MoveToRectangle clears this mark
                 // again.
-                _window.SetProperty("MAXTOMIZED", region.GetHashCode());
+                _window.SetProperty(WindowProperties.MaximizedToRegion, region.GetHashCode());
                 _recipeController.ExecuteWithFilter((WindowPlacedTriggerConfiguration t) => string.IsNullOrWhiteSpace(t.Window) || _window.Matches(t.Window));
             }
         }
@@ -59,17 +59,17 @@ namespace ZenriDex.Core.Native
         public void MoveToRectangle(Rectangle region)
         {
             MoveToRectangleInternal(region);
-            _window.RemoveProperty("MAXTOMIZED");
+            _window.RemoveProperty(WindowProperties.MaximizedToRegion);
         }
 
         public void StorePosition(Rectangle position)
         {
             // The saved place is kept on the root owner, so owned windows share one saved place.
             ISystemWindow rootOwner = _window.RootOwner;
-            rootOwner.SetProperty("ZENRIDEX_WIDTH", position.Width);
-            rootOwner.SetProperty("ZENRIDEX_HEIGHT", position.Height);
-            rootOwner.SetProperty("ZENRIDEX_LEFT", position.Left);
-            rootOwner.SetProperty("ZENRIDEX_TOP", position.Top);
+            rootOwner.SetProperty(WindowProperties.PositionWidth, position.Width);
+            rootOwner.SetProperty(WindowProperties.PositionHeight, position.Height);
+            rootOwner.SetProperty(WindowProperties.PositionLeft, position.Left);
+            rootOwner.SetProperty(WindowProperties.PositionTop, position.Top);
         }
 
         public void RestorePosition()
@@ -84,12 +84,12 @@ namespace ZenriDex.Core.Native
         private Rectangle RecallPosition()
         {
             ISystemWindow rootOwner = _window.RootOwner;
-            return new Rectangle(rootOwner.GetProperty("ZENRIDEX_LEFT"), rootOwner.GetProperty("ZENRIDEX_TOP"), rootOwner.GetProperty("ZENRIDEX_WIDTH"), rootOwner.GetProperty("ZENRIDEX_HEIGHT"));
+            return new Rectangle(rootOwner.GetProperty(WindowProperties.PositionLeft), rootOwner.GetProperty(WindowProperties.PositionTop), rootOwner.GetProperty(WindowProperties.PositionWidth), rootOwner.GetProperty(WindowProperties.PositionHeight));
         }
 
         private void MoveToRectangleInternal(Rectangle region)
         {
-            using (_window.SetTemporaryProperty("ZENRIDEX_DISABLE_TRANSPARENCY", 1))
+            using (_window.SetTemporaryProperty(WindowProperties.DisableTransparency, 1))
             {
                 // The move is wrapped in enter and exit size-move messages, so the window sees it
                 // as one user move.

@@ -1,4 +1,5 @@
 using ZenriDex.Core.Communication.Messages;
+using ZenriDex.Core.Native.Windows.Imports;
 using ZenriDex.Core.Settings;
 using System;
 using System.Reflection;
@@ -31,7 +32,7 @@ namespace ZenriDex.Core.Native
             {
                 var @params = base.CreateParams;
                 // Adds an extended window style bit on top of the defaults.
-                @params.ExStyle |= 0x80;
+                @params.ExStyle |= (int)ExtendedWindowStyles.ToolWindow;
                 return @params;
             }
         }

@@ -161,7 +161,7 @@ namespace ZenriDex.Core.Native
         /// </summary>
         static Monitor()
         {
-            // #23 - Changes are only detected by listening to the WM_DISPLAYCHANGE message when the app
+            // Changes are only detected by listening to the WM_DISPLAYCHANGE message when the app
             // already has windows open. So we're also watching for other system messages, which
             // indicate the possibility of changed devices for apps that don't have windows open yet.
             SystemEvents.UserPreferenceChanged += (s, e) => CheckForChanges();
@@ -269,8 +269,8 @@ namespace ZenriDex.Core.Native
             // Get the friendly names of all display devices by enumerating the display devices tree.
             // Family tree: adapter (~videocard) -> monitor(s) (this includes RDP/VM display drivers) -> generic monitor
             var displayDevice = new Native.DisplayDevice { Size = Marshal.SizeOf(typeof(Native.DisplayDevice)) };
-            // Must use the same device names that GetMonitorInfo returns, because lookups at 305
-            // and 314 use mi.DeviceName.
+            // Must use the same device names that GetMonitorInfo returns, because the lookups in
+            // the EnumDisplayMonitors callback below use mi.DeviceName.
             var infoMap = new Dictionary<string, MonitorInfo>(); // key: device name
             var i = 0u;
             while (Native.EnumDisplayDevices(null, i, ref displayDevice, 0))
@@ -292,7 +292,7 @@ namespace ZenriDex.Core.Native
                 // Enumerate monitors of the device
                 uint j = 0;
                 // The same displayDevice struct is reused for the child enumeration, so deviceName
-                // must be copied out first, as it is at 259, before it is overwritten.
+                // must be copied out first, as it is above, before it is overwritten.
                 while (Native.EnumDisplayDevices(deviceName, j, ref displayDevice, 0))
                 {
                     if (!displayDevice.StateFlags.HasFlag(Native.DisplayDeviceStateFlags.AttachedToDesktop))

@@ -8,8 +8,8 @@ namespace ZenriDex.Core.Update
     }
 
     /// <summary>
-    /// Progress of the update lifecycle; Unmanaged presumably pairs with IsInstalledApp being
-    /// false.
+    /// Progress of the update lifecycle; Unmanaged is the state of a program whose IsInstalledApp
+    /// is false.
     /// </summary>
     public enum UpdateState
     {

@@ -18,28 +18,27 @@ namespace ZenriDex.Core.POCOPath
 		public (Node node, object value, object parent) Apply(object obj)
 		{
 			object parent = null;
-			foreach(var n in _nodes)
+			foreach(var node in _nodes)
 			{
 				// Keeps the object that is one step before the final value, because a write needs
 				// the owner of the last property.
 				parent = obj;
-				obj = n.GetValue(obj);
+				obj = node.GetValue(obj);
 			}
 			return (_nodes.Last(), obj, parent);
 		}
 
 		public object GetValue(object obj)
 		{
-			var result = Apply(obj);	
-			return result.value;	
+			return Apply(obj).value;
 		}
 
-		public void SetValue(object obj, object val)
+		public void SetValue(object obj, object value)
 		{
 			// Walks the whole path, then assigns the value on the object that holds the last
 			// property.
 			var (node, _, parent) = Apply(obj);
-			node.SetValue(parent, val);
+			node.SetValue(parent, value);
 		}
 
 		public override string ToString()

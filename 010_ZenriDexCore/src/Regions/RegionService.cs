@@ -166,12 +166,12 @@ namespace ZenriDex.Core.Regions
             foreach (var monitor in Monitor.AttachedMonitors)
             {
                 var identifier = _monitorConfigurationManager.GetIdentifier(monitor);
-                var message = GetActiveRegionForMonitor(monitor);
-                if (message != null)
+                var activeRegion = GetActiveRegionForMonitor(monitor);
+                if (activeRegion != null)
                 {
                     // This assumes the active configuration is a SplitRegionConfiguration; any
                     // other type makes the cast yield null and Splits throws.
-                    regions.AddRange(_regionParser.DivideAreaIntoRectangles(monitor.WorkingArea, (message as SplitRegionConfiguration).Splits));
+                    regions.AddRange(_regionParser.DivideAreaIntoRectangles(monitor.WorkingArea, (activeRegion as SplitRegionConfiguration).Splits));
                 }
                 else
                 {

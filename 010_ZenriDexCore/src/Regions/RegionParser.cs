@@ -72,8 +72,7 @@ namespace ZenriDex.Core.Regions
 
             if (split == null)
             {
-                IList<Rectangle> areas = new[] { area };
-                return areas;
+                return new[] { area };
             }
 
             return DivideAreaIntoRectangles(area, split);

@@ -165,7 +165,6 @@ namespace ZenriDex.Core.Regions
             var regions = new List<Rectangle>();
             foreach (var monitor in Monitor.AttachedMonitors)
             {
-                var identifier = _monitorConfigurationManager.GetIdentifier(monitor);
                 var activeRegion = GetActiveRegionForMonitor(monitor);
                 if (activeRegion != null)
                 {

@@ -138,13 +138,13 @@ namespace ZenriDex.Core.Recipes
         /// </summary>
         public bool HasTrigger<T>() where T : TriggerConfiguration
         {
-            var config = typeof(T);
-            if (!_triggerCache.ContainsKey(typeof(T)))
+            var type = typeof(T);
+            if (!_triggerCache.ContainsKey(type))
             {
-                _triggerCache.Add(config, _configurationManager.Configuration.Recipes.SelectMany(r => r.Triggers).OfType<T>().Any());
+                _triggerCache.Add(type, _configurationManager.Configuration.Recipes.SelectMany(r => r.Triggers).OfType<T>().Any());
             }
 
-            return _triggerCache[config];
+            return _triggerCache[type];
         }
     }
 }

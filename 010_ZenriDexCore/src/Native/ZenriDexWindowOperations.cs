@@ -106,16 +106,16 @@ namespace ZenriDex.Core.Native
                 // screen can be sized with the wrong scale factor.
                 if (Monitor.AttachedMonitors.Select((Monitor m) => m.HorizontalDpi).Distinct().Count() > 1)
                 {
-                    var windowMonitor = Monitor.AttachedMonitors.FirstOrDefault(m => m.Bounds.Contains(region));
+                    var regionMonitor = Monitor.AttachedMonitors.FirstOrDefault(m => m.Bounds.Contains(region));
 
-                    if (windowMonitor != null)
+                    if (regionMonitor != null)
                     {
                         // The window is first dropped as a small box at the centre of the target
                         // screen so it takes that screen's scaling before the final resize.
-                        if (!windowMonitor.Bounds.Contains(_window.Position))
+                        if (!regionMonitor.Bounds.Contains(_window.Position))
                         {
-                            Rectangle window = new Rectangle(windowMonitor.Bounds.GetCenter(), new Size(200, 200));
-                            _window.SetPosition(window, ShowWindowPosition.NoSendChanging | ShowWindowPosition.NoZOrder);
+                            Rectangle box = new Rectangle(regionMonitor.Bounds.GetCenter(), new Size(200, 200));
+                            _window.SetPosition(box, ShowWindowPosition.NoSendChanging | ShowWindowPosition.NoZOrder);
                         }
                     }
                 }

@@ -357,7 +357,7 @@ namespace ZenriDex.Core.Native
                     // example, two monitors whose serials are "A1" and "B2" give "A1 + B2". A
                     // device ID with no serial in the registry adds an empty entry, so one missing
                     // serial among two monitors gives " + B2".
-                    var deviceID = string.Join(" + ", info.DeviceIDs.OrderBy(n => n).Select(n => serialNumbers.ContainsKey(n) ? serialNumbers[n] : string.Empty));
+                    var serialNumber = string.Join(" + ", info.DeviceIDs.OrderBy(n => n).Select(n => serialNumbers.ContainsKey(n) ? serialNumbers[n] : string.Empty));
                     // Joins sorted friendly names the same way, so a cloned or mirrored output
                     // with two panels reads "Name1 + Name2".
                     var friendlyName = string.Join(" + ", info.FriendlyNames.OrderBy(n => n));
@@ -367,7 +367,7 @@ namespace ZenriDex.Core.Native
                         hMonitor,
                         mi.DeviceName,
                         info.Id,
-                        deviceID,
+                        serialNumber,
                         friendlyName,
                         bounds,
                         workingArea,
@@ -447,13 +447,13 @@ namespace ZenriDex.Core.Native
         /// </returns>
         private static IDictionary<string, string> GetSerialNumbers()
         {
-            IDictionary<string, string> edids = new Dictionary<string, string>();
+            IDictionary<string, string> serialNumbers = new Dictionary<string, string>();
 
             // Get display information from EDID stored in registry
             var displayKey = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\DISPLAY");
             if (displayKey == null)
             {
-                return edids;
+                return serialNumbers;
             }
 
             foreach (var deviceParam in displayKey.GetSubKeyNames())
@@ -489,11 +489,11 @@ namespace ZenriDex.Core.Native
                     serialNumber = MakeValidFileName(serialNumber);
                     // Add throws if two registry instances produce the same HardwareID + Driver
                     // key.
-                    edids.Add(hardwareID + @"\" + instanceID, serialNumber);
+                    serialNumbers.Add(hardwareID + @"\" + instanceID, serialNumber);
                 }
             }
 
-            return edids;
+            return serialNumbers;
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace ZenriDex.Core.Settings
 
                 // Uses object Equals, so reference-type values that are not the same instance and
                 // lack value equality always count as changed.
-                if (!Equals(@before, @now))
+                if (!Equals(before, now))
                 {
                     return true;
                 }

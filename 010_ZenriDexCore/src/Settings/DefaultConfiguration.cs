@@ -711,7 +711,7 @@ namespace ZenriDex.Core.Settings
                         Child2 = new Split
                         {
                             Orientation = Orientation.Horizontal,
-                            Distance = (double)2 / (double)3
+                            Distance = 2d / 3d
                         }
                     }
                 },

@@ -9,6 +9,6 @@ namespace ZenriDex.Core.Settings.Triggers
     public abstract class TriggerConfiguration
     {
         [Newtonsoft.Json.JsonIgnore]
-        public string NormalizedName => GetType().GetCustomAttribute<TriggerAttribute>()?.Type ?? null;
+        public string NormalizedName => GetType().GetCustomAttribute<TriggerAttribute>()?.Type;
     }
 }

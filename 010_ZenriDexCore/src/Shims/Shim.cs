@@ -19,7 +19,7 @@ namespace ZenriDex.Core.Shims
 		public string Id { get; set; }
 
 		/// <summary>
-		/// Keyed lookup of display text; nothing here fills it, so it stays null until assigned.
+		/// The shim's texts by two-letter language code, such as "en"; null when it has none.
 		/// </summary>
 		public IDictionary<string, ShimDescription> Descriptions { get; set; }
 

@@ -373,8 +373,6 @@ namespace ZenriDex.Core.Settings
                 Triggers = { new HotkeyTriggerConfiguration { Hotkey = "Ctrl+Alt+NumPad3" } }
             });
 
-            // This recipe and the settings recipe list Triggers before Ingredients. Initializer
-            // order does not matter; the result is the same.
             defaultConfiguration.Recipes.Add(new RecipeConfiguration
             {
                 Name = DefaultConfigurationStrings.ChangeRegions,

@@ -58,13 +58,13 @@ namespace ZenriDex.Core.Commands.Mouse
                 // axis. Example: bounds 0,0,1920,1080 gives about 960,540.
                 point = new RelativePoint(50, RelativeUnit.Percent, 50, RelativeUnit.Percent);
             }
-            var ptPoint = point.ToPoint(bounds);
+            var cursorPosition = point.ToPoint(bounds);
 
-            Cursor.Position = ptPoint;
+            Cursor.Position = cursorPosition;
 
             return Task.FromResult(new Result
             {
-                Position = ptPoint
+                Position = cursorPosition
             });
         }
 

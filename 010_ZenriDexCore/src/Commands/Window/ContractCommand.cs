@@ -90,7 +90,7 @@ namespace ZenriDex.Core.Commands.Window
             // Edges lying exactly on the current position are dropped, so repeating the command
             // steps on to the next edge. Example: left edge at 200 with lines at 200, 350 and 600
             // ahead gives 350.
-            var candidates = edges
+            var nearestEdge = edges
                 .Where(
                     e => ( isHorizontal && e.Left == e.Right ) || ( isVertical && e.Top == e.Bottom )
                 )
@@ -100,7 +100,7 @@ namespace ZenriDex.Core.Commands.Window
                 .FirstOrDefault();
 
             // With no edge ahead, the window stays as it is.
-            if (candidates.IsEmpty)
+            if (nearestEdge.IsEmpty)
             {
                 return Task.FromResult(new Result());
             }
@@ -115,11 +115,11 @@ namespace ZenriDex.Core.Commands.Window
                     // The comparison is strict. Example: with bottom at 500 and a minimum height
                     // of 36, an edge at 460 leaves 40 and is applied, while one at 480 leaves 20
                     // and the window stays unchanged.
-                    if(window.Position.Bottom - candidates.Top > minimumWindowHeight)
+                    if(window.Position.Bottom - nearestEdge.Top > minimumWindowHeight)
                     {
                         window.Position = Rectangle.FromLTRB(
                             window.Position.Left,
-                            candidates.Top,
+                            nearestEdge.Top,
                             window.Position.Right,
                             window.Position.Bottom
                         );
@@ -127,22 +127,22 @@ namespace ZenriDex.Core.Commands.Window
                     break;
 
                 case Side.Bottom:
-                    if(candidates.Bottom - window.Position.Top > minimumWindowHeight)
+                    if(nearestEdge.Bottom - window.Position.Top > minimumWindowHeight)
                     {
                         window.Position = Rectangle.FromLTRB(
                             window.Position.Left,
                             window.Position.Top,
                             window.Position.Right,
-                            candidates.Bottom
+                            nearestEdge.Bottom
                         );
                     }
                     break;
 
                 case Side.Left:
-                    if(window.Position.Right - candidates.Left > minimumWindowWidth)
+                    if(window.Position.Right - nearestEdge.Left > minimumWindowWidth)
                     {
                         window.Position = Rectangle.FromLTRB(
-                            candidates.Left,
+                            nearestEdge.Left,
                             window.Position.Top,
                             window.Position.Right,
                             window.Position.Bottom
@@ -151,11 +151,11 @@ namespace ZenriDex.Core.Commands.Window
                     break;
                 
                 case Side.Right:
-                    if(candidates.Right - window.Position.Left > minimumWindowWidth) {
+                    if(nearestEdge.Right - window.Position.Left > minimumWindowWidth) {
                         window.Position = Rectangle.FromLTRB(
                             window.Position.Left,
                             window.Position.Top,
-                            candidates.Right,
+                            nearestEdge.Right,
                             window.Position.Bottom
                         );
                     }

@@ -81,7 +81,7 @@ namespace ZenriDex.Core.Commands.Window
             // Edges lying exactly on the current position are skipped, so repeating the command
             // keeps growing. Example: right edge at 800 with lines at 800, 1000 and 1920 beyond
             // gives 1000.
-            var candidates = edges
+            var nearestEdge = edges
                 .Where(
                     e => ( isHorizontal && e.Left == e.Right ) || ( isVertical && e.Top == e.Bottom )
                 )
@@ -91,7 +91,7 @@ namespace ZenriDex.Core.Commands.Window
                 .FirstOrDefault();
 
             // With no edge ahead, the window stays as it is.
-            if (candidates.IsEmpty)
+            if (nearestEdge.IsEmpty)
             {
                 return Task.FromResult(new Result());
             }
@@ -103,7 +103,7 @@ namespace ZenriDex.Core.Commands.Window
                 case Side.Top:
                     window.Position = Rectangle.FromLTRB(
                         window.Position.Left,
-                        candidates.Top,
+                        nearestEdge.Top,
                         window.Position.Right,
                         window.Position.Bottom
                     );
@@ -114,13 +114,13 @@ namespace ZenriDex.Core.Commands.Window
                         window.Position.Left,
                         window.Position.Top,
                         window.Position.Right,
-                        candidates.Bottom
+                        nearestEdge.Bottom
                     );
                     break;
 
                 case Side.Left:
                     window.Position = Rectangle.FromLTRB(
-                        candidates.Left,
+                        nearestEdge.Left,
                         window.Position.Top,
                         window.Position.Right,
                         window.Position.Bottom
@@ -131,7 +131,7 @@ namespace ZenriDex.Core.Commands.Window
                     window.Position = Rectangle.FromLTRB(
                         window.Position.Left,
                         window.Position.Top,
-                        candidates.Right,
+                        nearestEdge.Right,
                         window.Position.Bottom
                     );
                     break;

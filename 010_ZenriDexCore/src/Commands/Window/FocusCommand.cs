@@ -174,13 +174,13 @@ namespace ZenriDex.Core.Commands.Window
 					}
 					break;
 				case Direction3D.Out:
-					var overlappingWindowsInDepthOrder2 = windowsToSelectFrom
+					var overlappingWindows = windowsToSelectFrom
 						.Where(w => w.Position.IntersectsWith(position))
 						.Where(w => Monitor.FromWindow(w).Equals(monitor));
 
 					// Out focuses the last overlapping window, the opposite end from the one In
 					// focuses; with none overlapping, focus stays put.
-					var lastWindow = overlappingWindowsInDepthOrder2.LastOrDefault();
+					var lastWindow = overlappingWindows.LastOrDefault();
 					if (lastWindow != null)
 					{
 						_windowManager.ForegroundWindow = lastWindow;

@@ -32,7 +32,7 @@ namespace ZenriDex.Core.Commands.Window
 				throw new ArgumentNullException(nameof(request.Size), "No size set for resizing.");
 			}
 
-			if (!RelativePoint.TryParse(request.Size, out var number))
+			if (!RelativePoint.TryParse(request.Size, out var relativeSize))
 			{
 				throw new ArgumentException("Invalid size", nameof(request.Size));
 			}
@@ -45,7 +45,7 @@ namespace ZenriDex.Core.Commands.Window
 
 			var windowMonitor = global::ZenriDex.Core.Native.Monitor.FromWindow(window);
 
-			var size = number.ToSize(windowMonitor.WorkingArea);
+			var size = relativeSize.ToSize(windowMonitor.WorkingArea);
 			// The origin is resolved against the size change. For example, origin 50%,50% with a
 			// window growing from 800 to 1000 wide shifts it left by 100, so it resizes around its
 			// center.

@@ -32,15 +32,13 @@ namespace ZenriDex.Core.Commands.Settings
 				{
 					if (request.Mode != SetCommandMode.None)
 					{
-						var temp = request.Mode switch
+						value = request.Mode switch
 						{
 							SetCommandMode.Toggle => !existingBoolean,
 							SetCommandMode.On => true,
 							SetCommandMode.Off => false,
 							_ => throw new InvalidOperationException(),
 						};
-
-						value = temp;
 					}
 				}
 
@@ -50,13 +48,11 @@ namespace ZenriDex.Core.Commands.Settings
 			});
 
 			// The result reports the value that was written, so a toggle returns the new boolean.
-			var result = new Result
+			return new Result
 			{
 				Path = poco.ToString(),
 				Value = value
 			};
-
-			return result;
 		}
 
 		public class Request : CommandRequest

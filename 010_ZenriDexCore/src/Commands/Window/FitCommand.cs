@@ -73,7 +73,6 @@ namespace ZenriDex.Core.Commands.Window
 			{
 				// Windows with no overlapping region are skipped and logged, and are not counted
 				// in MovedWindows.
-				var localWindow = window;
 				var containingArea = _regionService.Regions
 					.InDirection(window.Position, Direction.None)
 					.FirstOrDefault();				
@@ -82,12 +81,12 @@ namespace ZenriDex.Core.Commands.Window
 				// against Empty detects the no-match case.
 				if (containingArea != System.Drawing.Rectangle.Empty)
 				{
-					_zenridexAccessor.For(localWindow).MaximizeToRegion(containingArea);
+					_zenridexAccessor.For(window).MaximizeToRegion(containingArea);
 					moved++;
 				}
 				else
 				{
-					_logger.Warning("While trying to fit '{Window}' to a region, we couldn't find an overlapping region.", localWindow.Title);
+					_logger.Warning("While trying to fit '{Window}' to a region, we couldn't find an overlapping region.", window.Title);
 				}
 			}
 

@@ -38,16 +38,15 @@ namespace ZenriDex.Core.Commands.Window
 			// mode sets it.
 			if (request.Mode == TopmostMode.Regular || (request.Mode == TopmostMode.Toggle && window.ExtendedStyles.HasFlag(ExtendedWindowStyles.TopMost)))
 			{
-				// -2 and -1 are the Win32 HWND_NOTOPMOST and HWND_TOPMOST insert-after values.
 				// With the no-move and no-size flags, only the z-order changes.
-				window.SetPosition(Rectangle.Empty, ShowWindowPosition.NoActivate | ShowWindowPosition.NoMove | ShowWindowPosition.NoSize, new IntPtr(-2));
+				window.SetPosition(Rectangle.Empty, ShowWindowPosition.NoActivate | ShowWindowPosition.NoMove | ShowWindowPosition.NoSize, new IntPtr((int)WindowHandle.NotTopmost));
 				return Task.FromResult(new Result
 				{
 					IsTopmost = false
 				});
 			}
 
-			window.SetPosition(Rectangle.Empty, ShowWindowPosition.NoActivate | ShowWindowPosition.NoMove | ShowWindowPosition.NoSize, new IntPtr(-1));
+			window.SetPosition(Rectangle.Empty, ShowWindowPosition.NoActivate | ShowWindowPosition.NoMove | ShowWindowPosition.NoSize, new IntPtr((int)WindowHandle.Topmost));
 			return Task.FromResult(new Result
 			{
 				IsTopmost = true

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZenriDex.Core.Commands;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Native.Windows;
 
@@ -20,7 +21,7 @@ namespace ZenriDex.Core
                 return null;
             }
 
-            if (string.Equals(query, "$current", StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(query, MonitorArgumentDefinition.Current, StringComparison.OrdinalIgnoreCase))
             {
                 var foreground = SystemWindowManager.Current.ForegroundWindow;
                 return current ?? (foreground != null ? Monitor.FromWindow(foreground) : monitors.FirstOrDefault(m => m.IsPrimary));
@@ -40,7 +41,7 @@ namespace ZenriDex.Core
         /// </summary>
         public static IEnumerable<Monitor> Filter(this ICollection<Monitor> monitors, string query)
         {
-            if (string.Equals(query, "$all", StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(query, MonitorArgumentDefinition.MonitorAll, StringComparison.OrdinalIgnoreCase))
             {
                 return monitors;
             }

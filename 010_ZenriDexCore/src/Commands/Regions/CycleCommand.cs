@@ -31,7 +31,7 @@ namespace ZenriDex.Core.Commands.Regions
             {
                 // The request is changed in place so the error message below shows the value that
                 // was actually searched.
-                request.Monitor = "$current";
+                request.Monitor = MonitorArgumentDefinition.Current;
             }
             var monitor = Monitor.AttachedMonitors.Find(request.Monitor);
 

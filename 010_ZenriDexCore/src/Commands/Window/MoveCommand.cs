@@ -72,9 +72,9 @@ namespace ZenriDex.Core.Commands.Window
 				{
 					desktop = request.VirtualDesktop.ToLowerInvariant() switch
 					{
-						"$current" => VirtualDesktop.Current,
-						"$next" => VirtualDesktop.Current.Next,
-						"$previous" => VirtualDesktop.Current.Previous,
+						VirtualDesktopDefinition.Current => VirtualDesktop.Current,
+						VirtualDesktopDefinition.Next => VirtualDesktop.Current.Next,
+						VirtualDesktopDefinition.Previous => VirtualDesktop.Current.Previous,
 						_ => throw new ArgumentOutOfRangeException(nameof(request.VirtualDesktop), $"Could not find virtual desktop #{request.VirtualDesktop}.")
 					};
 				}

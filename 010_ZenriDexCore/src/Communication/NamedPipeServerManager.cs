@@ -20,7 +20,7 @@ namespace ZenriDex.Core.Communication
         private readonly ILogger _logger;
         private readonly NamedPipeServerManagerOptions _options;
         private readonly ConcurrentDictionary<string, NamedPipeServer> _connections;
-        private readonly object _lock = 42;
+        private readonly object _lock = new object();
         private IList<NamedPipeServer> Servers { get; } = new List<NamedPipeServer>();
 
         public NamedPipeServerManager(IMessageProtocol protocol, ILogger logger, NamedPipeServerManagerOptions options = default)
@@ -188,14 +188,12 @@ namespace ZenriDex.Core.Communication
         {
             lock (_lock)
             {
-                // The servers that are free now; the variable name refers to servers whose client
-                // has left.
-                var disconnected = Servers.Where(s => s.IsAvailable).ToList();
-                if (disconnected.Count > _options.MaximumAvailableThreads)
+                var available = Servers.Where(s => s.IsAvailable).ToList();
+                if (available.Count > _options.MaximumAvailableThreads)
                 {
                     // Only the extra ones are closed. With 11 free and a limit of 8, the first 3
                     // are disposed.
-                    var obsolete = disconnected.Take(disconnected.Count - _options.MaximumAvailableThreads);
+                    var obsolete = available.Take(available.Count - _options.MaximumAvailableThreads);
 
                     foreach (var server in obsolete)
                     {

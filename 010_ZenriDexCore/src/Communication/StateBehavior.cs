@@ -22,18 +22,18 @@ namespace ZenriDex.Core.Communication
 
             protected void MessageReceived(IMessage message)
             {
-                if (message is IStateMessage pm)
+                if (message is IStateMessage stateMessage)
                 {
                     // A message with Clear removes its key; removing a missing key does nothing.
-                    if (pm.Clear)
+                    if (stateMessage.Clear)
                     {
-                        InternalMessages.TryRemove(pm.Key, out _);
+                        InternalMessages.TryRemove(stateMessage.Key, out _);
                     }
                     else
                     {
                         // The newest message for a key replaces the older one, so each key keeps
                         // only its latest state.
-                        InternalMessages.AddOrUpdate(pm.Key, pm, (id, _) => pm);
+                        InternalMessages.AddOrUpdate(stateMessage.Key, stateMessage, (id, _) => stateMessage);
                     }
                 }
             }

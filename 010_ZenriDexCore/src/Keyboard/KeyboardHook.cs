@@ -134,11 +134,11 @@ namespace ZenriDex.Core.Keyboard
         {
             if (_keyDown == null && _keyUp == null)
             {
-                ForceUnsunscribeFromGlobalKeyboardEvents();
+                ForceUnsubscribeFromGlobalKeyboardEvents();
             }
         }
 
-        private static void ForceUnsunscribeFromGlobalKeyboardEvents()
+        private static void ForceUnsubscribeFromGlobalKeyboardEvents()
         {
             if (_keyboardHookHandle != 0)
             {

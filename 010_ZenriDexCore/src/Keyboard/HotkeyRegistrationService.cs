@@ -104,7 +104,7 @@ namespace ZenriDex.Core.Keyboard
                     .Where(r => r.Enabled)
                     .SelectMany(r => r.Triggers.OfType<HotkeyTriggerConfiguration>().Select(t => (Recipe: r, Trigger: t)))
                     .Where(x => KeyboardCombination.TryParse(x.Trigger.Hotkey ?? string.Empty, out var combination))
-                    .Select(x => (RecipeName: x.Recipe.Name ?? string.Empty, Hotkey: KeyboardCombination.Parse($"{x.Trigger.Hotkey}")));
+                    .Select(x => (RecipeName: x.Recipe.Name ?? string.Empty, Hotkey: KeyboardCombination.Parse(x.Trigger.Hotkey)));
 
                 // Groups by combination, relying on KeyboardCombination's Equals and GetHashCode;
                 // every recipe name in a shared group is collected, not just the later ones.

@@ -1,4 +1,3 @@
-using ZenriDex.Core.Keyboard;
 using System;
 
 namespace ZenriDex.Core.Keyboard

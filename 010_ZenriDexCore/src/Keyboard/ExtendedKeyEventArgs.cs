@@ -1,4 +1,3 @@
-using ZenriDex.Core.Keyboard;
 using System;
 using System.Text;
 using System.Windows.Forms;

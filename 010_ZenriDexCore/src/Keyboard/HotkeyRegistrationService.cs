@@ -1,6 +1,5 @@
 using ZenriDex.Core.Communication;
 using ZenriDex.Core.Communication.Messages;
-using ZenriDex.Core.Keyboard;
 using ZenriDex.Core.Recipes;
 using ZenriDex.Core.Settings;
 using ZenriDex.Core.Settings.Triggers;

@@ -1,4 +1,3 @@
-using ZenriDex.Core.Keyboard;
 using System;
 using System.Collections.Generic;
 using System.Linq;

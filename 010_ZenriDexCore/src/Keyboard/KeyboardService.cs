@@ -1,4 +1,3 @@
-using ZenriDex.Core.Keyboard;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using ZenriDex.Core.Keyboard;
 using System.Windows.Forms;
 
 namespace ZenriDex.Core.Keyboard

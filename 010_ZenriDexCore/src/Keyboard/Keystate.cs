@@ -1,4 +1,3 @@
-using ZenriDex.Core.Keyboard;
 using System;
 using System.Windows.Forms;
 

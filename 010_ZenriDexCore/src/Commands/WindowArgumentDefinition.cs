@@ -28,9 +28,9 @@ namespace ZenriDex.Core.Commands
             get {
                 // Only visible windows with a border are offered. Both title and class are listed,
                 // with duplicates and blank strings dropped and the rest sorted.
-                var windows = Enumerable.Where(
-                        Enumerable.Where(SystemWindowManager.Current.DesktopWindows, w => w.Visible),
-                        w => w.Styles.HasFlag(WindowStyles.Border))
+                var windows = SystemWindowManager.Current.DesktopWindows
+                    .Where(w => w.Visible)
+                    .Where(w => w.Styles.HasFlag(WindowStyles.Border))
                     .SelectMany(w => new[] { w.Title, w.WindowClass })
                     .Distinct()
                     .Where(w => !string.IsNullOrWhiteSpace(w))

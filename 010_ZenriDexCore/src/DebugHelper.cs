@@ -15,7 +15,6 @@ namespace ZenriDex.Core
             var waitTimeout = TimeSpan.FromSeconds(30);
             var timeout = DateTime.Now.Add(waitTimeout);
 
-            var i = 0;
             while (!Debugger.IsAttached)
             {
                 if (DateTime.Now >= timeout)
@@ -25,7 +24,6 @@ namespace ZenriDex.Core
                 }
 
                 Thread.Sleep(100);
-                ++i;
             }
         }
     }

@@ -11,6 +11,6 @@ namespace ZenriDex.Core
         /// InvalidCastException.
         /// </summary>
         public static IDictionary<TKey, TValue> ToGenericDictionary<TKey, TValue>(this IDictionary dictionary)
-            => dictionary.Keys.Cast<TKey>().ToDictionary(k => k, v => (TValue)dictionary[v]);
+            => dictionary.Keys.Cast<TKey>().ToDictionary(k => k, k => (TValue)dictionary[k]);
     }
 }

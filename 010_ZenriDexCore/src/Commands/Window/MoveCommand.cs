@@ -52,8 +52,8 @@ namespace ZenriDex.Core.Commands.Window
 			// Without a monitor query the window's own monitor is used, so the region lookup below
 			// is relative to where the window already is.
 			var monitor = !didSpecifyMonitor
-				? global::ZenriDex.Core.Native.Monitor.FromWindow(window)
-				: global::ZenriDex.Core.Native.Monitor.AttachedMonitors.Find(request.Monitor);
+				? Monitor.FromWindow(window)
+				: Monitor.AttachedMonitors.Find(request.Monitor);
 
 			if (monitor == null)
 				throw new ArgumentException($"Could not find monitor matching '{request.Monitor}'.");
@@ -125,7 +125,7 @@ namespace ZenriDex.Core.Commands.Window
 
 				if (window.IsMaximized())
 				{
-					var currentMonitor = global::ZenriDex.Core.Native.Monitor.FromWindow(window);
+					var currentMonitor = Monitor.FromWindow(window);
 					selectedRegion = currentMonitor.WorkingArea;
 				}
 			}
@@ -140,7 +140,7 @@ namespace ZenriDex.Core.Commands.Window
 			// gives left min(2020, 2840) = 2020.
 			if (didSpecifyMonitor && string.IsNullOrEmpty(request.Region) && request.Direction == Direction.None)
 			{
-				var currentMonitor = global::ZenriDex.Core.Native.Monitor.FromWindow(window);
+				var currentMonitor = Monitor.FromWindow(window);
 				var offset = new Point(window.Position.Left - currentMonitor.Bounds.Left, window.Position.Top - currentMonitor.Bounds.Top);
 				var newPosition = new Rectangle(
 					Math.Min(monitor.Bounds.Left + offset.X, monitor.Bounds.Right - window.Position.Width),
@@ -173,27 +173,27 @@ namespace ZenriDex.Core.Commands.Window
 					// center, then from the whole selected rectangle, then the farthest
 					// overlapping region, which wraps around when nothing lies further that way.
 					var chosenRectangle =
-						(from r in _regionService.Regions
+						_regionService.Regions
 							.InDirection(center, request.Direction)
 							.OrderBy(r => r.GetCenter().Distance(center))
-						select r).FirstOrDefault();
+							.FirstOrDefault();
 
 					if (chosenRectangle == Rectangle.Empty)
 					{
 						chosenRectangle =
-							(from r in _regionService.Regions
+							_regionService.Regions
 								.InDirection(selectedRegion, request.Direction)
 								.OrderBy(r => r.GetCenter().Distance(center))
-							select r).FirstOrDefault();
+								.FirstOrDefault();
 					}
 
 					if (chosenRectangle == Rectangle.Empty)
 					{
 						chosenRectangle =
-							(from r in _regionService.Regions
+							_regionService.Regions
 								.Where(r => r.IntersectsWith(selectedRegion))
 								.OrderByDescending(r => r.GetCenter().Distance(center))
-							select r).FirstOrDefault();
+								.FirstOrDefault();
 					}
 
 					if (chosenRectangle != Rectangle.Empty)

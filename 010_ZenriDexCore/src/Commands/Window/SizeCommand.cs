@@ -43,7 +43,7 @@ namespace ZenriDex.Core.Commands.Window
 				origin = new RelativePoint(0, 0);
 			}
 
-			var windowMonitor = global::ZenriDex.Core.Native.Monitor.FromWindow(window);
+			var windowMonitor = Native.Monitor.FromWindow(window);
 
 			var size = relativeSize.ToSize(windowMonitor.WorkingArea);
 			// The origin is resolved against the size change. For example, origin 50%,50% with a

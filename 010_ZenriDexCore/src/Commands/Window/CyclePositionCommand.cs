@@ -117,7 +117,7 @@ namespace ZenriDex.Core.Commands.Window
             return Task.FromResult(new Result());
         }
 
-        private ICollection<ZenriDex.Core.Regions.RelativeRectangle> ParseRectangleInput(string input)
+        private ICollection<RelativeRectangle> ParseRectangleInput(string input)
         {
             // Empty segments are skipped, so a trailing '|' is harmless. Any unparsable segment
             // fails the whole input, and the error message names that segment.
@@ -125,7 +125,7 @@ namespace ZenriDex.Core.Commands.Window
                 .Select(
                     part =>
                     {
-                        if (!ZenriDex.Core.Regions.RelativeRectangle.TryParse(
+                        if (!RelativeRectangle.TryParse(
                             part, out RelativeRectangle result))
                         {
                             throw new ArgumentException("Invalid relative rectangle input: '" + part + "'", input);

@@ -66,11 +66,11 @@ namespace ZenriDex.Core.Commands
                         $"Could not find virtual desktop #{request.VirtualDesktop}. There are only {desktops.Count} virtual desktops.");
                 }
                 
-                var d = desktops[request.VirtualDesktop-1];
+                var desktop = desktops[request.VirtualDesktop-1];
                 
-                VirtualDesktopHelper.MoveToDesktop(window.Handle, d);
+                VirtualDesktopHelper.MoveToDesktop(window.Handle, desktop);
                 // Switching to the target desktop follows the window there.
-                d.Switch();
+                desktop.Switch();
 
                 // When each desktop has its own regions, wait for the region list to change before
                 // using it, so the lookup below sees the new desktop's regions.
@@ -104,12 +104,12 @@ namespace ZenriDex.Core.Commands
 
             var center = selectedRegion.GetCenter();
             // The region holding the center of the selected area; Rectangle.Empty when none does.
-            var distance = _regionService.Regions.FirstOrDefault(r => r.Contains(center));
+            var initialRegion = _regionService.Regions.FirstOrDefault(r => r.Contains(center));
             // Without a direction, snap into that region unless the window already fills it
             // exactly.
-            if (distance != Rectangle.Empty && distance != window.Position && request.Direction == Direction.None)
+            if (initialRegion != Rectangle.Empty && initialRegion != window.Position && request.Direction == Direction.None)
             {
-                window.ZenriDex().MoveToRectangle(distance, true);
+                window.ZenriDex().MoveToRectangle(initialRegion, true);
                 return new Result();
             }
 
@@ -126,13 +126,13 @@ namespace ZenriDex.Core.Commands
                     .Where(w => w.Position == result)
                     .ToList();
                 window.ZenriDex().MoveToRectangle(result, true);
-                if (request.Swap && distance != Rectangle.Empty)
+                if (request.Swap && initialRegion != Rectangle.Empty)
                 {
                     // With Swap, those windows go to the region the moved window came from, if
                     // its center lay in one.
                     foreach (var affectedWindow in affectedWindows)
                     {
-                        affectedWindow.ZenriDex().MoveToRectangle(distance, true);
+                        affectedWindow.ZenriDex().MoveToRectangle(initialRegion, true);
                     }
                 }
             }

@@ -98,13 +98,13 @@ namespace ZenriDex.Core.Communication
             {
                 if (!(msg is T))
                     return;
-                var m = (T) msg;
+                var response = (T) msg;
 
-                if (includeResponseFilter(m))
-                    messages.Add(m);
+                if (includeResponseFilter(response))
+                    messages.Add(response);
 
                 // continueListening is checked for every T, even ones the filter excluded.
-                if (!continueListening(m, messages.Count, receivers))
+                if (!continueListening(response, messages.Count, receivers))
                 {
                     bus.MessageReceived -= HandleMessage;
                     tcs.TrySetResult(messages);

@@ -58,7 +58,7 @@ namespace ZenriDex.Core.Commands.Window
 
 			// The temporary ZENRIDEX_IGNORE flag is set for the duration of the show calls and
 			// released when the guard is disposed.
-			using (var shimGuard = _compatibilityShimsManager.SetTemporaryFlag(window, "ZENRIDEX_IGNORE"))
+			using (var shimGuard = _compatibilityShimsManager.SetTemporaryFlag(window, WindowProperties.CompatibilityIgnore))
 			{
 				if (window.IsMaximized())
 				{

@@ -150,7 +150,7 @@ namespace ZenriDex.Core.Commands.Window
 
 				// The window property is set only while the position changes, and is removed when
 				// the using block ends.
-				using (window.SetTemporaryProperty("ZENRIDEX_DISABLE_TRANSPARENCY", 1))
+				using (window.SetTemporaryProperty(WindowProperties.DisableTransparency, 1))
 					window.Position = newPosition;
 
 				return new Result {Position = newPosition, WindowHandle = window.Handle, WindowTitle = window.Title};

@@ -112,8 +112,8 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             {
                 request,
                 definition.Name,
-                (PropertyReferenceSetterDelegate)(obj =>
-                    configuration.Parameters[definition.Name.ToLowerInvariant()] = obj)
+                (PropertyReferenceSetterDelegate)(value =>
+                    configuration.Parameters[definition.Name.ToLowerInvariant()] = value)
             });
 
             return (PropertyReference)reference;
@@ -171,19 +171,19 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             // clear the value.
             if (definition.IsNullable)
             {
-                var editor = CreateArgumentViewModelInternal2(definition, reference.AsNonNullable());
+                var editor = CreateArgumentViewModelByType(definition, reference.AsNonNullable());
 
                 return new NullableWrapperEditorViewModel(definition, editor, reference);
             }
 
-            return CreateArgumentViewModelInternal2(definition, reference);
+            return CreateArgumentViewModelByType(definition, reference);
         }
 
         /// <summary>
         /// Picks an editor by definition type. The order matters where a definition matches more
         /// than one check, and each cast expects the property type named in it.
         /// </summary>
-        private IArgumentEditorViewModel CreateArgumentViewModelInternal2(
+        private IArgumentEditorViewModel CreateArgumentViewModelByType(
             ArgumentDefinition definition,
             PropertyReference reference)
         {

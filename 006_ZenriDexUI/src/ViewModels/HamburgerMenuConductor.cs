@@ -86,14 +86,14 @@ namespace ZenriDex.UI.ViewModels
             base.OnViewReady(view);
             // The first item is activated one timer tick after the view is ready and is marshalled
             // to the UI thread, so the menu exists by then; this throws if there are no panes.
-            var t = new Timer();
-            t.Interval = 1;
-            t.Elapsed += (sender, args) =>
+            var timer = new Timer();
+            timer.Interval = 1;
+            timer.Elapsed += (sender, args) =>
             {
-                t.Stop();
+                timer.Stop();
                 OnUIThread(() => ActivateItemAsync(Items.First()));
             };
-            t.Start();
+            timer.Start();
         }
 
         protected override async Task ChangeActiveItemAsync(HamburgerMenuItem newItem, bool closePrevious, System.Threading.CancellationToken cancellationToken)
@@ -110,11 +110,11 @@ namespace ZenriDex.UI.ViewModels
                     return;
                 }
                 hamburger.SelectedItem = wrapper;
-                guard.CanDeactivate(b =>
+                guard.CanDeactivate(canDeactivate =>
                 {
-                    if (b)
+                    if (canDeactivate)
                     {
-                        ChangeActiveItem2(newItem, closePrevious);
+                        ChangeActiveItemUnguarded(newItem, closePrevious);
                         hamburger.SelectedItem = newItem;
                     }
                     else
@@ -136,7 +136,7 @@ namespace ZenriDex.UI.ViewModels
         /// </summary>
         /// <param name="newItem">The new item.</param>
         /// <param name="closePrevious">Indicates whether or not to close the previous active item.</param>
-        private void ChangeActiveItem2(HamburgerMenuItem newItem, bool closePrevious)
+        private void ChangeActiveItemUnguarded(HamburgerMenuItem newItem, bool closePrevious)
         {
             base.ChangeActiveItemAsync(newItem, closePrevious, System.Threading.CancellationToken.None);
         }

@@ -17,7 +17,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
     internal abstract class ArgumentContainerViewModelBase : ClosableScreen, ISettingsRecipePage, IHaveIcon
     {
         private readonly RecipeConfiguration _recipe;
-        private NoticeLevel _checkLevel;
+        private NoticeLevel _maxNoticeLevel;
 
         public PackIconModernKind Icon { get; protected set; } = (PackIconModernKind) 484;
         public Core.Symbol SymbolIcon { get; protected set; } = Core.Symbol.Warning;
@@ -47,12 +47,12 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
 
         public NoticeLevel MaxNoticeLevel
         {
-            get => _checkLevel;
+            get => _maxNoticeLevel;
             private set
             {
-                if (value == _checkLevel) return;
+                if (value == _maxNoticeLevel) return;
 
-                _checkLevel = value;
+                _maxNoticeLevel = value;
                 NotifyOfPropertyChange(nameof(MaxNoticeLevel));
             }
         }

@@ -5,11 +5,11 @@ namespace ZenriDex.UI.Helpers
     public class FluentWindowHelper
     {
         /// <summary>
-        /// Any change of the value runs OnLoaded, not only the first time it is set; only true
+        /// Any change of the value runs OnEnableAcrylicChanged, not only the first time it is set; only true
         /// makes the window transparent.
         /// </summary>
         public static readonly DependencyProperty EnableAcrylicProperty =
-            DependencyProperty.RegisterAttached("EnableAcrylic", typeof(bool), typeof(FluentWindowHelper), new PropertyMetadata(false, OnLoaded));
+            DependencyProperty.RegisterAttached("EnableAcrylic", typeof(bool), typeof(FluentWindowHelper), new PropertyMetadata(false, OnEnableAcrylicChanged));
 
         public static void SetEnableAcrylic(DependencyObject element, bool value)
         {
@@ -21,7 +21,7 @@ namespace ZenriDex.UI.Helpers
             return (bool)element.GetValue(EnableAcrylicProperty);
         }
 
-        private static void OnLoaded(DependencyObject dependencyObject,
+        private static void OnEnableAcrylicChanged(DependencyObject dependencyObject,
             DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
             // Only windows are handled, and only when the effect is turned on; anything else is

@@ -33,7 +33,7 @@ namespace ZenriDex.UI.Controls
             new PropertyMetadata(false));
 
         public static readonly DependencyProperty KeyboardCombinationProperty = DependencyProperty.Register(nameof(KeyboardCombination), typeof(KeyboardCombination),
-            typeof(HotkeyBox), new FrameworkPropertyMetadata(null, PropertyChangedCallback) { BindsTwoWayByDefault = true });
+            typeof(HotkeyBox), new FrameworkPropertyMetadata(null, KeyboardCombinationChangedCallback) { BindsTwoWayByDefault = true });
 
         /// <summary>
         /// Only keys defined in the Hotkey enum can be chosen; the list is built once per process
@@ -140,7 +140,7 @@ namespace ZenriDex.UI.Controls
             hotkeyBox._ignoreInputChanges = false;
         }
 
-        private static void PropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void KeyboardCombinationChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var hotkeyBox = d as HotkeyBox;
 

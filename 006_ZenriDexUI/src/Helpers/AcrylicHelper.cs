@@ -103,7 +103,7 @@ namespace ZenriDex.UI.Helpers
                     this.Enable = enable;
                     // Flags value 1 tells DWM to read Enable; regions and maximize transitions are
                     // left unset.
-                    this.Flags = (BlurBehindFlags)(enable ? 1 : 0);
+                    this.Flags = enable ? BlurBehindFlags.Enable : BlurBehindFlags.None;
                     this.BlurRegion = IntPtr.Zero;
                     this.TransitionOnMaximized = false;
                 }

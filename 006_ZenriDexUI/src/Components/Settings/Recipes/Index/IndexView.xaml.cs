@@ -26,7 +26,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
             // Assumes the DataContext is an IndexViewModel with a non-null Filter, and that every
             // item is a RecipeViewModel.
             var vm = DataContext as IndexViewModel;
-            var rvm = e.Item as RecipeViewModel;
+            var recipe = e.Item as RecipeViewModel;
             var filter = vm.Filter.Trim();
 
             // An empty or whitespace filter shows all recipes.
@@ -34,7 +34,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
             {
                 e.Accepted = true;
             }
-            else if (CultureInfo.CurrentCulture.CompareInfo.IndexOf(rvm.Name, filter, CompareOptions.IgnoreCase) >= 0)
+            else if (CultureInfo.CurrentCulture.CompareInfo.IndexOf(recipe.Name, filter, CompareOptions.IgnoreCase) >= 0)
             {
                 e.Accepted = true;
             }

@@ -156,20 +156,20 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
         /// </summary>
         private bool IsDisabled(RecipeConfiguration recipe) => _bus.GetStateMessage<HotkeyStateMessage>("Hotkeys")?.DisabledRecipes?.Contains(recipe.Name) ?? false;
 
-        private RecipeViewModel CreateViewModel(RecipeConfiguration r)
+        private RecipeViewModel CreateViewModel(RecipeConfiguration recipe)
         {
             // First throws when a trigger has no registered definition with the same normalized
             // name; null summaries are dropped, and a null trigger list gives an empty summary.
-            var triggers = r.Triggers?.Select(t => _triggerRegistry.Definitions.First(d => d.NormalizedName == t.NormalizedName).Summarize(t))
+            var triggers = recipe.Triggers?.Select(t => _triggerRegistry.Definitions.First(d => d.NormalizedName == t.NormalizedName).Summarize(t))
                 .Where(t => t != null) ?? new List<string>();
             var joinedTriggers = string.Join(", ", triggers);
             // Ingredients are matched by command name; one whose command is not registered is
             // left out of the summary.
-            var ingredients = r.Ingredients?.Select(i => _commandRegistry.Definitions.FirstOrDefault(d => d.Shared.Name == i.Command)?.Summarize(i))
+            var ingredients = recipe.Ingredients?.Select(i => _commandRegistry.Definitions.FirstOrDefault(d => d.Shared.Name == i.Command)?.Summarize(i))
                 .Where(t => t != null) ?? new List<string>();
             var joinedIngredients = string.Join(", ", ingredients);
 
-            return new RecipeViewModel(r, !IsDisabled(r), joinedIngredients, joinedTriggers);
+            return new RecipeViewModel(recipe, !IsDisabled(recipe), joinedIngredients, joinedTriggers);
         }
 
         private void Changed(object sender, PropertyChangedEventArgs e)

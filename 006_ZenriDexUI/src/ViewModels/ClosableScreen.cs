@@ -12,8 +12,7 @@ namespace ZenriDex.UI.ViewModels
         {
             // If the hosting window is already closing, closing again is skipped so the close is
             // not re-entered.
-            var view = GetView();
-            if (view is DependencyObject dependencyObject)
+            if (GetView() is DependencyObject dependencyObject)
             {
                 // Invoke runs on the view's dispatcher, since Window.GetWindow needs the UI thread
                 // and this method may be called from another thread.

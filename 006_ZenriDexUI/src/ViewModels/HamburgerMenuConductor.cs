@@ -175,7 +175,7 @@ namespace ZenriDex.UI.ViewModels
             {
                 child.Parent = this;
             }
-            var wrapper = new HamburgerMenuItemWrapper<T>(vm)
+            return new HamburgerMenuItemWrapper<T>(vm)
             {
                 Label = vm.DisplayName,
                 Icon = vm.Icon,
@@ -185,7 +185,6 @@ namespace ZenriDex.UI.ViewModels
                         ? RecipeEditorPageCategory.Ingredient
                         : RecipeEditorPageCategory.Feature
             };
-            return wrapper;
         }
     }
 }

@@ -108,15 +108,13 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
                 typeof(PropertyReferenceSetterDelegate)
             });
 
-            var reference = referenceConstructor.Invoke(new object[]
+            return (PropertyReference)referenceConstructor.Invoke(new object[]
             {
                 request,
                 definition.Name,
                 (PropertyReferenceSetterDelegate)(value =>
                     configuration.Parameters[definition.Name.ToLowerInvariant()] = value)
             });
-
-            return (PropertyReference)reference;
         }
 
         /// <summary>
@@ -135,13 +133,11 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
                 typeof(string),
             });
 
-            var reference = referenceConstructor.Invoke(new object[]
+            return (PropertyReference)referenceConstructor.Invoke(new object[]
             {
                 request,
                 definition.Name,
             });
-
-            return (PropertyReference)reference;
         }
 
         private IArgumentEditorViewModel CreateIngredientArgumentViewModel(

@@ -141,7 +141,7 @@ namespace ZenriDex.UI.ViewModels
             base.ChangeActiveItemAsync(newItem, closePrevious, System.Threading.CancellationToken.None);
         }
 
-        private void OnPropertyChanged(object o, PropertyChangedEventArgs args)
+        private void OnPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
             // Only ActiveItem changes matter; they also raise ActiveScreen and call the
             // OnScreenActivated hook.

@@ -153,7 +153,7 @@ namespace ZenriDex.UI.Controls
         {
             // Disable Window Transparency for Skinning
             SystemWindowManager.Current.FromHandle(new System.Windows.Interop.WindowInteropHelper(this).Handle)
-                .SetProperty("ZENRIDEX_DISABLE_TRANSPARENCY", -1);
+                .SetProperty(Core.Native.WindowProperties.DisableTransparency, -1);
 
             // "Fix" Window Borders on Maximize
             MaximizeHelper.FixMaximizedBorders(this);

@@ -476,7 +476,7 @@ namespace ZenriDex.Core.Native
                     // forms the key "hardwareID\driver", which is matched against the DeviceID
                     // values gathered from EnumDisplayDevices.
                     string hardwareID = ((string[])key.GetValue("HardwareID", null))?.FirstOrDefault();
-                    string instanceID = (string)key.GetValue("Driver", (string)null);
+                    string instanceID = (string)key.GetValue("Driver", null);
 
                     var deviceParamKey = key.OpenSubKey("Device Parameters");
                     if (instanceID == null || hardwareID == null || deviceParamKey == null || !TryGetSerialNumber((byte[])deviceParamKey.GetValue("EDID"), out string serialNumber))

@@ -143,7 +143,7 @@ namespace ZenriDex.Core.Regions
             _bus.Dispose();
         }
 
-        private void VirtualDesktopChanged(object o, VirtualDesktopCurrentChangedEventArgs args)
+        private void VirtualDesktopChanged(object sender, VirtualDesktopCurrentChangedEventArgs args)
         {
             // With no setting, this follows desktop support, unlike
             // VirtualDesktopsHaveSeparateRegions, which defaults to true.

@@ -7,8 +7,8 @@ using Serilog;
 namespace ZenriDex.Core.Recipes.Triggers
 {
   /// <summary>
-  /// Subscribes to UI Automation "window opened" events for the whole lifetime of the instance;
-  /// Dispose does not remove the handler.
+  /// Subscribes to UI Automation "window opened" events from construction until Dispose removes
+  /// the handler.
   /// </summary>
   public class UIAutomationTriggerController : IEventDrivenService
   {

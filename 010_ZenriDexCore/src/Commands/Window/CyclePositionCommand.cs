@@ -63,8 +63,8 @@ namespace ZenriDex.Core.Commands.Window
                 throw new ArgumentException("The chosen window is ignored by a compatibility shim, and cannot be moved.");
             }
 
-            var matchingMonitor = !string.IsNullOrWhiteSpace(request.Monitor);
-            var monitor = !matchingMonitor
+            var didSpecifyMonitor = !string.IsNullOrWhiteSpace(request.Monitor);
+            var monitor = !didSpecifyMonitor
                 ? Native.Monitor.FromWindow(window)
                 : Native.Monitor.AttachedMonitors.Find(request.Monitor, null);
 
@@ -85,11 +85,11 @@ namespace ZenriDex.Core.Commands.Window
 
             // Rectangles are resolved against the working area, so they follow the chosen monitor
             // and leave out the taskbar.
-            var points = ParseRectangleInput(positions)
+            var rectangles = ParseRectangleInput(positions)
                 .Select(p => p.ToAbsolute(monitor.WorkingArea))
                 .ToList();
 
-            if (points.Count == 0)
+            if (rectangles.Count == 0)
             {
                 throw new ArgumentException("The Positions parameter holds no position.");
             }
@@ -97,22 +97,22 @@ namespace ZenriDex.Core.Commands.Window
             // Matching uses exact rectangle equality. A window on no entry gets IndexOf -1, which
             // becomes 0 and starts at the first entry. Example: with 3 entries and the window on
             // entry 2, (2 + 1) % 3 = 0 wraps round.
-            var to = ( points.IndexOf(window.Position) + 1 ) % points.Count;
-            if (to == -1)
+            var targetIndex = ( rectangles.IndexOf(window.Position) + 1 ) % rectangles.Count;
+            if (targetIndex == -1)
             {
-                to = 0;
+                targetIndex = 0;
             }
 
             // An explicit Number bypasses cycling and picks an entry directly, wrapped by the
             // count: 4 with 3 entries selects entry 1, and -1 the last entry.
             if (request.Number.HasValue)
             {
-                to = (request.Number.Value % points.Count + points.Count) % points.Count;
+                targetIndex = (request.Number.Value % rectangles.Count + rectangles.Count) % rectangles.Count;
             }
 
             _zenridexAccessor
                 .For(window)
-                .MoveToRectangle(points[to]);
+                .MoveToRectangle(rectangles[targetIndex]);
 
             return Task.FromResult(new Result());
         }

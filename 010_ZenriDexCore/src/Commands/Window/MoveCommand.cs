@@ -130,7 +130,7 @@ namespace ZenriDex.Core.Commands.Window
 				}
 			}
 
-			var remoteWindow = _zenridexAccessor.For(window);
+			var windowOperations = _zenridexAccessor.For(window);
 
 			var center = selectedRegion.GetCenter();
 
@@ -162,7 +162,7 @@ namespace ZenriDex.Core.Commands.Window
 			// already fills exactly that region.
 			if (rectForInitialSelection != Rectangle.Empty && rectForInitialSelection != window.Position && request.Direction == Direction.None)
 			{
-				remoteWindow.MaximizeToRegion(rectForInitialSelection);
+				windowOperations.MaximizeToRegion(rectForInitialSelection);
 				return new Result {Position = rectForInitialSelection, WindowHandle = window.Handle, WindowTitle = window.Title};
 			}
 			else
@@ -198,7 +198,7 @@ namespace ZenriDex.Core.Commands.Window
 
 					if (chosenRectangle != Rectangle.Empty)
 					{
-						remoteWindow.MaximizeToRegion(chosenRectangle);
+						windowOperations.MaximizeToRegion(chosenRectangle);
 
 						// Displaced windows go to the region the moved window started in; when its
 						// center lay in no region, they stay where they are.

@@ -19,12 +19,12 @@ namespace ZenriDex.Core.Commands.Settings
 		{
 			// The setting string is a property path into Configuration. It is resolved before the
 			// update, so a path that does not resolve never reaches the configuration.
-			var poco = POCOPath.POCOPath.For<Configuration>(request.Setting);
+			var settingPath = POCOPath.POCOPath.For<Configuration>(request.Setting);
 			object value = request.Value;
 
 			await _configurationManager.UpdateConfiguration(config =>
 			{
-				var existingValue = poco.GetValue(config);
+				var existingValue = settingPath.GetValue(config);
 
 				// Mode applies only to boolean settings, and with None the raw text is written.
 				// For non-boolean settings, Mode is ignored.
@@ -44,13 +44,13 @@ namespace ZenriDex.Core.Commands.Settings
 
 				// The value is written inside the update callback, so the toggle reads and writes
 				// the same configuration snapshot.
-				poco.SetValue(config, value);
+				settingPath.SetValue(config, value);
 			});
 
 			// The result reports the value that was written, so a toggle returns the new boolean.
 			return new Result
 			{
-				Path = poco.ToString(),
+				Path = settingPath.ToString(),
 				Value = value
 			};
 		}

@@ -119,13 +119,13 @@ namespace ZenriDex.Core.Commands
                 .OrderBy(r => r.GetCenter().Distance(center));
             if (targets.Any())
             {
-                var result = targets.First();
+                var target = targets.First();
                 // Windows found at exactly the target rectangle are collected before the move, so
                 // the moved window is not among them.
                 var affectedWindows = _windowManager.DesktopWindows
-                    .Where(w => w.Position == result)
+                    .Where(w => w.Position == target)
                     .ToList();
-                window.ZenriDex().MoveToRectangle(result, true);
+                window.ZenriDex().MoveToRectangle(target, true);
                 if (request.Swap && initialRegion != Rectangle.Empty)
                 {
                     // With Swap, those windows go to the region the moved window came from, if

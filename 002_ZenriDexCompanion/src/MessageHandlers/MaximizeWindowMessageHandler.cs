@@ -35,12 +35,11 @@ namespace ZenriDex.Companion.MessageHandlers
 
         protected override void ActInternal(string name, Message message)
         {
-            var windowHandle = message.WParam;
             // A user-initiated maximize is only taken over for windows whose shims say they
             // emulate maximize; other windows keep the system behaviour.
             var isUserAction = (message.LParam.ToInt32() == (int)MaximizeSource.UserAction);
 
-            var window = _systemWindowManager.FromHandle(windowHandle);
+            var window = _systemWindowManager.FromHandle(message.WParam);
             if (window == null)
                 return;
 

@@ -29,8 +29,7 @@ namespace ZenriDex.Companion.MessageHandlers
 
         protected override void ActInternal(string messageName, Message message)
         {
-            var handle = message.WParam;
-            var window = _systemWindowManager.FromHandle(handle);
+            var window = _systemWindowManager.FromHandle(message.WParam);
             if (window != null)
             {
                 _logger?.Debug("Received window restored message for {Window}.", window.Title);

@@ -22,8 +22,7 @@ namespace ZenriDex.Companion.MessageHandlers
 
         protected override void ActInternal(string messageName, Message message)
         {
-            var windowHandle = message.WParam;
-            var window = _windowManager.FromHandle(windowHandle);
+            var window = _windowManager.FromHandle(message.WParam);
             // A blank window filter matches every window without evaluating window; a window that
             // no longer exists matches no other filter.
             _recipeController.ExecuteWithFilter<WindowMaximizedTriggerConfiguration>(

@@ -33,7 +33,7 @@ namespace ZenriDex.Companion.MessageHandlers
             _zenridexAccessor = zenridexAccessor;
         }
 
-        protected override void ActInternal(string name, Message message)
+        protected override void ActInternal(string messageName, Message message)
         {
             // A user-initiated maximize is only taken over for windows whose shims say they
             // emulate maximize; other windows keep the system behaviour.

@@ -62,8 +62,6 @@ namespace ZenriDex.Companion.MessageHandlers
                         .ToList();
                     _closestBorder = closest;
                 }
-
-                var distance = closest.DistanceTo(cursor);
             }
             else if (messageName == WindowMessageNames.Moved)
             {

@@ -10,9 +10,9 @@ namespace ZenriDex.Companion.Animation.Easing
         /// </summary>
         public double GetPositionAtPoint(double position, double startValue, double change, double duration)
         {
-            double s = 1.70158;
-            var p = 0.0;
-            var a = change;
+            double phaseShift = 1.70158;
+            var period = 0.0;
+            var amplitude = change;
 
             if (position == 0)
             {
@@ -24,25 +24,25 @@ namespace ZenriDex.Companion.Animation.Easing
                 return startValue + change;
             }
 
-            if (p == 0)
+            if (period == 0)
             {
                 // The period is 30% of the duration.
-                p = duration * 0.3;
+                period = duration * 0.3;
             }
 
-            if (a < Math.Abs(change))
+            if (amplitude < Math.Abs(change))
             {
-                a = change;
-                s = p / 4;
+                amplitude = change;
+                phaseShift = period / 4;
             }
             else
             {
-                s = p / (2 * Math.PI) * Math.Asin(change / a);
+                phaseShift = period / (2 * Math.PI) * Math.Asin(change / amplitude);
             }
 
             // The amplitude decays by 2^(-10t), so at t = 1 the result settles near startValue +
             // change.
-            return a * Math.Pow(2, -10 * position) * Math.Sin((position * duration - s) * (2 * Math.PI) / p) + change + startValue;
+            return amplitude * Math.Pow(2, -10 * position) * Math.Sin((position * duration - phaseShift) * (2 * Math.PI) / period) + change + startValue;
         }
     }
 }

@@ -30,12 +30,12 @@ namespace ZenriDex.CLI
 
             // With a verb's name first, that verb runs with the rest of the arguments; otherwise the
             // definitions are printed.
-            var verb = Assembly.GetExecutingAssembly().GetTypes()
+            var verbType = Assembly.GetExecutingAssembly().GetTypes()
                 .FirstOrDefault(t => args.Length > 0 && typeof(IVerb).IsAssignableFrom(t) && t.GetCustomAttribute<VerbAttribute>()?.Name == args[0]);
-            if (verb != null)
+            if (verbType != null)
             {
-                container.RegisterPerRequest(verb, null, verb);
-                await ((IVerb)container.GetInstance(verb, null)).Execute(args.Skip(1).ToArray());
+                container.RegisterPerRequest(verbType, null, verbType);
+                await ((IVerb)container.GetInstance(verbType, null)).Execute(args.Skip(1).ToArray());
                 return;
             }
 

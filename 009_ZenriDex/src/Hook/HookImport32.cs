@@ -41,7 +41,7 @@ namespace ZenriDex.Hook
         static extern bool extSetSnapRectangles(Win32.RECT[] rect, uint num);
 
         [DllImport("Hooker32.dll", EntryPoint = "SetSnapToWindows")]
-        static extern void extSetSnapToWindows(bool f);
+        static extern void extSetSnapToWindows(bool fSnap);
 
         [DllImport("Hooker32.dll", EntryPoint = "SetSnapRange")]
         static extern void extSetSnapRange(int pxSnapRange);
@@ -159,19 +159,19 @@ namespace ZenriDex.Hook
             return false;
         }
 
-        public static bool SetSnapRectangles(List<Rectangle> rect)
+        public static bool SetSnapRectangles(List<Rectangle> rectangles)
         {
             try
             {
                 // Converts each Rectangle to a Win32 RECT. An empty list sends a count of zero.
-                Win32.RECT[] rects = new Win32.RECT[rect.Count];
+                Win32.RECT[] rects = new Win32.RECT[rectangles.Count];
                 int i = 0;
-                foreach (Rectangle r in rect)
+                foreach (Rectangle r in rectangles)
                 {
                     rects[i] = Win32.RECT.FromRectangle(r);
                     i++;
                 }
-                return extSetSnapRectangles(rects, (uint)rect.Count);
+                return extSetSnapRectangles(rects, (uint)rectangles.Count);
             }
             catch (TypeLoadException _)
             {

@@ -271,7 +271,7 @@ namespace ZenriDex.Hook
                         Win32.PostMessage(SubProcess64.MainWindowHandle, WindowMessages.Enable, 0, 0);
                         Win32.PostMessage(SubProcess64.MainWindowHandle, WindowMessages.SetPassiveMode, (uint)(Settings.PassiveMode ? 1 : 0), 0);
                     }
-                    catch (Exception _)
+                    catch (Exception)
                     {
                         // Any failure while starting or talking to the helper ends the application
                         // after the dialog closes.
@@ -310,7 +310,7 @@ namespace ZenriDex.Hook
                 }
                 
             }
-            catch (Exception _)
+            catch (Exception)
             {
                 Win32.PostMessage(SubProcess64WindowHandle, WindowMessages.Disable, 0, 0);
             }

@@ -61,7 +61,7 @@ namespace ZenriDex.Hook
             {
                 return extSetHook(hwnd, vk, vk_alt);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -74,7 +74,7 @@ namespace ZenriDex.Hook
             {
                 extSetWindowTransparency(value);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -86,7 +86,7 @@ namespace ZenriDex.Hook
             {
                 extSetEnableWindowTransparency(value);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -98,7 +98,7 @@ namespace ZenriDex.Hook
             {
                 extSetEnableWindowTransparencyAnimation(value);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -110,7 +110,7 @@ namespace ZenriDex.Hook
             {
                 return extClearHook(hwnd);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -126,7 +126,7 @@ namespace ZenriDex.Hook
             {
                 extSetPassiveMode(fEnabled);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -139,7 +139,7 @@ namespace ZenriDex.Hook
             {
                 return extSetDisabledAreas(rect, num);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -152,7 +152,7 @@ namespace ZenriDex.Hook
             {
                 return extClearDisabledAreas();
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -173,7 +173,7 @@ namespace ZenriDex.Hook
                 }
                 return extSetSnapRectangles(rects, (uint)rectangles.Count);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -186,7 +186,7 @@ namespace ZenriDex.Hook
             {
                 extSetSnapToWindows(fSnap);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }
@@ -198,7 +198,7 @@ namespace ZenriDex.Hook
             {
                 extSetSnapRange(pxSnapRange);
             }
-            catch (TypeLoadException _)
+            catch (TypeLoadException)
             {
                 ShowImportError();
             }

@@ -25,7 +25,7 @@ namespace ZenriDex
 
         public static bool IsMaximizable(IntPtr hwnd)
         {
-            WindowManager _ = WindowManager.GetInstance();
+            WindowManager.GetInstance();
             bool hasMaximizeBox = Win32.HasMaximizeBox(hwnd);
             if (!hasMaximizeBox)
                 return false;

@@ -1,5 +1,4 @@
 using ZenriDex.Native;
-using ZenriDex.Windows;
 
 namespace ZenriDex.Windows
 {

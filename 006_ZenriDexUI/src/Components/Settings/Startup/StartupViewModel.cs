@@ -29,7 +29,7 @@ namespace ZenriDex.UI.Components.Settings.Startup
             // only on a new instance, such as after the restart.
             ElevationEnabledOnMachine = uac.IsEnabledOnMachine;
             // With no elevation state on the bus yet, the page treats the process as unelevated.
-            IsElevated = _bus.GetStateMessage<ElevationStateMessage>("IsElevated")?.IsElevated ?? false;
+            IsElevated = _bus.GetStateMessage<ElevationStateMessage>(ElevationStateMessage.KeyName)?.IsElevated ?? false;
 
             NotifyOfConfigurationChange(c => c.Startup.StartOnLogon, nameof(StartOnLogon));
         }

@@ -70,7 +70,7 @@ namespace ZenriDex.UI.Components.Settings.Update
         /// </summary>
         public bool IsWorking => State == UpdateState.CheckingForUpdates || State == UpdateState.Downloading || State == UpdateState.Installing;
 
-        private UpdateStateMessage StateMessage => _bus.GetStateMessage<UpdateStateMessage>("Updates");
+        private UpdateStateMessage StateMessage => _bus.GetStateMessage<UpdateStateMessage>(UpdateStateMessage.KeyName);
 
         public void Update()
         {

@@ -154,7 +154,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Index
         /// <summary>
         /// A missing Hotkeys state or disabled list counts as not disabled.
         /// </summary>
-        private bool IsDisabled(RecipeConfiguration recipe) => _bus.GetStateMessage<HotkeyStateMessage>("Hotkeys")?.DisabledRecipes?.Contains(recipe.Name) ?? false;
+        private bool IsDisabled(RecipeConfiguration recipe) => _bus.GetStateMessage<HotkeyStateMessage>(HotkeyStateMessage.KeyName)?.DisabledRecipes?.Contains(recipe.Name) ?? false;
 
         private RecipeViewModel CreateViewModel(RecipeConfiguration recipe)
         {

@@ -30,7 +30,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             foreach (var arg in Arguments)
             {
                 arg.PropertyChanged += ArgumentPropertyChanged;
-                ((NoticeProducerBase) arg.Definition).Check(arg.UntypedValue, _recipe);
+                arg.Definition.Check(arg.UntypedValue, _recipe);
                 // Built-in recipes have their arguments shown but not editable.
                 arg.IsEnabled = recipe.IsCustomRecipe;
                 arg.RowIndex = row++;
@@ -38,7 +38,7 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
 
             // DefaultIfEmpty makes the level default(NoticeLevel) when no argument has notices,
             // rather than Max throwing.
-            MaxNoticeLevel = Arguments.SelectMany(a => ((NoticeProducerBase) a.Definition).Notices).Select(a => a.Level).DefaultIfEmpty().Max();
+            MaxNoticeLevel = Arguments.SelectMany(a => a.Definition.Notices).Select(notice => notice.Level).DefaultIfEmpty().Max();
         }
 
         public ICollection<IArgumentEditorViewModel> Arguments { get; }
@@ -62,10 +62,10 @@ namespace ZenriDex.UI.Components.Settings.Recipes.Editor
             // Any argument change re-raises Arguments so bindings on the collection update.
             NotifyOfPropertyChange(nameof(Arguments));
             var arg = (IArgumentEditorViewModel) sender;
-            ((NoticeProducerBase) arg.Definition).Check(arg.UntypedValue, _recipe);
+            arg.Definition.Check(arg.UntypedValue, _recipe);
             // The changed argument is checked again; the level is the highest over every argument,
             // so the others' notices still count.
-            MaxNoticeLevel = Arguments.SelectMany(a => ((NoticeProducerBase) a.Definition).Notices).Select(t => t.Level).DefaultIfEmpty().Max();
+            MaxNoticeLevel = Arguments.SelectMany(a => a.Definition.Notices).Select(notice => notice.Level).DefaultIfEmpty().Max();
         }
     }
 }

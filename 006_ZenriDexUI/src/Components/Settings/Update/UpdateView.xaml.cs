@@ -9,7 +9,6 @@ namespace ZenriDex.UI.Components.Settings.Update
     {
         public UpdateView()
         {
-            // Loads the markup, which declares no child elements.
             InitializeComponent();
         }
     }

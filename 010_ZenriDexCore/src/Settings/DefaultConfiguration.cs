@@ -1,3 +1,4 @@
+using ZenriDex.Core.Commands;
 using ZenriDex.Core.Commands.UI;
 using ZenriDex.Core.Commands.Window;
 using ZenriDex.Core.Keyboard;
@@ -454,7 +455,7 @@ namespace ZenriDex.Core.Settings
                         Command = "window:move",
                         Parameters =
                         {
-                            { "virtualdesktop", "$next" }
+                            { "virtualdesktop", VirtualDesktopDefinition.Next }
                         }
                     }
                 }
@@ -473,7 +474,7 @@ namespace ZenriDex.Core.Settings
                         Command = "window:move",
                         Parameters =
                         {
-                            { "virtualdesktop", "$previous" }
+                            { "virtualdesktop", VirtualDesktopDefinition.Previous }
                         }
                     }
                 }
@@ -645,7 +646,7 @@ namespace ZenriDex.Core.Settings
                         Command = "regions:select",
                         Parameters =
                         {
-                            { "monitor", "$current" }
+                            { "monitor", MonitorArgumentDefinition.Current }
                         }
                     }
                 }

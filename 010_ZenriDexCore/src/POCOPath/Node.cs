@@ -12,7 +12,7 @@ namespace ZenriDex.Core.POCOPath
 			Type = type;
 		}
 
-        public object Type { get; }
+        public Type Type { get; }
 
         public abstract object GetValue(object obj);
         public abstract void SetValue(object obj, object value);

@@ -3,7 +3,6 @@ using ZenriDex.Core;
 using ZenriDex.Core.Native;
 using ZenriDex.Core.Regions;
 using ZenriDex.Core.Settings;
-using ZenriDex.UI.ViewModels;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -52,12 +52,12 @@ namespace ZenriDex.UI.ViewModels
 
             foreach (var vm in _models)
             {
-                var currentScreen = _monitorConfigurationManager.GetIdentifier(vm.Monitor);
+                var monitorId = _monitorConfigurationManager.GetIdentifier(vm.Monitor);
                 var configuration = _regionService.GetActiveRegionForMonitor(vm.Monitor);
-                _logger.Debug("Applying regions to {monitorId}", currentScreen);
+                _logger.Debug("Applying regions to {monitorId}", monitorId);
                 vm.Configuration = configuration;
                 vm.Loading = false;
-                _logger.Debug("Regions applied for {monitorId}", currentScreen);
+                _logger.Debug("Regions applied for {monitorId}", monitorId);
 
                 // Deactivated is hooked only after all windows are shown, so closing any one
                 // editor closes them all.
@@ -103,10 +103,10 @@ namespace ZenriDex.UI.ViewModels
             foreach (var setRegionViewModel in _models)
             {
                 setRegionViewModel.ApplyRegionsToConfiguration();
-                var screenId = _monitorConfigurationManager.GetIdentifier(setRegionViewModel.Monitor);
+                var monitorId = _monitorConfigurationManager.GetIdentifier(setRegionViewModel.Monitor);
                 await _regionService.SetActiveRegionForMonitor(setRegionViewModel.Monitor,
                     setRegionViewModel.Configuration);
-                _logger.Information("Updated regions on {monitorId}", screenId);
+                _logger.Information("Updated regions on {monitorId}", monitorId);
             }
 
             Close();

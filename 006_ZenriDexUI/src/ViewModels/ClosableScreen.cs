@@ -16,12 +16,12 @@ namespace ZenriDex.UI.ViewModels
             {
                 // Invoke runs on the view's dispatcher, since Window.GetWindow needs the UI thread
                 // and this method may be called from another thread.
-                var result = dependencyObject.Dispatcher.Invoke(() =>
+                var windowIsClosing = dependencyObject.Dispatcher.Invoke(() =>
                 {
                     var window = Window.GetWindow(dependencyObject);
                     return window is FluentWindow fluentWindow && fluentWindow.IsClosing;
                 });
-                if (result)
+                if (windowIsClosing)
                 {
                     return;
                 }

@@ -51,10 +51,10 @@ namespace ZenriDex.UI.ViewModels
         public void ShowMessage(string title, string text, Severity severity)
         {
             // The view must already be attached; before that GetView returns null and this throws.
-            var window = GetView() as NotificationIconView;
-            window.Dispatcher.Invoke(() =>
+            var view = GetView() as NotificationIconView;
+            view.Dispatcher.Invoke(() =>
             {
-                var icon = window.TrayIcon.Content as H.NotifyIcon.TaskbarIcon;
+                var icon = view.TrayIcon.Content as H.NotifyIcon.TaskbarIcon;
                 icon.ShowNotification(title, text, (H.NotifyIcon.Core.NotificationIcon)severity);
             });
         }

@@ -67,13 +67,13 @@ namespace ZenriDex.UI.Controls
                 new Rectangle(0, 0, (int)preview.Width, (int)preview.Height),
                 preview.Region.Splits);
 
-            foreach (var r in rectangles)
+            foreach (var area in rectangles)
             {
                 var rectangle = new System.Windows.Shapes.Rectangle();
-                Canvas.SetLeft(rectangle, r.Left);
-                Canvas.SetTop(rectangle, r.Top);
-                rectangle.Width = r.Width;
-                rectangle.Height = r.Height;
+                Canvas.SetLeft(rectangle, area.Left);
+                Canvas.SetTop(rectangle, area.Top);
+                rectangle.Width = area.Width;
+                rectangle.Height = area.Height;
                 // Each rectangle takes the current RectangleStyle; later style changes are applied
                 // by RectangleStyleChanged.
                 rectangle.Style = preview.RectangleStyle;

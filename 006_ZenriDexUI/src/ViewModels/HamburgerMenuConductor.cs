@@ -15,28 +15,6 @@ using ZenriDex.UI.Helpers;
 namespace ZenriDex.UI.ViewModels
 {
     /// <summary>
-    /// A typed view over PropertyReference; a null raw value reads as default(T), so a value type
-    /// gives zero or false.
-    /// </summary>
-    internal sealed class PropertyReference<T> : PropertyReference
-    {
-        public PropertyReference(object owner, string property) : base(owner, property, _ => { })
-        {
-        }
-
-        public PropertyReference(object owner, string property, PropertyReferenceSetterDelegate setter) : base(owner,
-            property, setter)
-        {
-        }
-
-        public T Value
-        {
-            get => RawValue == null ? default : (T) RawValue;
-            set => RawValue = value;
-        }
-    }
-    
-    /// <summary>
     /// Each pane is wrapped in a menu item, and the conductor activates the wrappers, not the panes
     /// themselves.
     /// </summary>

@@ -46,5 +46,27 @@ namespace ZenriDex.UI.ViewModels
         }
     }
 
+    /// <summary>
+    /// A typed view over PropertyReference; a null raw value reads as default(T), so a value type
+    /// gives zero or false.
+    /// </summary>
+    internal sealed class PropertyReference<T> : PropertyReference
+    {
+        public PropertyReference(object owner, string property) : base(owner, property, _ => { })
+        {
+        }
+
+        public PropertyReference(object owner, string property, PropertyReferenceSetterDelegate setter) : base(owner,
+            property, setter)
+        {
+        }
+
+        public T Value
+        {
+            get => RawValue == null ? default : (T) RawValue;
+            set => RawValue = value;
+        }
+    }
+
     internal delegate void PropertyReferenceSetterDelegate(object value);
 }

@@ -36,8 +36,7 @@ namespace ZenriDex.UI.Helpers
 
         private static void WindowOnLoaded(object sender, RoutedEventArgs routedEventArgs)
         {
-            var isEnableAcrylic = GetEnableAcrylic(sender as DependencyObject);
-            if (isEnableAcrylic)
+            if (GetEnableAcrylic(sender as DependencyObject))
             {
                 AcrylicHelper.EnableAcrylic(sender as Window);
             }
